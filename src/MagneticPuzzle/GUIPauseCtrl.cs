@@ -1,0 +1,61 @@
+using UnityEngine;
+
+namespace MagneticPuzzle
+{
+    /// <summary>
+    /// Pause menu actions; each destructive choice goes through a confirmation popup before
+    /// notifying the server.
+    /// </summary>
+    public class GUIPauseCtrl : MonoBehaviour
+    {
+        public GUIGameQuitPopup m_guiGameQuitPopup;
+
+        void Start()
+        {
+
+        }
+
+        void Update()
+        {
+
+        }
+
+        public void OnEnable()
+        {
+        }
+
+        public void OnDisable()
+        {
+        }
+
+        public void Unpause()
+        {
+            GameManager.instance.Unpause();
+        }
+
+        public void Retry()
+        {
+            Unpause();
+            m_guiGameQuitPopup.OpenGameQuitPopup(OnRetry, true);
+        }
+
+        public void OnRetry()
+        {
+            // The fail code sent distinguishes a retry from a quit (10001).
+            GameManager.instance.SendStageFailPacket(10002);
+            GameManager.instance.Retry();
+        }
+
+        public void ExitGame()
+        {
+            Unpause();
+            m_guiGameQuitPopup.OpenGameQuitPopup(OnExitGame, false);
+        }
+
+        public void OnExitGame()
+        {
+            GameManager.instance.SendStageFailPacket(10001);
+            GameManager.instance.ExitGame();
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Same as MaterialColorChanger but writes _Color; the starting value still comes from _Color_Add.
+/// </summary>
+public class MaterialMainColorChanger : MonoBehaviour
+{
+	public Material m_material;
+
+	private int m_colorID;
+	private int m_addColorID;
+	
+	public Color m_color = Color.black;
+	private Color m_cachedColor;
+	
+	private bool m_isActive = true;
+
+	private Renderer m_renderer;
+	private MaterialPropertyBlock m_materialPropertyBlock;
+
+	private void Awake ()
+	{
+		if (null == m_material)
+			return;
+		
+		if (false == m_material.HasProperty("_Color") || false == m_material.HasProperty("_Color_Add"))
+		{
+			m_isActive = false;
+			return;
+		}
+		
+		m_renderer = GetComponent<Renderer>();
+		
+		if (null == m_renderer)
+		{
+			m_isActive = false;
+			return;
+		}
+		
+		m_materialPropertyBlock = new MaterialPropertyBlock();
+		m_renderer.GetPropertyBlock(m_materialPropertyBlock);
+		
+		m_colorID = Shader.PropertyToID("_Color");
+		m_addColorID = Shader.PropertyToID("_Color_Add");
+		
+		m_color = m_cachedColor = m_material.GetColor("_Color_Add");
+	}	
+
+	private void Update ()
+	{
+		if (null == m_material) 
+				return;
+
+		if (false == m_isActive)
+		{
+			return;
+		}
+
+		if (m_color == m_cachedColor)
+		{
+			return;
+		}
+
+		m_cachedColor = m_color;
+		m_renderer.GetPropertyBlock(m_materialPropertyBlock);
+		// The property block is used so other renderers sharing the material keep their colour.
+		m_materialPropertyBlock.SetColor(m_colorID, m_color);
+		m_renderer.SetPropertyBlock(m_materialPropertyBlock);
+	}
+}

@@ -106,6 +106,8 @@ public class UserData : IFileData
             m_lastHeartUpdateTime = XCSingleton<TimeManager>.instance.CurTime.Ticks;
         }
 
+        m_heart -= amount;
+
         // Clamps the count so hearts never go below zero.
         if (m_heart < 0)
         {

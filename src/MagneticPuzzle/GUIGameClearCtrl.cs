@@ -1,6 +1,5 @@
 using def;
 using Google2u;
-using MiniJSON;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace c2s
+{
+    // Registers the country code.
+    [ProtoContract]
+    public class RegisterCountryCode : Extensible
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace c2s
+{
+    // Resets every stage.
+    [ProtoContract]
+    public class StageAllReset : Extensible
+    {
+    }
+}

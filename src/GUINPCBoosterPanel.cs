@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using c2s;
 
 /// <summary>
 /// Shows one helper booster: locked, charging, full, or ready to collect one free unit.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MagneticPuzzle;
-using c2s.StageStart;
+using static c2s.StageStart;
 
 /// <summary>
 /// Stage details panel. It shows the title, stars, clear goals, boss and ready boosters, and starts

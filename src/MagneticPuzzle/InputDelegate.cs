@@ -94,7 +94,7 @@ namespace MagneticPuzzle
             m_isEndInput = true;
         }
 
-        public void FinishInput()
+        public virtual void FinishInput()
         {
             m_isEndInput = false;
             draggingBlocks.Clear();

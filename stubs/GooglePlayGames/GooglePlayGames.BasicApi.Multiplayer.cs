@@ -1,0 +1,8 @@
+// Stands in for the namespace GooglePlayGames.BasicApi.Multiplayer of the Google Play Games plug-in: the scripts only import it (all Google Play
+// work goes through the Android plug-in), and a namespace needs one type to be importable from another assembly.
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    internal class Placeholder
+    {
+    }
+}

@@ -13,7 +13,7 @@ public class GUIMatchSpecialEffect : MagneticPuzzle.GameObserverMonobehaviourCla
 
 	void Awake()
 	{
-		((XCSingleton<MagneticPuzzle.ObserverManager>)MagneticPuzzle.ObserverManager.instance).AddGameObserver(this);
+		XCSingleton<MagneticPuzzle.ObserverManager>.instance.AddGameObserver(this);
 	}
 	
 	public override bool OnUpdateTurnEndPhase()

@@ -216,7 +216,7 @@ public class GUIMenuPanel : MonoBehaviour
 		// Refreshed every frame, so the social labels follow login changes without extra events.
 		SetSocialInfo();
 		
-		int requestCount = ((XCSingleton<SocialManager>)SocialManager.instance).RequestCount;
+		int requestCount = SocialManager.instance.RequestCount;
 		m_messageNumObject.SetActive(requestCount > 0);
 		m_messageNumLabel.text = requestCount.ToString();
 

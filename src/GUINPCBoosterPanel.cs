@@ -151,7 +151,7 @@ public class GUINPCBoosterPanel : MonoBehaviour {
 		{
 			switch(condition.Type)
 			{
-			case BoosterData.OpenCondition.Type_e.STAGE_CLEAR:
+			case BoosterData.OpenCondition.Type_e.BOC_STAGE_CLEAR:
 			{
 				GameStageData stageData = DataManager.instance.GameStage.GetStageData(condition.Param);
 				

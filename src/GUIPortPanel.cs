@@ -95,7 +95,7 @@ public class GUIPortPanel : MonoBehaviour
 
         c2s.PortOpen.PortOpenInfo info = new c2s.PortOpen.PortOpenInfo();
         info.port_id = m_portData.ID;
-        info.price_type = (int)PortInfo.PriceType.Gold;
+        info.price_type = (int)TreasureBoxData.PriceType_e.TPT_GOLD;
         info.price_param = price;
         // The client's current Unix time is sent as the open time.
         info.open_time = TimeManager.instance.CurUnixTime;
@@ -143,7 +143,7 @@ public class GUIPortPanel : MonoBehaviour
 
         c2s.PortOpen.PortOpenInfo info = new c2s.PortOpen.PortOpenInfo();
         info.port_id = m_portData.ID;
-        info.price_type = (int)PortInfo.PriceType.Cash;
+        info.price_type = (int)TreasureBoxData.PriceType_e.TPT_CASH;
         info.price_param = price;
         info.open_time = TimeManager.instance.CurUnixTime;
 

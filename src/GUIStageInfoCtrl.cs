@@ -120,7 +120,7 @@ public class GUIStageInfoCtrl : MonoBehaviour
             m_clearStars[i].SetActive((clearStar >= (i + 1)));
         }
 
-        m_normalStageStartBtnObject.SetActive(m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_HERO || m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_EVENT);
+        m_normalStageStartBtnObject.SetActive(m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_NORMAL || m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_EVENT);
         m_specialStageStartBtnObject.SetActive(m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_BONUS);
 
         if (m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_BONUS)

@@ -68,7 +68,7 @@ public class InGameBomb3 : InGameBombBase
 
 				// Each cell takes 1 damage, so non-normal blocks in range are damaged as well;
 				// only the visual effect is limited to normal blocks.
-				XCSingleton<GameManager>.instance.AddBombingBlock(new DamageToBlockInfo(null, block.CellIndex, 1, false, QUAD_8DIRECTION.CENTER));
+				XCSingleton<GameManager>.instance.AddBombingBlock(new DamageToBlockInfo(null, block.CellIndex, 1, false, QUAD_8DIRECTION.CENTER, 0, 0));
 
 				if (block.IsNormalBlock)
 				{

@@ -181,7 +181,7 @@ public class UserBoosterData : IFileData
         {
             switch (condition.Type)
             {
-                case BoosterData.OpenCondition.Type_e.OC_STAGE_CLEAR:
+                case BoosterData.OpenCondition.Type_e.BOC_STAGE_CLEAR:
                     StageClearInfo stageClearInfo   = XCSingleton<UserDataManager>.instance.StageClearData.GetStageClearInfo(condition.Param);
                     if (XCSingleton<UserDataManager>.instance.StageClearData.GetStageClearInfo(condition.Param) == null)
                         passed  = false;

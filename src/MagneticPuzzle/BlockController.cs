@@ -1148,7 +1148,7 @@ namespace MagneticPuzzle
 
             // break_block 은 파괴 효과.
             string effectName = "eff_break_block";
-            if( XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.NOT_FEVER ) // 일반 시간일 때만
+            if( XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.FEVER_WAIT ) // 일반 시간일 때만
             {
                 GameObject singleBlockEffect = m_blockData.GetDamageEffectPref( nextHP );
                 if ( null == singleBlockEffect )
@@ -1841,7 +1841,7 @@ namespace MagneticPuzzle
             if( true == m_connectedBlockEffect ) return;
 
             m_connectedBlockEffect = true;
-            if( XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.NOT_FEVER )
+            if( XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.FEVER_WAIT )
             {
                 m_blockAnimation.PlayConnecting();
             }

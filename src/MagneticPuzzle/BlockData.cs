@@ -131,8 +131,8 @@ namespace MagneticPuzzle
 
         public List<BLOCK_TYPE> NearOnlyColor = new List<BLOCK_TYPE>();
 
-        public BREAKING_CONDITION BreakingCondition = BREAKING_CONDITION.NONE;
-        public BREAKING_CONDITION_SPECIAL BreakingConditionSpecial = BREAKING_CONDITION_SPECIAL.NONE;
+        public BREAKING_CONDITION BreakingCondition = BREAKING_CONDITION.NORMAL;
+        public BREAKING_CONDITION_SPECIAL BreakingConditionSpecial = BREAKING_CONDITION_SPECIAL.NORMAL;
         public QUAD_8DIRECTION BreakingConditionSpeicialDirection = QUAD_8DIRECTION.DOWN;
 
         public GameObject GetBlockEffectPrefab = null;
@@ -152,12 +152,12 @@ namespace MagneticPuzzle
 
         public int RangeEffectStartingDelay = 0;
         public float RangeEffectStartingTimeDelay = 0f;
-        public RANGE_EFFECT_TYPE RangeEffectType = RANGE_EFFECT_TYPE.NONE;
+        public RANGE_EFFECT_TYPE RangeEffectType = RANGE_EFFECT_TYPE.NO_RANGE_EFFECT;
         public string RangeEffectStringParam = string.Empty;
         public RANGE_EFFECT_START_CONDITION RangeEffectStartCondition = RANGE_EFFECT_START_CONDITION.DAMAGED;
         public List<RespawnConditionInfo> RangeEffectRespawnCondition = new List<RespawnConditionInfo>();
         public int RangeEffectIntParam = 0;
-        public RANGE_EFFECT_RANGE_TYPE RangeEffectRangeType = RANGE_EFFECT_RANGE_TYPE.NORMAL;
+        public RANGE_EFFECT_RANGE_TYPE RangeEffectRangeType = RANGE_EFFECT_RANGE_TYPE.LINEAR_DIRECTION;
         public int RangeEffectRandomSelectNumber = 0;
 
         public Color ConnectLineColor = Color.white;
@@ -294,7 +294,7 @@ namespace MagneticPuzzle
                 blockFunction.Add(blockInfect);
             }
 
-            if (RangeEffectType != RANGE_EFFECT_TYPE.NONE)
+            if (RangeEffectType != RANGE_EFFECT_TYPE.NO_RANGE_EFFECT)
             {
                 BlockFunctionDelegate blockRangeEffect = new RangeEffectFunction();
                 blockRangeEffect.Init(blockController);

@@ -13,7 +13,7 @@ namespace MagneticPuzzle
         public CellIndex2[] nearCells;
         public bool isRespawnPoint = false; // 재생성 포인트
         public bool isRespawnInOrder = false; // 순차적 재생성 여부. 노드 형식에서 사용
-        public CELL_TERRAIN_TYPE cellTerrainType = CELL_TERRAIN_TYPE.NONE; // 셀 지형 타입
+        public CELL_TERRAIN_TYPE cellTerrainType = CELL_TERRAIN_TYPE.CTT_NORMAL; // 셀 지형 타입
         public List<RespawnConditionInfo> respawnConditionInfo = new List<RespawnConditionInfo>(); // 재생성 조건
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace MagneticPuzzle {
         void Update() {
             float amount = 0.0f;
 
-            if (XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.NONE) {
+            if (XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.FEVER_WAIT) {
                 m_spriteRenderer.color = m_normalColor;
                 // A feverGaugeMax of zero gives infinity or NaN here; the clamp below only limits
                 // the infinite case.

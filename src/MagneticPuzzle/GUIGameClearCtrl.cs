@@ -182,7 +182,7 @@ namespace MagneticPuzzle {
 
                 // Only money and essence are added to the gold and cash totals; other reward kinds
                 // are still sent but not totalled.
-                if (reward.Type == REWARD_TYPE.RT_MONEY) {
+                if (reward.Type == REWARD_TYPE.RT_GOLD) {
                     totalGoldValue += _reward.param1;
                 }
                 else if (reward.Type == REWARD_TYPE.RT_ESSENCE) {
@@ -201,7 +201,7 @@ namespace MagneticPuzzle {
 
                 clearInfo.rewards.Add(_reward);
 
-                if (reward.Type == REWARD_TYPE.RT_MONEY) {
+                if (reward.Type == REWARD_TYPE.RT_GOLD) {
                     totalGoldValue += _reward.param1;
                 }
                 else if (reward.Type == REWARD_TYPE.RT_ESSENCE) {
@@ -222,7 +222,7 @@ namespace MagneticPuzzle {
 
                     clearInfo.rewards.Add(_reward);
 
-                    if (reward.Type == REWARD_TYPE.RT_MONEY) {
+                    if (reward.Type == REWARD_TYPE.RT_GOLD) {
                         totalGoldValue += _reward.param1;
                     }
                     else if (reward.Type == REWARD_TYPE.RT_ESSENCE) {
@@ -235,7 +235,7 @@ namespace MagneticPuzzle {
                     // Only the first first-clear reward is shown, and only when it is not money or
                     // essence and its Param1 is positive.
                     if (ParseUtil.ConvertInt(GameManager.gameStageData.FirstClearRewards[0].Param1) > 0
-                        && GameManager.gameStageData.FirstClearRewards[0].Type != REWARD_TYPE.RT_MONEY
+                        && GameManager.gameStageData.FirstClearRewards[0].Type != REWARD_TYPE.RT_GOLD
                         && GameManager.gameStageData.FirstClearRewards[0].Type != REWARD_TYPE.RT_ESSENCE) {
                         m_totalItemObject.SetActive(true);
                         m_totalItemSprite.spriteName = GUICommon.RewardTypeSpriteName(

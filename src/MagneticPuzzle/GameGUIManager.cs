@@ -265,7 +265,7 @@ namespace MagneticPuzzle
                 {
                     tempStr = Mathf.Max(0, (m_gameCondition.gameOverConditions[i].GetMaxCount() - m_gameCondition.CurrentTime)).ToString();
                 }
-                if (m_gameCondition.gameOverConditions[i].Type == GAME_OVER_CONDITION.TURN_LIMIT)
+                if (m_gameCondition.gameOverConditions[i].Type == GAME_OVER_CONDITION.MOVE_LIMIT)
                 {
                     tempStr = Mathf.Max(0, m_gameCondition.gameOverConditions[i].GetMaxCount() - m_gameCondition.CurrentTurn).ToString();
                 }

@@ -526,7 +526,7 @@ namespace MagneticPuzzle
                 BlockController target = targets[UnityEngine.Random.Range(0, targets.Count)];
                 CellIndex2 cellIndex = target.CellIndex;
 
-                target.DamageToBlock(new DamageToBlockInfo(null, target.CellIndex, 1, false, QUAD_8DIRECTION.CENTER), false, true);
+                target.DamageToBlock(new DamageToBlockInfo(null, target.CellIndex, 1, false, QUAD_8DIRECTION.CENTER, 0, 0), false, true);
 
                 // A block destroyed by the booster is replaced on the spot with a random default
                 // block, so the cell is not left for the drop pass.
@@ -1523,7 +1523,7 @@ namespace MagneticPuzzle
                                 matchedList[j], // 이 블록이 가지고 있는 쿼드 데미지 방향
                                 1,
                                 false,
-                                    QUAD_8DIRECTION.CENTER
+                                    QUAD_8DIRECTION.CENTER, 0, 0
                                     ),
                             false,
                             damageToBlockList);
@@ -1614,7 +1614,7 @@ namespace MagneticPuzzle
 
                     DamageToBlock(BLOCK_LAYER.MIDDLE,
                         m_forcedToBreakBlock[i].CellIndex.Index,
-                        new DamageToBlockInfo(null, m_forcedToBreakBlock[i].CellIndex, 1, true, QUAD_8DIRECTION.CENTER), forcedToBreakBlock: m_forcedToBreakBlock[i]);
+                        new DamageToBlockInfo(null, m_forcedToBreakBlock[i].CellIndex, 1, true, QUAD_8DIRECTION.CENTER, 0, 0), forcedToBreakBlock: m_forcedToBreakBlock[i]);
                 }
 
                 AddCombo();
@@ -2082,7 +2082,7 @@ namespace MagneticPuzzle
             while (soundController != null && soundController.isActiveAndEnabled)
                 yield return null;
 
-            XCSingleton<SoundManager>.instance.PlaySoundClip("bgm_ingame_warning", loop: true);
+            XCSingleton<SoundManager>.instance.PlaySoundClip("bgm_ingame_warning", isBGM: true);
         }
 
         public void OnTurnEnd()
@@ -2802,7 +2802,7 @@ namespace MagneticPuzzle
 
             BLOCK_LAYER findBlockLayer = BLOCK_LAYER.MIDDLE;
             string findBlockName = string.Empty;
-            for (int i = (int)BLOCK_LAYER.TYPE_MAX - 1; i >= 0; --i)
+            for (int i = (int)BLOCK_LAYER.MAX - 1; i >= 0; --i)
             {
                 BlockController[] controllerArray = GetBlockControllerArray((BLOCK_LAYER)i);
                 if (controllerArray[blockController.CellIndex.Index] == null)
@@ -3487,7 +3487,7 @@ namespace MagneticPuzzle
         /// </summary>
         public bool IsFormingCell(int index)
         {
-            for (int i = (int)BLOCK_LAYER.TYPE_MAX - 1; i >= 0; --i)
+            for (int i = (int)BLOCK_LAYER.MAX - 1; i >= 0; --i)
             {
                 BlockController[] blockList = GetBlockControllerArray((BLOCK_LAYER)i);
                 if (blockList[index] == null)
@@ -3502,7 +3502,7 @@ namespace MagneticPuzzle
 
         public bool IsDisableBlockConnection(int index)
         {
-            for (int i = (int)BLOCK_LAYER.TYPE_MAX - 1; i >= 0; --i)
+            for (int i = (int)BLOCK_LAYER.MAX - 1; i >= 0; --i)
             {
                 BlockController[] blockList = GetBlockControllerArray((BLOCK_LAYER)i);
                 if (blockList[index] == null)
@@ -3517,7 +3517,7 @@ namespace MagneticPuzzle
 
         public bool IsGrabBlockCell(int index)
         {
-            for (int i = (int)BLOCK_LAYER.TYPE_MAX - 1; i >= 0; --i)
+            for (int i = (int)BLOCK_LAYER.MAX - 1; i >= 0; --i)
             {
                 BlockController[] blockList = GetBlockControllerArray((BLOCK_LAYER)i);
                 if (blockList[index] == null)
@@ -3532,7 +3532,7 @@ namespace MagneticPuzzle
 
         public bool IsBlockBombCell(int index)
         {
-            for (int i = (int)BLOCK_LAYER.TYPE_MAX - 1; i >= 0; --i)
+            for (int i = (int)BLOCK_LAYER.MAX - 1; i >= 0; --i)
             {
                 BlockController[] blockList = GetBlockControllerArray((BLOCK_LAYER)i);
                 if (blockList[index] == null)
@@ -3559,7 +3559,7 @@ namespace MagneticPuzzle
             bool isContinue = false;
             bool isBreak = false;
 
-            for (int i = (int)BLOCK_LAYER.TYPE_MAX - 1; i >= 0; --i)
+            for (int i = (int)BLOCK_LAYER.MAX - 1; i >= 0; --i)
             {
                 BlockController[] blockControllerList = GetBlockControllerArray((BLOCK_LAYER)i);
                 if (blockControllerList[index] == null)
@@ -3978,7 +3978,7 @@ namespace MagneticPuzzle
 
                 for (int j = 0; j < booster.OpenConditions.Count; j++)
                 {
-                    if (booster.OpenConditions[j].Type == BoosterData.OpenCondition.TYPE.BOC_STAGE && booster.OpenConditions[j].Param == gameStageData.InternalName)
+                    if (booster.OpenConditions[j].Type == BoosterData.OpenCondition.Type_e.BOC_STAGE_CLEAR && booster.OpenConditions[j].Param == gameStageData.InternalName)
                     {
                         XCSingleton<GameGUIManager>.instance.ShowGetBoosterInfo(booster);
                         isBreakForeach = true;
@@ -4309,7 +4309,7 @@ namespace MagneticPuzzle
                 m_block_all.Add(m_block_upper_upper);
 
 
-                for (int i = 0; i < (int)BLOCK_LAYER.TYPE_MAX; ++i)
+                for (int i = 0; i < (int)BLOCK_LAYER.MAX; ++i)
                 {
                     List<BlockDataInfo> info = stageData.GetBlockDataInfosByLayer((BLOCK_LAYER)i);
 
@@ -5052,9 +5052,9 @@ namespace MagneticPuzzle
         public void StartGame()
         {
             if (isBossStage)
-                XCSingleton<SoundManager>.instance.PlaySoundClip("bgm_ingame_boss", loop: true);
+                XCSingleton<SoundManager>.instance.PlaySoundClip("bgm_ingame_boss", isBGM: true);
             else
-                XCSingleton<SoundManager>.instance.PlaySoundClip("bgm_ingame_normal", loop: true);
+                XCSingleton<SoundManager>.instance.PlaySoundClip("bgm_ingame_normal", isBGM: true);
 
             for (int i = 0; i < readyBoosters.Length; ++i) {
                 BoosterData data = readyBoosters[i];

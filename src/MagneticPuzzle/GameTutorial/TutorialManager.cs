@@ -227,7 +227,7 @@ namespace MagneticPuzzle.GameTutorial
             }
             else if (CurrentTutorialItem.tutorialItemStartCondition == TUTORIAL_ITEM_START_CONDITION.GAME_START)
             {
-                if( GameManager.instance.gamePhase == GAME_PHASE.BEFORE_START )
+                if( GameManager.instance.gamePhase == GAME_PHASE.WAITFORSTART )
 					StartTutorialItem(m_currentTutorialItemIndex);
             }
             else if (CurrentTutorialItem.tutorialItemStartCondition == TUTORIAL_ITEM_START_CONDITION.GAME_CLEAR)
@@ -262,7 +262,7 @@ namespace MagneticPuzzle.GameTutorial
                 }
                 else if (m_tutorialSequences[i].tutorialSequenceStartCondition == TUTORIAL_SEQUENCE_START_CONDITION.TARGET_STAGE)
                 {
-                    if (Application.loadedLevelName.Equals("MagneticPuzzle") == true && m_cachedEndPhase == GAME_PHASE.BEFORE_START)
+                    if (Application.loadedLevelName.Equals("MagneticPuzzle") == true && m_cachedEndPhase == GAME_PHASE.WAITFORSTART)
                     {
                         // With no stage data the whole scan stops, not just this entry.
                         if (GameManager.gameStageData == null)

@@ -375,6 +375,15 @@ namespace MagneticPuzzle
 
         public void AddFeverGauge(ADD_FEVER_GAUGE_TYPE type, int value)
         {
+            if (m_feverPhase == FEVER_PHASE.FEVER_PLAYING)
+                return;
+
+            m_feverGauge = Mathf.Clamp(m_feverGauge + value, 0, m_feverGaugeMax);
+            if (m_feverGauge >= m_feverGaugeMax)
+            {
+                m_feverPhase = FEVER_PHASE.FEVER_PLAYING;
+                OpenHugTimeStartPanel();
+            }
         }
 
         public void AddBlockRespawnReservation(BlockRespawnReservation respawn)

@@ -4175,6 +4175,7 @@ namespace MagneticPuzzle
 
             m_gameCondition = new GameCondition();
             m_gameCondition.Init(stageData);
+            m_gameCondition.AddToObserverManager();
 
             m_tileRoot = GameObject.FindGameObjectWithTag("TileRoot").transform;
             if (!m_gridRoot)

@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+using MagneticPuzzle;
+
+/// <summary>
+/// Switches the "MagneticPuzzle" scene between its two halves without loading a scene: the
+/// lobby (the stage map) and the game (the board). LoadGame shows the game and builds the board
+/// of the stage chosen (GameManager.stageName); LoadLobby shows the lobby again and refreshes it.
+/// </summary>
+public class GUILoadingGame : XCSingleton<GUILoadingGame>
+{
+    public enum ENUM_SCENE_NAME
+    {
+        LOBBY,
+        GAME,
+    }
+
+    public GameObject m_lobbyRoot;
+    public GameObject m_gameRoot;
+
+    ENUM_SCENE_NAME m_currentSceneName = ENUM_SCENE_NAME.LOBBY;
+    public ENUM_SCENE_NAME currentSceneName { get { return m_currentSceneName; } }
+
+    public void LoadGame()
+    {
+        m_currentSceneName = ENUM_SCENE_NAME.GAME;
+
+        m_lobbyRoot.SetActive(false);
+        m_gameRoot.SetActive(true);
+
+        XCSingleton<GameManager>.instance.InitGame();
+    }
+
+    public void LoadLobby(Action onLoaded = null)
+    {
+        m_currentSceneName = ENUM_SCENE_NAME.LOBBY;
+
+        m_gameRoot.SetActive(false);
+        m_lobbyRoot.SetActive(true);
+
+        XCSingleton<LobbyGUIManager>.instance.OnLoadingComplete();
+
+        if (onLoaded != null)
+            onLoaded();
+    }
+}

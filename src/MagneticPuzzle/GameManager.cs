@@ -4184,6 +4184,7 @@ namespace MagneticPuzzle
 
             m_gameCondition = new GameCondition();
             m_gameCondition.Init(stageData);
+            m_gameCondition.AddToObserverManager();
 
             m_tileRoot = GameObject.FindGameObjectWithTag("TileRoot").transform;
             if (!m_gridRoot)

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using c2s;
 
 /// <summary>
 /// Shows one helper booster: locked, charging, full, or ready to collect one free unit.
@@ -151,7 +152,7 @@ public class GUINPCBoosterPanel : MonoBehaviour {
 		{
 			switch(condition.Type)
 			{
-			case BoosterData.OpenCondition.Type_e.STAGE_CLEAR:
+			case BoosterData.OpenCondition.Type_e.BOC_STAGE_CLEAR:
 			{
 				GameStageData stageData = DataManager.instance.GameStage.GetStageData(condition.Param);
 				

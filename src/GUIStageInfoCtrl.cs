@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MagneticPuzzle;
-using c2s.StageStart;
+using static c2s.StageStart;
 
 /// <summary>
 /// Stage details panel. It shows the title, stars, clear goals, boss and ready boosters, and starts
@@ -120,7 +120,7 @@ public class GUIStageInfoCtrl : MonoBehaviour
             m_clearStars[i].SetActive((clearStar >= (i + 1)));
         }
 
-        m_normalStageStartBtnObject.SetActive(m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_HERO || m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_EVENT);
+        m_normalStageStartBtnObject.SetActive(m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_NORMAL || m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_EVENT);
         m_specialStageStartBtnObject.SetActive(m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_BONUS);
 
         if (m_currentStageData.Type == GameStageData.STAGE_TYPE.ST_BONUS)

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIWidgetContainer: the base of buttons, grids, toggles and bars.
+using UnityEngine;
+
+public abstract class UIWidgetContainer : MonoBehaviour
+{
+}

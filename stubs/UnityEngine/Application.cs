@@ -40,6 +40,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; }
 		public static string loadedLevelName { get { return Player.SceneName; } }
 		public static void LoadLevel(string name) { Player.LoadLevel(name); }
+		public static bool isLoadingLevel { get { return Player.IsLoading; } }
 		public static void Quit() { Console.WriteLine("Application.Quit"); Player.QuitRequested = true; }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
 

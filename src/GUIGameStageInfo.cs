@@ -1,6 +1,5 @@
 using UnityEngine;
 using MagneticPuzzle;
-using c2s.StageStart;
 
 /// <summary>
 /// The lobby's stage-info window: opens the normal stage-info panel for a stage and, when that
@@ -29,7 +28,7 @@ public class GUIGameStageInfo : MonoBehaviour, StageInfoInterface
         GameManager.stageName = stageData.StageDataName;
         GameManager.readyBoosters = boosterList;
 
-        StageStartInfo stageStartInfo = new StageStartInfo();
+        c2s.StageStart.StageStartInfo stageStartInfo = new c2s.StageStart.StageStartInfo();
         stageStartInfo.stage_id = stageData.ID;
         stageStartInfo.start_time = XCSingleton<TimeManager>.instance.CurUnixTime;
 

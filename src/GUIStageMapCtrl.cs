@@ -131,16 +131,9 @@ public class GUIStageMapCtrl : MonoBehaviour
 			PlayOpen = false;
 			StartCoroutine(OnPlayOpen());
 		}
-		else
+		else if (lastOpened != null)
 		{
-			if (lastOpened != null)
-				CenterOn(lastOpened.SelfTransform, false);
-
-			foreach (GUIStageMapListItem item in m_stageListItems)
-			{
-				if (item.gameStageData != null)
-					item.PlayAllFieldEventEffect();
-			}
+			CenterOn(lastOpened.SelfTransform, false);
 		}
 	}
 

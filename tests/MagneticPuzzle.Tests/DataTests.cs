@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace MagneticPuzzle.Tests
+{
+    public class DataTests : IDisposable
+    {
+        readonly string m_dataDir;
+
+        public DataTests()
+        {
+            m_dataDir = Path.Combine(Path.GetTempPath(), "mp-data-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_dataDir);
+            Player.Reset();
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void EveryTableLoadsAndAStageLeadsToTheNext()
+        {
+            DataManager data = DataManager.instance;
+
+            GameStageData stage = data.GameStage.GetStageData("stage5");
+            Assert.Equal("stage6", stage.NextStage.InternalName);
+            Assert.Equal(GameStageData.OpenCondition.TYPE.SOC_PORT_OPEN, stage.NextStage.OpenConditions[1].Type);
+            Assert.Equal(stage.NextStage.OpenConditions[1].Param, data.Port.GetPortData(1).InternalName);
+            Assert.Equal(2, stage.GetStar(650));
+            Assert.Equal(GameStageData.STAGE_TYPE.ST_BONUS, data.GameStage.GetStageData(data.GameTheme.GetThemeData("theme1").BonusStage).Type);
+            Assert.Equal(new[] { "stage6", "stage7", "stage8" }, data.GameTheme.GetThemeData(stage.NextStage.Theme).StageDatas);
+
+            Assert.Equal(5, data.Common.MaxHeart);
+            Assert.Equal(BoosterData.EFFECT_TYPE.BET_IN_GAME_BOMB_3, data.Booster.GetBoosterData(17).EffectType);
+            Assert.Equal("theme1", data.StarBox.GetStarBoxData("starbox_theme1").ThemeData.InternalName);
+            Assert.NotEmpty(data.TreasureReward.GetTreasureRandomReward("gold_box", data.TreasureBox.GetTreasureBoxData("gold_box").Cost));
+            Assert.True(data.CashShop.GetCashShopData(data.PackageData.GetPackageData(1).InternalName).IsPackage);
+            Assert.Equal(1000, data.GoldShop.GetGoldShopData("gold_1000").Amount);
+            Assert.Equal("skill_desc_active_create_block_row", data.Character.GetCharacterData(2).GetActiveSkill(1)._Desc);
+            Assert.Equal(2, data.CharacterLevel.GetLevelData(2).Card);
+            Assert.Equal(REWARD_TYPE.RT_BOOSTER, data.CouponData.GetCouponData("welcome").Rewards[1].Type);
+            Assert.Equal(7, data.DailyData.GetDailyList().Count);
+            Assert.NotEqual(string.Empty, data.String.Get(StringData.UI_COMMON_BUY));
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void PlayerDataSavesAndReloads()
+        {
+            UserData user = new UserData();
+            user.UseHeart(1);
+            user.AddGold(250);
+            user.EquippedCard = 2;
+            StageClearData stages = new StageClearData();
+            stages.AddStageClearInfo("stage1", 650, 2, 1);
+            stages.AddStagePlayInfo("stage1", 2);
+            stages.AddStarBoxInfo("starbox_theme1", true);
+            stages.AddPortInfo("port1", 1234L, true);
+            UserCharacterData cards = new UserCharacterData();
+            cards.AddCharacterInfo("mama2", 3, 2, 1);
+
+            Save("us.dat", user);
+            Save("scd.dat", stages);
+            Save("ccd.dat", cards);
+
+            user = Load("us.dat", new UserData());
+            stages = Load("scd.dat", new StageClearData());
+            cards = Load("ccd.dat", new UserCharacterData());
+
+            Assert.Equal(4, user.Heart);
+            Assert.Equal(250, user.Gold);
+            Assert.Equal(2, user.EquippedCard);
+            Assert.Equal(2, stages.GetStageClearInfo("stage1").Star);
+            Assert.Equal(2, stages.GetStagePlayInfo("stage1").PlayCount);
+            Assert.True(stages.GetStarBoxInfo("starbox_theme1").Received);
+            Assert.True(stages.GetPortInfo("port1").Passed);
+            Assert.Equal(2, stages.GetThemeStarNum("theme1"));
+            Assert.Equal(3, cards.GetCharacterInfo("mama2").Num);
+            Assert.Equal(2, cards.GetCharacterInfo("mama2").Level);
+        }
+
+        [Fact]
+        public void HeartsRefillByElapsedIntervalsAndNeverGoBelowZero()
+        {
+            // The cloud form of the save (JSON, numbers as double) with 2 hearts, refilled last 3700 s ago.
+            UserData user = new UserData();
+            System.Collections.Hashtable saved = JsonManager.ReadJsonString(user.WriteToJson());
+            saved["heart"] = 2.0;
+            saved["last_heart_update_time"] = (double)DateTime.Now.AddSeconds(-3700).Ticks;
+            user.ReadFrom(saved);
+
+            // 1800 s a heart: one for the first interval and one more for the whole interval after it.
+            Assert.True(user.UpdateTimer());
+            Assert.Equal(4, user.Heart);
+            Assert.False(user.UpdateTimer());
+
+            user.UseHeart(10);
+            Assert.Equal(0, user.Heart);
+            Assert.True(user.IsHeartEmpty);
+
+            // Long enough for more than the missing hearts: capped at the maximum.
+            saved["heart"] = 1.0;
+            saved["last_heart_update_time"] = (double)DateTime.Now.AddDays(-1).Ticks;
+            user.ReadFrom(saved);
+            user.UpdateTimer();
+            Assert.Equal(DataManager.instance.Common.MaxHeart, user.Heart);
+        }
+
+        void Save(string name, IFileData data)
+        {
+            Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "user"));
+            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "user", name))))
+            {
+                data.WriteTo(writer);
+            }
+        }
+
+        T Load<T>(string name, T data) where T : IFileData
+        {
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(Path.Combine(Application.persistentDataPath, "user", name))))
+            {
+                data.ReadFrom(reader);
+            }
+            return data;
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// 시작: 씬 표를 등록하고 플레이어를 돌린다. 첫 씬을 만든 뒤 표준 입력의 명령을 한 줄씩 실행한다
+/// (frames N, click PATH, send PATH METHOD [ARG], press X Y, move X Y, release, key escape, tree [PATH], quit).
+/// 첫 인자는 첫 씬의 이름 (기본 LogoScene, 예전 시작 씬은 StartScene).
+/// </summary>
+public static class Program
+{
+	public const string LogoScene = "LogoScene";
+	public const string StartScene = "StartScene";
+	public const string MainScene = "MagneticPuzzle";
+	public const string LobbyScene = "LobbyScene";
+
+	public static int Main(string[] args)
+	{
+		RegisterScenes();
+		Player.LoadScene(args.Length > 0 ? args[0] : LogoScene);
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			try
+			{
+				if (!Player.Command(line))
+					break;
+			}
+			catch (FormatException e)
+			{
+				Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// 씬 표: 씬 이름 -> 그 씬이 가진 루트 스크립트와 인스펙터 값
+	/// </summary>
+	public static void RegisterScenes()
+	{
+		Player.RegisterScene(LogoScene, BuildLogoScene);
+		Player.RegisterScene(StartScene, BuildStartScene);
+		Player.RegisterScene(MainScene, BuildMainScene);
+		// 로그아웃 뒤에 코드가 부르는 예전 이름: 같은 씬을 만든다
+		Player.RegisterScene(LobbyScene, BuildMainScene);
+	}
+
+	// UI Root: NGUI 의 루트와 카메라
+	static GameObject BuildUIRoot()
+	{
+		GameObject uiRoot = Player.Create("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		GameObject cameraObject = Player.Create("UI Root/Camera");
+		cameraObject.tag = "MainCamera";
+		cameraObject.AddComponent<Camera>().orthographicSize = 1f;
+		cameraObject.AddComponent<UICamera>();
+		return uiRoot;
+	}
+
+	// 시작 씬: 로고, 약관, 크로스 프로모션 뒤 MagneticPuzzle 을 부른다
+	static void BuildLogoScene()
+	{
+		BuildUIRoot();
+	}
+
+	// 예전 시작 씬
+	static void BuildStartScene()
+	{
+		BuildUIRoot();
+	}
+
+	// 로비와 게임이 함께 있는 씬
+	static void BuildMainScene()
+	{
+		BuildUIRoot();
+	}
+}

@@ -1,0 +1,29 @@
+// Stands in for GooglePlayManager of the Android plug-in: unlocked achievements are recorded in a file under
+// persistentDataPath; the achievements and leaderboard screens show nothing.
+using System;
+using System.IO;
+using UnityEngine;
+
+public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
+{
+    public static string AchievementsPath
+    {
+        get { return Path.Combine(Application.persistentDataPath, "GooglePlayAchievements.txt"); }
+    }
+
+    public void UnlockAchievementById(string achievementId)
+    {
+        if (File.Exists(AchievementsPath) && Array.IndexOf(File.ReadAllLines(AchievementsPath), achievementId) >= 0)
+            return;
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.AppendAllLines(AchievementsPath, new[] { achievementId });
+    }
+
+    public void ShowAchievementsUI()
+    {
+    }
+
+    public void ShowLeaderBoard(string leaderboardName)
+    {
+    }
+}

@@ -55,7 +55,50 @@ public static class Program
 		cameraObject.tag = "MainCamera";
 		cameraObject.AddComponent<Camera>().orthographicSize = 1f;
 		cameraObject.AddComponent<UICamera>();
+		uiRoot.AddComponent<GUIRootInitializer>();
+		BuildSharedPanels();
 		return uiRoot;
+	}
+
+	// 모든 씬의 UI Root 에 있는 공용 창: 시스템 메시지, 예/아니오, 서버 연결 (닫혀 있다가 스크립트가 연다)
+	static void BuildSharedPanels()
+	{
+		GameObject systemPanel = Player.Create("UI Root/SystemPanel");
+		GUISystemPanel system = systemPanel.AddComponent<GUISystemPanel>();
+		systemPanel.AddComponent<UIPanel>();
+		systemPanel.AddComponent<Animator>();
+		systemPanel.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/SystemPanel/OKButton", system, "OnClose");
+		systemPanel.SetActive(false);
+
+		GameObject yesOrNoPanel = Player.Create("UI Root/YesOrNoPanel");
+		GUIYesOrNoPanel yesOrNo = yesOrNoPanel.AddComponent<GUIYesOrNoPanel>();
+		yesOrNoPanel.AddComponent<UIPanel>();
+		AddButton("UI Root/YesOrNoPanel/NoButton", yesOrNo, "NoBtnClicked");
+		AddButton("UI Root/YesOrNoPanel/YesButton", yesOrNo, "YesBtnClicked");
+		yesOrNo.m_noBtnLabel = Player.Add<UILabel>("UI Root/YesOrNoPanel/NoButton/Label");
+		yesOrNo.m_yesBtnLabel = Player.Add<UILabel>("UI Root/YesOrNoPanel/YesButton/Label");
+		yesOrNoPanel.SetActive(false);
+
+		GameObject loadingPanel = Player.Create("UI Root/ServerLoadingPanel");
+		GUIServerLoadingPanel loading = loadingPanel.AddComponent<GUIServerLoadingPanel>();
+		loadingPanel.AddComponent<UIPanel>();
+		loadingPanel.AddComponent<Animator>();
+		loadingPanel.AddComponent<GUICloseWindowAnim>();
+		loading.m_connectingObject = Player.Create("UI Root/ServerLoadingPanel/Connecting");
+		loading.m_failObject = Player.Create("UI Root/ServerLoadingPanel/Fail");
+		loading.m_sessionExpiredObject = Player.Create("UI Root/ServerLoadingPanel/SessionExpired");
+		AddButton("UI Root/ServerLoadingPanel/Fail/OKButton", loading, "OKBtnClicked");
+		AddButton("UI Root/ServerLoadingPanel/SessionExpired/OKButton", loading, "OKBtnClicked");
+		loadingPanel.SetActive(false);
+	}
+
+	// NGUI 버튼: 누르면 target 의 method 를 부른다 (인스펙터의 On Click 목록)
+	static UIButton AddButton(string path, MonoBehaviour target, string method)
+	{
+		UIButton button = Player.Add<UIButton>(path);
+		button.onClick.Add(new EventDelegate(target, method));
+		return button;
 	}
 
 	// 시작 씬: 로고, 약관, 크로스 프로모션 뒤 MagneticPuzzle 을 부른다

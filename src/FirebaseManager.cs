@@ -94,6 +94,8 @@ public class FirebaseManager : XCSingletonSeamless<FirebaseManager>
 
 	protected override void Awake () {
 		base.Awake ();
+		m_firebaseUnityAuth = new AndroidJavaObject ( "com.magneticpuzzle.firebase.FirebaseUnityAuth" );
+		m_firebaseUnityDatabase = new AndroidJavaObject ( "com.magneticpuzzle.firebase.FirebaseUnityDatabase" );
         InitHandler();
 	}
 

@@ -462,7 +462,7 @@ public class StageClearData : IFileData
             AddPortInfo(name, openTime, passed);
         }
         // 저장 시간.
-        if (reader.PeekChar() != -1)
+        if (reader.BaseStream.Position < reader.BaseStream.Length)
         {
             m_lastModifiedTime = reader.ReadInt64();
         }

@@ -163,7 +163,7 @@ public class UserCharacterData : IFileData
         }
 
         // 저장 시간.
-        if (reader.PeekChar() != -1)
+        if (reader.BaseStream.Position < reader.BaseStream.Length)
         {
             m_lastModifiedTime = reader.ReadInt64();
         }

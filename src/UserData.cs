@@ -343,15 +343,15 @@ public class UserData : IFileData
 
         m_cardMileage = reader.ReadInt32();
         m_equippedCard = reader.ReadInt32();
-        if (reader.PeekChar() != -1)
+        if (reader.BaseStream.Position < reader.BaseStream.Length)
         {
             m_lastModifiedTime = reader.ReadInt64();
 
-            if (reader.PeekChar() != -1)
+            if (reader.BaseStream.Position < reader.BaseStream.Length)
             {
                 m_lastDailyRewardIndex = reader.ReadInt32();
 
-                if (reader.PeekChar() != -1)
+                if (reader.BaseStream.Position < reader.BaseStream.Length)
                 {
                     m_lastDailyRewardTime = reader.ReadInt64();
                 }

@@ -10,6 +10,7 @@ namespace UnityEngine
 		static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
 		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
 		readonly List<StateMachineBehaviour> m_behaviours = new List<StateMachineBehaviour>();
+		readonly Dictionary<string, string> m_transitions = new Dictionary<string, string>();
 		string m_state = "";
 		float m_stateStart, m_startNormalized;
 
@@ -45,7 +46,14 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { m_parameters[name] = value; }
 		public void SetFloat(string name, float value) { m_parameters[name] = value; }
 		public void SetInteger(string name, int value) { m_parameters[name] = value; }
-		public void SetTrigger(string name) { m_parameters[name] = true; }
+		public void SetTrigger(string name)
+		{
+			string to;
+			if (m_transitions.TryGetValue(name, out to)) { m_parameters[name] = false; Play(to); }
+			else m_parameters[name] = true;
+		}
+		/// <summary>Host side: what the controller asset holds: SetTrigger(trigger) plays toState (consuming the trigger).</summary>
+		public void AddTransition(string trigger, string toState) { m_transitions[trigger] = toState; }
 		public void ResetTrigger(string name) { m_parameters[name] = false; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

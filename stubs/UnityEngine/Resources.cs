@@ -84,7 +84,8 @@ namespace UnityEngine
 		internal static void Reset() { s_cache.Clear(); }
 	}
 
-	/// <summary>Reads a JSON object's members into the fields of the same name (ScriptableObject assets).</summary>
+	/// <summary>Reads a JSON object's members into the fields of the same name (ScriptableObject assets); a reference to
+	/// an asset is its Resources path.</summary>
 	internal static class JsonFields
 	{
 		static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
@@ -98,7 +99,15 @@ namespace UnityEngine
 					{
 						var f = t.GetField(member.Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
 						if (f == null) continue;
-						f.SetValue(target, JsonSerializer.Deserialize(member.Value.GetRawText(), f.FieldType, s_options));
+						try
+						{
+							// an asset reference is written as its Resources path
+							if (typeof(Object).IsAssignableFrom(f.FieldType) && member.Value.ValueKind == JsonValueKind.String)
+								f.SetValue(target, Resources.Load(member.Value.GetString(), f.FieldType));
+							else
+								f.SetValue(target, JsonSerializer.Deserialize(member.Value.GetRawText(), f.FieldType, s_options));
+						}
+						catch (Exception e) { Debug.LogError("Resources: field " + member.Name + " of " + target.GetType().Name + ": " + e.Message); }
 						break;
 					}
 				}

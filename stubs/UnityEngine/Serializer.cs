@@ -23,7 +23,7 @@ namespace UnityEngine
 			for (var t = type; t != null && !EngineBase(t); t = t.BaseType)
 				foreach (var f in t.GetFields(Declared))
 				{
-					if (f.IsInitOnly || f.IsLiteral) continue;
+					if (f.IsLiteral || (f.IsInitOnly && !stub)) continue;
 					bool serialized = stub || ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false));
 					if (!serialized || (inspectorOnly && f.IsDefined(typeof(HideInInspector), false))) continue;
 					list.Add(f);
@@ -53,6 +53,12 @@ namespace UnityEngine
 				return copy;
 			}
 			var type = value.GetType();
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+			{
+				var dict = (IDictionary)Activator.CreateInstance(type);
+				foreach (DictionaryEntry e in (IDictionary)value) dict[Copy(e.Key, map, depth + 1)] = Copy(e.Value, map, depth + 1);
+				return dict;
+			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var list = (IList)Activator.CreateInstance(type);

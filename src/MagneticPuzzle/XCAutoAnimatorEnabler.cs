@@ -16,7 +16,7 @@ namespace MagneticPuzzle
                 animator = GetComponent<Animator>();
 
             animator.enabled = true;
-            animator.Play(0, 0, 0f);
+            animator.Rebind();
         }
 
         void OnDisable()

@@ -1,6 +1,6 @@
 using UnityEngine;
 using MagneticPuzzle;
-using c2s.StageStart;
+using static c2s.StageStart;
 
 /// <summary>
 /// The lobby's stage-info window: opens the normal stage-info panel for a stage and, when that

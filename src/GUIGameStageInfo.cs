@@ -1,5 +1,6 @@
 using UnityEngine;
 using MagneticPuzzle;
+using static c2s.StageStart;
 
 /// <summary>
 /// The lobby's stage-info window: opens the normal stage-info panel for a stage and, when that
@@ -28,7 +29,7 @@ public class GUIGameStageInfo : MonoBehaviour, StageInfoInterface
         GameManager.stageName = stageData.StageDataName;
         GameManager.readyBoosters = boosterList;
 
-        c2s.StageStart.StageStartInfo stageStartInfo = new c2s.StageStart.StageStartInfo();
+        StageStartInfo stageStartInfo = new StageStartInfo();
         stageStartInfo.stage_id = stageData.ID;
         stageStartInfo.start_time = XCSingleton<TimeManager>.instance.CurUnixTime;
 

@@ -56,11 +56,6 @@ public class GUIStageMapListItem : MonoBehaviour {
 	public GameObject m_rightPathLineObject;
 	public GameObject m_downPathLineObject;
 
-	public enum STAGE_OPEN_EFFECT
-	{
-		SOE_MOVE_STAGE,
-		SOE_HAVE_SPECIAL_EFFECT,
-	}
 	public STAGE_OPEN_EFFECT StageOpenEffectType = STAGE_OPEN_EFFECT.SOE_MOVE_STAGE;
 
 	[HideInInspector]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -117,5 +118,209 @@ public static class Program
 	static void BuildMainScene()
 	{
 		BuildUIRoot();
+		BuildLobby();
+	}
+
+	// 로비: LobbyGUIManager 와 그 창들 (닫혀 있다가 스크립트가 연다), 윗줄, 테마마다 스테이지 지도 프리팹
+	static void BuildLobby()
+	{
+		LobbyGUIManager lobby = Player.Add<LobbyGUIManager>("UI Root/Lobby");
+		foreach (GameThemeData theme in DataManager.instance.GameTheme.GetAllDatas().Values)
+		{
+			StagePortalInfo portal = new StagePortalInfo();
+			portal.stagePortalPrefab = StageMapPrefab(theme);
+			portal.themeNames = new string[] { theme.InternalName };
+			lobby.m_stagePortalInfos.Add(portal);
+		}
+		lobby.m_loadingAnimator = Player.Add<Animator>("UI Root/Lobby/Loading");
+		lobby.m_loadingAnimator.AddTransition("LoadingComplete", "field_loading_end");
+
+		GUIUserInfoPanel userInfo = Player.Add<GUIUserInfoPanel>("UI Root/Lobby/TopBar");
+		AddButton("UI Root/Lobby/TopBar/HeartButton", userInfo, "OpenHeartPanel");
+		AddButton("UI Root/Lobby/TopBar/GoldButton", userInfo, "OpenGoldBuyPanel");
+		AddButton("UI Root/Lobby/TopBar/CashButton", userInfo, "OpenCashBuyPanel");
+
+		GUIHeartPanel heart = LobbyPanel<GUIHeartPanel>("HeartPanel");
+		AddButton("UI Root/Lobby/HeartPanel/RequestButton", heart, "RequestHeartBtnClicked");
+		AddButton("UI Root/Lobby/HeartPanel/CloseButton", heart, "ClosePanel");
+
+		GUIGoldShopPanel goldShop = LobbyPanel<GUIGoldShopPanel>("GoldShopPanel");
+		AddButton("UI Root/Lobby/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
+
+		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("DailyRewardPanel");
+		daily.m_guiDailyRewardListItem = new GUIDailyRewardListItem[7];
+		for (int i = 0; i < 7; ++i)
+			daily.m_guiDailyRewardListItem[i] = Player.Add<GUIDailyRewardListItem>("UI Root/Lobby/DailyRewardPanel/Day" + (i + 1));
+		AddButton("UI Root/Lobby/DailyRewardPanel/CloseButton", daily, "ClosePanel");
+
+		GUIStarBoxPanel starBox = LobbyPanel<GUIStarBoxPanel>("StarBoxPanel");
+		starBox.m_gaugeTextures = new Texture2D[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		starBox.m_rewardBtn = AddButton("UI Root/Lobby/StarBoxPanel/ReceiveButton", starBox, "ReceiveBtnClicked");
+		AddButton("UI Root/Lobby/StarBoxPanel/CloseButton", starBox, "ClosePanel");
+
+		GUIPortPanel port = LobbyPanel<GUIPortPanel>("PortPanel");
+		AddButton("UI Root/Lobby/PortPanel/GoldButton", port, "GoldBtnClicked");
+		AddButton("UI Root/Lobby/PortPanel/CashButton", port, "CashBtnClicked");
+		AddButton("UI Root/Lobby/PortPanel/CloseButton", port, "ClosePanel");
+
+		GUINPCBoosterPanel npcBooster = LobbyPanel<GUINPCBoosterPanel>("NPCBoosterPanel");
+		npcBooster.m_receiveBtn = AddButton("UI Root/Lobby/NPCBoosterPanel/ReceiveButton", npcBooster, "ReceiveBtnClicked");
+		AddButton("UI Root/Lobby/NPCBoosterPanel/CloseButton", npcBooster, "ClosePanel");
+
+		GUITreasureOpenPanel treasureOpen = LobbyPanel<GUITreasureOpenPanel>("TreasureOpenPanel");
+		AddButton("UI Root/Lobby/TreasureOpenPanel/SkipButton", treasureOpen, "SkipBtnClicked");
+		GUITreasureBoxPanel treasureBox = LobbyPanel<GUITreasureBoxPanel>("TreasureBoxPanel");
+		treasureBox.m_freeOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/FreeOpenButton", treasureBox, "FreeOpenBtnClicked");
+		treasureBox.m_adOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/AdOpenButton", treasureBox, "AdOpenBtnClicked");
+		AddButton("UI Root/Lobby/TreasureBoxPanel/CloseButton", treasureBox, "ClosePanel");
+		int boxIndex = 0;
+		foreach (TreasureBoxData box in DataManager.instance.TreasureBox.GetTreasureBoxList())
+		{
+			// 파는 상자마다 하나: m_index 는 상자 목록에서의 순서
+			if (box.PriceType == TreasureBoxData.PriceType_e.TPT_GOLD || box.PriceType == TreasureBoxData.PriceType_e.TPT_CASH)
+			{
+				GUITreasureBoxItem item = Player.Add<GUITreasureBoxItem>("UI Root/Lobby/TreasureBoxPanel/" + box.InternalName);
+				item.m_index = boxIndex;
+				AddButton("UI Root/Lobby/TreasureBoxPanel/" + box.InternalName, item, "OnBtnDown");
+			}
+			++boxIndex;
+		}
+		GUITreasureBoxCtrl treasureButton = Player.Add<GUITreasureBoxCtrl>("UI Root/Lobby/TreasureBoxButton");
+		treasureButton.m_backgroundTween = Player.Add<TweenScale>("UI Root/Lobby/TreasureBoxButton/Background");
+		treasureButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(treasureButton, "BtnClicked"));
+
+		GUIMileageConvertPanel mileage = LobbyPanel<GUIMileageConvertPanel>("MileageConvertPanel");
+		mileage.m_convertBtn = AddButton("UI Root/Lobby/MileageConvertPanel/ConvertButton", mileage, "ConvertMileageBtnClicked");
+		AddButton("UI Root/Lobby/MileageConvertPanel/PlusButton", mileage, "PlusBtnClicked");
+		AddButton("UI Root/Lobby/MileageConvertPanel/MinusButton", mileage, "MinusBtnClicked");
+		AddButton("UI Root/Lobby/MileageConvertPanel/CloseButton", mileage, "ClosePanel");
+		GUICharacterLevelUpPanel levelUp = LobbyPanel<GUICharacterLevelUpPanel>("CharacterLevelUpPanel");
+		levelUp.m_levelupBtn = AddButton("UI Root/Lobby/CharacterLevelUpPanel/LevelUpButton", levelUp, "LevelUpBtnClicked");
+		AddButton("UI Root/Lobby/CharacterLevelUpPanel/EffectButton", levelUp, "EffectBtnClicked");
+		AddButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
+		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("CharacterPanel");
+		character.m_equipBtn = AddButton("UI Root/Lobby/CharacterPanel/EquipButton", character, "EquipBtnClicked");
+		character.m_unequipBtn = AddButton("UI Root/Lobby/CharacterPanel/UnequipButton", character, "UnequipBtnClicked");
+		character.m_levelupBtn = AddButton("UI Root/Lobby/CharacterPanel/LevelUpButton", character, "LevelupBtnClicked");
+		character.m_mileageConvertBtn = AddButton("UI Root/Lobby/CharacterPanel/ConvertMileageButton", character, "ConvertMileageBtnClicked");
+		AddButton("UI Root/Lobby/CharacterPanel/MileageButton", character, "MileageBtnClicked");
+		AddButton("UI Root/Lobby/CharacterPanel/CloseButton", character, "ClosePanel");
+		GUICharacterBtnCtrl characterButton = Player.Add<GUICharacterBtnCtrl>("UI Root/Lobby/CharacterButton");
+		characterButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(characterButton, "BtnClicked"));
+
+		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
+		AddButton("UI Root/Lobby/CashShopPanel/CloseButton", cashShop, "ClosePanel");
+		LobbyPanel<GUISendHeart>("SendHeartPanel");
+		LobbyPanel<GUISocialConnectPanel>("SocialConnectPanel");
+		LobbyPanel<GUIPackageNewsCtrl>("PackageNewsPanel");
+		LobbyPanel<GUICrossPromotion>("CrossPromotionPanel");
+		LobbyPanel<GUIPanelFriendRanking>("FriendRankingPanel");
+		LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
+
+		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("CouponPanel");
+		AddButton("UI Root/Lobby/CouponPanel/ApplyButton", coupon, "OnApply");
+		AddButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
+		GUISupportPanel support = LobbyPanel<GUISupportPanel>("SupportPanel");
+		GUIMenuPanel menu = Player.Add<GUIMenuPanel>("UI Root/Lobby/MenuPanel");
+		AddButton("UI Root/Lobby/MenuButton", menu, "SettingBtnClicked");
+		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
+		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
+		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/BGMButton");
+		AddButton("UI Root/Lobby/MenuPanel/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/VFXButton");
+		AddButton("UI Root/Lobby/MenuPanel/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/VFXButton"), "OnButtonDown");
+
+		// 뒤로 가기 키: 종료를 묻는 창
+		BackButtonManager back = Player.Add<BackButtonManager>("BackButtonManager");
+		back.m_gameQuitPanel = Player.Create("UI Root/GameQuitPanel");
+		back.m_gameQuitPanel.AddComponent<GUICloseWindowAnim>();
+		Player.Add<UILabel>("UI Root/GameQuitPanel/Label").text = "Quit the game?";
+		AddButton("UI Root/GameQuitPanel/YesButton", back, "OnYes");
+		AddButton("UI Root/GameQuitPanel/NoButton", back, "OnNo");
+		back.m_gameQuitPanel.SetActive(false);
+	}
+
+	// 로비의 창 하나: 닫힌 채로 시작하고 GUICloseWindowAnim 으로 열고 닫는다
+	static T LobbyPanel<T>(string name) where T : MonoBehaviour
+	{
+		T panel = Player.Add<T>("UI Root/Lobby/" + name);
+		panel.gameObject.AddComponent<UIPanel>();
+		panel.gameObject.AddComponent<Animator>();
+		panel.gameObject.AddComponent<GUICloseWindowAnim>();
+		panel.gameObject.SetActive(false);
+		return panel;
+	}
+
+	// 테마 하나의 스테이지 지도 프리팹 (StagePortalInfo.stagePortalPrefab): 테마의 스테이지 버튼 (ThemeData),
+	// 별 상자 (StarBoxData), 앞뒤 테마로 가는 포트 (PortData), NPC 부스터 (BoosterData)
+	static GameObject StageMapPrefab(GameThemeData theme)
+	{
+		GameObject map = Player.Prefab("StageMap_" + theme.InternalName);
+		map.AddComponent<UIPanel>();
+		map.AddComponent<UIScrollView>();
+		map.AddComponent<GUIStageMapCtrl>();
+
+		GameObject themeObject = PrefabChild(map, theme.InternalName);
+		themeObject.AddComponent<GUIStageMapThemeCtrl>().m_themeInternalName = theme.InternalName;
+
+		List<string> stages = new List<string>(theme.StageDatas);
+		if (!string.IsNullOrEmpty(theme.BonusStage))
+			stages.Add(theme.BonusStage);
+		foreach (string stage in stages)
+		{
+			GameObject item = PrefabChild(themeObject, stage);
+			GUIStageMapListItem listItem = item.AddComponent<GUIStageMapListItem>();
+			listItem.m_stageDataName = stage;
+			item.AddComponent<UIButton>().onClick.Add(new EventDelegate(listItem, "OnStartGame"));
+		}
+
+		StarBoxData starBox = DataManager.instance.StarBox.GetStarBoxDataInTheme(theme.InternalName);
+		if (starBox != null)
+		{
+			GameObject box = PrefabChild(themeObject, starBox.InternalName);
+			box.AddComponent<Animator>();
+			GUIStageMapStarboxCtrl starBoxCtrl = box.AddComponent<GUIStageMapStarboxCtrl>();
+			starBoxCtrl.m_starboxName = starBox.InternalName;
+			starBoxCtrl.m_gaugeSprites = new Sprite[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+			box.AddComponent<UIButton>().onClick.Add(new EventDelegate(starBoxCtrl, "BtnClicked"));
+		}
+
+		foreach (PortData port in DataManager.instance.Port.GetPortList())
+		{
+			// 시작 스테이지가 이 테마에 있으면 다음 테마로 가는 포트, 그 포트가 여는 스테이지가 이 테마에 있으면 앞 테마로
+			GameStageData startStage = DataManager.instance.GameStage.GetStageData(port.StartConditionStage);
+			bool isNext = startStage != null && startStage.Theme == theme.InternalName;
+			bool isPrev = startStage != null && startStage.NextStage != null && startStage.NextStage.Theme == theme.InternalName;
+			if (!isNext && !isPrev)
+				continue;
+
+			GameObject portObject = PrefabChild(map, port.InternalName);
+			GUIStageMapPortCtrl portCtrl = portObject.AddComponent<GUIStageMapPortCtrl>();
+			portCtrl.m_portName = port.InternalName;
+			portCtrl.m_isNext = isNext;
+			portCtrl.m_animator = PrefabChild(portObject, "Animator").AddComponent<Animator>();
+			portCtrl.m_animator.AddTransition("on_port_open", "Port_Open");
+			portObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(portCtrl, "BtnClicked"));
+		}
+
+		foreach (BoosterData booster in DataManager.instance.Booster.GetBoosterList())
+		{
+			if (booster.Type != BoosterData.TYPE.BT_NPC)
+				continue;
+
+			GameObject npc = PrefabChild(themeObject, booster.InternalName);
+			GUIStageMapNpcBoosterCtrl npcCtrl = npc.AddComponent<GUIStageMapNpcBoosterCtrl>();
+			npcCtrl.m_boosterName = booster.InternalName;
+			npc.AddComponent<UIButton>().onClick.Add(new EventDelegate(npcCtrl, "BtnClicked"));
+		}
+		return map;
+	}
+
+	static GameObject PrefabChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
 	}
 }

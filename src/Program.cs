@@ -62,6 +62,26 @@ public static class Program
 	static void BuildLogoScene()
 	{
 		BuildUIRoot();
+		GUILogoScene logo = Player.Add<GUILogoScene>("UI Root/LogoScene");
+		logo.m_versionLabel = Player.Add<UILabel>("UI Root/LogoScene/Version");
+		BuildTermsOfService();
+	}
+
+	// 약관 창: 한국어로 처음 시작할 때 Open 이 켠다. 두 동의 토글이 모두 켜지면 닫히고 기억된다
+	static GUITermsOfService BuildTermsOfService()
+	{
+		GUITermsOfService terms = Player.Add<GUITermsOfService>("UI Root/TermsOfService");
+		terms.m_agreement1 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement1").gameObject;
+		terms.m_agreement2 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement2").gameObject;
+		terms.m_pushAlarmToggle = Player.Add<UIToggle>("UI Root/TermsOfService/PushAlarm");
+		terms.m_gameQuitPanel = Player.Add<GUICloseWindowAnim>("UI Root/TermsOfService/GameQuitPanel").gameObject;
+		terms.m_gameQuitPanel.SetActive(false);
+		terms.m_pushAlarmAgreement = Player.Create("UI Root/TermsOfService/PushAlarmAgreement");
+		terms.m_pushAlarmAgreement.SetActive(false);
+		terms.m_pushAlarmDisagreement = Player.Create("UI Root/TermsOfService/PushAlarmDisagreement");
+		terms.m_pushAlarmDisagreement.SetActive(false);
+		terms.gameObject.SetActive(false);
+		return terms;
 	}
 
 	// 예전 시작 씬

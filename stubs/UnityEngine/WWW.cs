@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.WWW and WWWForm: a request to a host stood in for in-process (WWW.LocalHost, set by
 // stubs/GameServer) is answered there; any other goes through HttpClient and, with no network, completes with an error.
+// Frames don't run in real time, so a request is complete by the first time the game asks (isDone waits for it).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -43,7 +44,8 @@ namespace UnityEngine
 			get
 			{
 				if (m_bytes != null || m_error != null) return true;
-				if (!m_task.IsCompleted) return false;
+				// Frames don't run in real time: a request completes by the first time the game asks after it.
+				Wait();
 				if (m_task.IsFaulted || m_task.IsCanceled)
 				{
 					var e = m_task.Exception == null ? null : m_task.Exception.GetBaseException();
@@ -53,8 +55,7 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		/// <summary>Waits (outside the frame loop) until the request completes.</summary>
-		internal void Wait() { try { m_task?.Wait(); } catch (AggregateException) { } }
+		void Wait() { try { m_task?.Wait(); } catch (AggregateException) { } }
 
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_error : null; } }

@@ -127,10 +127,14 @@ public static class Program
 		return terms;
 	}
 
-	// 예전 시작 씬
+	// 예전 시작 씬: 애니메이터의 로고 뒤 약관 (애니메이션 이벤트 OpenTermsOfService), 시작 버튼 StartGame 이 LobbyScene 을 부른다
 	static void BuildStartScene()
 	{
 		BuildUIRoot();
+		GUIStartScene start = Player.Add<GUIStartScene>("UI Root/StartScene");
+		start.gameObject.AddComponent<Animator>();
+		start.m_versionLabel = Player.Add<UILabel>("UI Root/StartScene/Version");
+		start.m_termsOfService = BuildTermsOfService().gameObject;
 	}
 
 	// 로비와 게임이 함께 있는 씬

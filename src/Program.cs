@@ -26,8 +26,9 @@ public static class Program
 				if (!Player.Command(line))
 					break;
 			}
-			catch (FormatException e)
+			catch (Exception e)
 			{
+				// 명령의 인자가 틀렸을 때: 알리고 다음 줄로
 				Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
 			}
 		}

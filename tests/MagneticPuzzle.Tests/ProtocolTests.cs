@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using ProtoBuf;
+using UnityEngine;
+using Xunit;
+
+// The protocol as the game joins it: NetworkManager's and FirebaseManager's handler tables, Google sign-in with the
+// player's progress kept on the Firebase database (stubs/Firebase), and a session that another phone takes over.
+public class ProtocolTests : IDisposable
+{
+	readonly string m_data = Path.Combine(Path.GetTempPath(), "mp-protocol-" + Guid.NewGuid().ToString("N"));
+
+	public ProtocolTests()
+	{
+		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_data);
+		Player.Reset();
+	}
+
+	public void Dispose()
+	{
+		Player.Reset();
+		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
+	}
+
+	static Dictionary<uint, T> HandlerTable<T>(object manager)
+	{
+		return (Dictionary<uint, T>)manager.GetType().GetField("ID_HANDLER_TABLE", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+	}
+
+	[Fact]
+	public void EachRegisteredMessageHasItsOwnIdAndAReplyFindsItsRequestsHandler()
+	{
+		NetworkManager network = XCSingleton<NetworkManager>.instance;
+		ProtocolManager protocol = network.ProtocolManager;
+		var replies = HandlerTable<NetworkManager.PacketHandler>(network);
+		var requests = HandlerTable<FirebaseManager.PacketHandler>(XCSingleton<FirebaseManager>.instance);
+
+		// every handler sits under the id of the message it is named after: Received<Name>
+		Assert.Equal(10, replies.Count);
+		foreach (var entry in replies)
+			Assert.Equal(entry.Key, protocol.GetMessageID(typeof(s2c.Login).Assembly.GetType("s2c." + entry.Value.Method.Name.Substring(8), true)));
+		Assert.Equal(21, requests.Count);
+		foreach (var entry in requests)
+			Assert.Equal(entry.Key, protocol.GetMessageID(typeof(c2s.Login).Assembly.GetType("c2s." + entry.Value.Method.Name.Substring(8), true)));
+		// so the reply to each request NetworkManager handles reaches that handler
+		Assert.Equal(protocol.GetMessageID(typeof(c2s.BoosterBuy)), protocol.GetMessageID(typeof(s2c.BoosterBuy)));
+		Assert.NotEqual(protocol.GetMessageID(typeof(s2c.StageClearInfo)), protocol.GetMessageID(typeof(c2s.StageClear.StageClearInfo)));
+		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void WhileNotSignedInAChangeIsKeptOnThePhoneAndItsPacketFailsQuietly()
+	{
+		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
+		int before = XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count;
+		bool? sent = null;
+		BuyBooster(booster, (success, reply) => sent = success);
+		Player.Frames(2);
+
+		Assert.False(sent);
+		Assert.Equal(before + booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		Assert.False(File.Exists(Path.Combine(m_data, "firebase_database.json")));
+		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+	}
+
+	// what GUIBuyBoosterCtrl does for a booster bought with gold
+	static void BuyBooster(BoosterData booster, Action<bool, IExtensible> postAction)
+	{
+		XCSingleton<NetworkManager>.instance.CheckAndRefreshSession(delegate(bool success)
+		{
+			c2s.BoosterBuy.BoosterBuyInfo info = new c2s.BoosterBuy.BoosterBuyInfo();
+			info.booster_id = booster.ID;
+			info.amount = booster.BuyAmount;
+			info.buy_time = XCSingleton<TimeManager>.instance.CurUnixTime;
+			info.price_type = (int)booster.PriceType;
+			info.price_param = booster.PriceParam;
+			c2s.BoosterBuy packet = new c2s.BoosterBuy();
+			packet.session_key = XCSingleton<SessionManager>.instance.SessionKey;
+			packet.infos.Add(info);
+			XCSingleton<UserDataManager>.instance.OnBoosterBuy(info);
+			if (success)
+				XCSingleton<NetworkManager>.instance.SendPacket(packet, postAction, false);
+		});
+	}
+
+	// the menu's Google sign-in: NetworkManager.ConnectSocialGoogle, answered by connectFinishedEvent
+	static int SignInWithGoogle()
+	{
+		int state = 0;
+		XCSingleton<NetworkManager>.instance.connectFinishedEvent += (success, s, error) => state = success ? s : -1;
+		XCSingleton<NetworkManager>.instance.ConnectSocialGoogle();
+		Player.Frames(10);
+		return state;
+	}
+
+	[Fact]
+	public void GoogleSignInKeepsProgressOnTheDatabaseAndLoadingBringsItBack()
+	{
+		Assert.Equal(1, SignInWithGoogle());
+		Assert.True(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
+		string sessionKey = XCSingleton<SessionManager>.instance.SessionKey;
+		Assert.NotEmpty(sessionKey);
+
+		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
+		bool? sent = null;
+		BuyBooster(booster, (success, reply) => sent = success && ((s2c.BoosterBuy)reply).err == 0);
+		Player.Frames(10);
+		Assert.True(sent);
+		string database = File.ReadAllText(Path.Combine(m_data, "firebase_database.json"));
+		Assert.Contains(sessionKey, database);
+		Assert.Contains(booster.InternalName, database);
+
+		// a new phone: no save files, no prefs; the player signs in to an account that has data, so
+		// the menu loads everything from the server (GUIMenuPanel.ConnectSocialFinished, state 2)
+		Player.Reset();
+		Directory.Delete(Path.Combine(m_data, "user"), true);
+		File.Delete(Path.Combine(m_data, "PlayerPrefs.txt"));
+		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		Assert.Equal(2, SignInWithGoogle());
+		bool? loaded = null;
+		XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += success => loaded = success;
+		XCSingleton<NetworkManager>.instance.LoadAllFromServer();
+		Player.Frames(10);
+		Assert.True(loaded);
+		Assert.Equal(booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+
+		// logging out wipes the phone's data
+		XCSingleton<SocialManager>.instance.LogoutGoogle();
+		Player.Frames(2);
+		Assert.False(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
+		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void ASessionKeyWrittenByAnotherPhoneEndsThisSession()
+	{
+		Assert.Equal(1, SignInWithGoogle());
+		string uid = XCSingleton<FirebaseManager>.instance.FirebaseUserUID;
+
+		// another phone signs in as the same player: the plug-in writes its own session key
+		new AndroidJavaObject("com.magneticpuzzle.firebase.FirebaseUnityDatabase").Call("UpdateChildrenToMainDatabase", "{\"session_key\" : \"another-phone\"}", "session_" + uid);
+
+		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
+		bool? sent = null;
+		BuyBooster(booster, (success, reply) => sent = success);
+		Player.Frames(10);
+
+		Assert.True(XCSingleton<NetworkManager>.instance.ErrSessionExpired);
+		Assert.Null(sent);
+		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+	}
+}

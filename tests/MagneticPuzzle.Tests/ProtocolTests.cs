@@ -24,6 +24,14 @@ public class ProtocolTests : IDisposable
 		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
 	}
 
+	// the game's lobby scene, as the start loads it
+	static void StartGame()
+	{
+		Program.RegisterScenes();
+		Player.LoadScene(Program.MainScene);
+		Player.Frames(2);
+	}
+
 	static Dictionary<uint, T> HandlerTable<T>(object manager)
 	{
 		return (Dictionary<uint, T>)manager.GetType().GetField("ID_HANDLER_TABLE", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
@@ -47,12 +55,13 @@ public class ProtocolTests : IDisposable
 		// so the reply to each request NetworkManager handles reaches that handler
 		Assert.Equal(protocol.GetMessageID(typeof(c2s.BoosterBuy)), protocol.GetMessageID(typeof(s2c.BoosterBuy)));
 		Assert.NotEqual(protocol.GetMessageID(typeof(s2c.StageClearInfo)), protocol.GetMessageID(typeof(c2s.StageClear.StageClearInfo)));
-		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+		Assert.Empty(Player.Errors);
 	}
 
 	[Fact]
 	public void WhileNotSignedInAChangeIsKeptOnThePhoneAndItsPacketFailsQuietly()
 	{
+		StartGame();
 		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
 		int before = XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count;
 		bool? sent = null;
@@ -62,7 +71,7 @@ public class ProtocolTests : IDisposable
 		Assert.False(sent);
 		Assert.Equal(before + booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 		Assert.False(File.Exists(Path.Combine(m_data, "firebase_database.json")));
-		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+		Assert.Empty(Player.Errors);
 	}
 
 	// what GUIBuyBoosterCtrl does for a booster bought with gold
@@ -98,6 +107,7 @@ public class ProtocolTests : IDisposable
 	[Fact]
 	public void GoogleSignInKeepsProgressOnTheDatabaseAndLoadingBringsItBack()
 	{
+		StartGame();
 		Assert.Equal(1, SignInWithGoogle());
 		Assert.True(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
 		string sessionKey = XCSingleton<SessionManager>.instance.SessionKey;
@@ -115,6 +125,7 @@ public class ProtocolTests : IDisposable
 		// a new phone: no save files, no prefs; the player signs in to an account that has data, so
 		// the menu loads everything from the server (GUIMenuPanel.ConnectSocialFinished, state 2)
 		Player.Reset();
+		StartGame();
 		Directory.Delete(Path.Combine(m_data, "user"), true);
 		File.Delete(Path.Combine(m_data, "PlayerPrefs.txt"));
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
@@ -131,12 +142,13 @@ public class ProtocolTests : IDisposable
 		Player.Frames(2);
 		Assert.False(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
-		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+		Assert.Empty(Player.Errors);
 	}
 
 	[Fact]
 	public void ASessionKeyWrittenByAnotherPhoneEndsThisSession()
 	{
+		StartGame();
 		Assert.Equal(1, SignInWithGoogle());
 		string uid = XCSingleton<FirebaseManager>.instance.FirebaseUserUID;
 
@@ -148,8 +160,12 @@ public class ProtocolTests : IDisposable
 		BuyBooster(booster, (success, reply) => sent = success);
 		Player.Frames(10);
 
-		Assert.True(XCSingleton<NetworkManager>.instance.ErrSessionExpired);
+		// the purchase isn't sent; the game says the session ended and quits when the player taps OK
 		Assert.Null(sent);
-		File.AppendAllText("/tmp/proto-errors.txt", string.Join("\n", Player.Errors)); Assert.Empty(Player.Errors);
+		Assert.True(Player.Find("UI Root/ServerLoadingPanel/SessionExpired").activeInHierarchy);
+		Player.Click("UI Root/ServerLoadingPanel/SessionExpired/OKButton");
+		Assert.Empty(XCSingleton<SessionManager>.instance.SessionKey);
+		Assert.True(Player.QuitRequested);
+		Assert.Empty(Player.Errors);
 	}
 }

@@ -3,8 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
@@ -18,6 +20,18 @@ public class EventDelegate
     public static MonoBehaviour sExecuteDelegate;
     // The game's addition: while not null, only the object of this name takes taps ("" blocks all).
     static string sInputBlockName;
+
+    // A fresh engine (Player.Reset) starts with no block, no listener and no panel init listeners.
+    [ModuleInitializer]
+    internal static void HookReset()
+    {
+        Player.ResetStatics += () =>
+        {
+            sExecuteDelegate = null;
+            sInputBlockName = null;
+            UIPanel.ClearInitEvent();
+        };
+    }
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }

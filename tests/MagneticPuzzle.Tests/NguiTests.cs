@@ -15,8 +15,6 @@ public class NguiTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_data);
 		Player.Reset();
-		UIPanel.ClearInitEvent();
-		EventDelegate.DeactiveInputBlock();
 	}
 
 	public void Dispose()

@@ -27,8 +27,9 @@ public static class Program
 				if (!Player.Command(line))
 					break;
 			}
-			catch (FormatException e)
+			catch (Exception e)
 			{
+				// 명령의 인자가 틀렸을 때: 알리고 다음 줄로
 				Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
 			}
 		}
@@ -106,12 +107,36 @@ public static class Program
 	static void BuildLogoScene()
 	{
 		BuildUIRoot();
+		GUILogoScene logo = Player.Add<GUILogoScene>("UI Root/LogoScene");
+		logo.m_versionLabel = Player.Add<UILabel>("UI Root/LogoScene/Version");
+		BuildTermsOfService();
 	}
 
-	// 예전 시작 씬
+	// 약관 창: 한국어로 처음 시작할 때 Open 이 켠다. 두 동의 토글이 모두 켜지면 닫히고 기억된다
+	static GUITermsOfService BuildTermsOfService()
+	{
+		GUITermsOfService terms = Player.Add<GUITermsOfService>("UI Root/TermsOfService");
+		terms.m_agreement1 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement1").gameObject;
+		terms.m_agreement2 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement2").gameObject;
+		terms.m_pushAlarmToggle = Player.Add<UIToggle>("UI Root/TermsOfService/PushAlarm");
+		terms.m_gameQuitPanel = Player.Add<GUICloseWindowAnim>("UI Root/TermsOfService/GameQuitPanel").gameObject;
+		terms.m_gameQuitPanel.SetActive(false);
+		terms.m_pushAlarmAgreement = Player.Create("UI Root/TermsOfService/PushAlarmAgreement");
+		terms.m_pushAlarmAgreement.SetActive(false);
+		terms.m_pushAlarmDisagreement = Player.Create("UI Root/TermsOfService/PushAlarmDisagreement");
+		terms.m_pushAlarmDisagreement.SetActive(false);
+		terms.gameObject.SetActive(false);
+		return terms;
+	}
+
+	// 예전 시작 씬: 애니메이터의 로고 뒤 약관 (애니메이션 이벤트 OpenTermsOfService), 시작 버튼 StartGame 이 LobbyScene 을 부른다
 	static void BuildStartScene()
 	{
 		BuildUIRoot();
+		GUIStartScene start = Player.Add<GUIStartScene>("UI Root/StartScene");
+		start.gameObject.AddComponent<Animator>();
+		start.m_versionLabel = Player.Add<UILabel>("UI Root/StartScene/Version");
+		start.m_termsOfService = BuildTermsOfService().gameObject;
 	}
 
 	// 로비와 게임이 함께 있는 씬

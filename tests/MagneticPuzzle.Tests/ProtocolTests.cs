@@ -124,10 +124,10 @@ public class ProtocolTests : IDisposable
 
 		// a new phone: no save files, no prefs; the player signs in to an account that has data, so
 		// the menu loads everything from the server (GUIMenuPanel.ConnectSocialFinished, state 2)
-		Player.Reset();
-		StartGame();
 		Directory.Delete(Path.Combine(m_data, "user"), true);
 		File.Delete(Path.Combine(m_data, "PlayerPrefs.txt"));
+		Player.Reset();
+		StartGame();
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 		Assert.Equal(2, SignInWithGoogle());
 		bool? loaded = null;

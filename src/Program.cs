@@ -74,5 +74,97 @@ public static class Program
 	static void BuildMainScene()
 	{
 		BuildUIRoot();
+		BuildGame();
+	}
+
+	// 게임 쪽: 보드의 매니저들 ("Game", 보드는 "Game/TileRoot"), 게임 GUI ("UI Root/Game", 로비에서는 꺼 둔다).
+	// GUILoadingGame 이 "UI Root/Lobby" 와 "UI Root/Game" 을 바꾼다
+	static void BuildGame()
+	{
+		MagneticPuzzle.GameManager gameManager = Player.Add<MagneticPuzzle.GameManager>("Game");
+		Player.Create("Game/TileRoot").tag = "TileRoot";
+		MagneticPuzzle.ResourceManager resourceManager = Player.Add<MagneticPuzzle.ResourceManager>("Game");
+		string[] defaultBlocks = { "Red", "Yellow", "Green", "Blue", "Purple", "Orange", "White" };
+		resourceManager.m_defaultBlockData = new MagneticPuzzle.BlockData[defaultBlocks.Length];
+		for (int i = 0; i < defaultBlocks.Length; ++i)
+			resourceManager.m_defaultBlockData[i] = Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + defaultBlocks[i]);
+		Player.Add<MagneticPuzzle.ObserverManager>("Game");
+		Player.Add<SpriteManager>("Game");
+		Player.Add<MagneticPuzzle.ClientDataManager>("Game");
+		Player.Add<XCObjectPool>("Game");
+
+		GUILoadingGame loadingGame = Player.Add<GUILoadingGame>("Game");
+		if (Player.Find("UI Root/Lobby") == null)
+			Player.Create("UI Root/Lobby");
+		loadingGame.m_lobbyRoot = Player.Find("UI Root/Lobby");
+		loadingGame.m_gameRoot = Player.Create("UI Root/Game");
+		loadingGame.m_gameRoot.SetActive(false);
+
+		MagneticPuzzle.GameGUIManager gui = loadingGame.m_gameRoot.AddComponent<MagneticPuzzle.GameGUIManager>();
+		gui.m_guiCamera = Player.Find("UI Root/Camera").GetComponent<Camera>();
+
+		// 목표 항목 셋: 시작 패널의 목표가 날아가 자리를 잡는다
+		for (int i = 0; i < 3; ++i)
+		{
+			GameObject item = Player.Create("UI Root/Game/Goals/Goal" + i);
+			item.AddComponent<TweenScale>();
+			gui.m_guiClearConditionItems.Add(item.AddComponent<MagneticPuzzle.GUIClearConditionItem>());
+		}
+
+		Player.Add<TweenScale>("UI Root/Game/ScoreEffect");
+		gui.m_guiScoreEffectCtrl = Player.Add<GUIScoreEffectCtrl>("UI Root/Game/ScoreEffect");
+
+		// 점수 게이지와 별 셋
+		MagneticPuzzle.GUIScoreCtrl score = Player.Add<MagneticPuzzle.GUIScoreCtrl>("UI Root/Game/ScoreGauge");
+		score.m_rankObject = Objects("UI Root/Game/ScoreGauge/Rank", 3);
+		score.m_scoreLevelMarker = Objects("UI Root/Game/ScoreGauge/Star", 3);
+		gui.m_guiScoreCtl = score;
+
+		// 스테이지 정보: 이름, 설명, 목표, 시작 버튼
+		GUIStageInfoCtrl stageInfo = Player.Add<GUIStageInfoCtrl>("UI Root/Game/StageInfo");
+		stageInfo.m_blockSprite = new UI2DSprite[3];
+		stageInfo.m_blockLabel = new UILabel[3];
+		for (int i = 0; i < 3; ++i)
+		{
+			stageInfo.m_blockSprite[i] = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Goal" + i + "/Sprite");
+			stageInfo.m_blockLabel[i] = Player.Add<UILabel>("UI Root/Game/StageInfo/Goal" + i + "/Count");
+		}
+		stageInfo.m_bossSprite = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Boss/Sprite");
+		stageInfo.m_normalStageStartBtnObject = Player.Create("UI Root/Game/StageInfo/StartButton");
+		stageInfo.m_normalStageStartBtnObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stageInfo, "GameStart"));
+		gui.m_guiStageInfoCtrl = stageInfo;
+
+		// 게임 시작 때의 목표 안내
+		GameObject quest = Player.Create("UI Root/Game/Quest");
+		quest.SetActive(false);
+		gui.m_guiGameQuestCtrl = quest.AddComponent<MagneticPuzzle.GUIGameQuestCtrl>();
+		for (int i = 0; i < 3; ++i)
+			gui.m_guiGameQuestCtrl.m_clearConditionCtrls.Add(Player.Add<MagneticPuzzle.GUIClearConditionCtrl>("UI Root/Game/Quest/Goal" + i));
+
+		GameObject pause = Player.Create("UI Root/Game/Pause");
+		pause.SetActive(false);
+		pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>().m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/Pause/QuitPopup");
+		Player.Find("UI Root/Game/Pause/QuitPopup").SetActive(false);
+		gameManager.m_pausePanel = pause;
+		gameManager.m_pauseButton = Player.Create("UI Root/Game/PauseButton");
+		gameManager.m_pauseButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(gameManager, "Pause"));
+
+		gameManager.m_gameClearPanel = Player.Create("UI Root/Game/GameClear");
+		gameManager.m_gameClearPanel.SetActive(false);
+		gameManager.m_gameClearPanel.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+
+		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
+		gameOver.SetActive(false);
+		gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		gameManager.m_gameOverPanel = gameOver;
+	}
+
+	// PATH0 .. PATH(n-1): 인스펙터의 오브젝트 배열
+	static GameObject[] Objects(string path, int n)
+	{
+		GameObject[] objects = new GameObject[n];
+		for (int i = 0; i < n; ++i)
+			objects[i] = Player.Create(path + i);
+		return objects;
 	}
 }

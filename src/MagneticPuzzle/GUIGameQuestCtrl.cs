@@ -18,6 +18,8 @@ namespace MagneticPuzzle
 
         public void OpenGameQuestPanel(GameStageData gameStageData, GameCondition gameCondition)
         {
+            gameObject.SetActive(true);
+
             if (gameStageData != null)
                 m_stageNameLabel.text = DataManager.instance.String.Get(gameStageData.UIName);
 
@@ -44,7 +46,6 @@ namespace MagneticPuzzle
 
             m_time = 0f;
             m_isClosing = false;
-            gameObject.SetActive(true);
         }
 
         void Update()

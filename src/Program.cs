@@ -156,6 +156,15 @@ public static class Program
 		resourceManager.m_defaultBlockData = new MagneticPuzzle.BlockData[defaultBlocks.Length];
 		for (int i = 0; i < defaultBlocks.Length; ++i)
 			resourceManager.m_defaultBlockData[i] = Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + defaultBlocks[i]);
+		// 특수 블록: SPECIAL_BLOCK_TYPE 순서 (0 은 기본 블록), 색마다 하나
+		string[] specialBlocks = { null, "Rainbow", "Bomb", "RowBomb", "ColumnBomb", "CrossBomb" };
+		foreach (string special in specialBlocks)
+		{
+			MagneticPuzzle.SpecialBlockData data = new MagneticPuzzle.SpecialBlockData();
+			for (int i = 0; i < defaultBlocks.Length; ++i)
+				data.blockData.Add(special == null ? resourceManager.m_defaultBlockData[i] : Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + special + (i + 1)));
+			resourceManager.m_specialBlockData.Add(data);
+		}
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
 		Player.Add<MagneticPuzzle.ClientDataManager>("Game");

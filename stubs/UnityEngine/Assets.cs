@@ -56,6 +56,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+		Material() { }
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; foreach (var p in source.m_values) m_values[p.Key] = p.Value; }
 		public Shader shader { get; set; }

@@ -52,36 +52,36 @@ namespace MagneticPuzzle.Tests
         [Fact]
         public void PlayerDataSavesAndReloads()
         {
-            UserData user = new UserData();
-            user.UseHeart(1);
-            user.AddGold(250);
-            user.EquippedCard = 2;
-            StageClearData stages = new StageClearData();
-            stages.AddStageClearInfo("stage1", 650, 2, 1);
-            stages.AddStagePlayInfo("stage1", 2);
-            stages.AddStarBoxInfo("starbox_theme1", true);
-            stages.AddPortInfo("port1", 1234L, true);
-            UserCharacterData cards = new UserCharacterData();
-            cards.AddCharacterInfo("mama2", 3, 2, 1);
+            UserDataManager saved = XCSingleton<UserDataManager>.instance;
+            saved.UserData.UseHeart(1);
+            saved.UserData.AddGold(250);
+            saved.UserData.EquippedCard = 2;
+            saved.StageClearData.AddStageClearInfo("stage1", 650, 2, 1);
+            saved.StageClearData.AddStagePlayInfo("stage1", 2);
+            saved.StageClearData.AddStarBoxInfo("starbox_theme1", true);
+            saved.StageClearData.AddPortInfo("port1", 1234L, true);
+            saved.Booster.AddBooster("ready_turn", 3);
+            saved.CharacterCard.AddCharacterInfo("mama2", 3, 2, 1);
+            saved.SaveAll();
+            foreach (string name in new[] { "us.dat", "scd.dat", "bd.dat", "ccd.dat" })
+                Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "user", name)), name);
 
-            Save("us.dat", user);
-            Save("scd.dat", stages);
-            Save("ccd.dat", cards);
+            // A fresh engine on the same data folder: the manager loads the files again when it wakes.
+            Player.Reset();
+            UserDataManager loaded = XCSingleton<UserDataManager>.instance;
+            Assert.NotSame(saved, loaded);
 
-            user = Load("us.dat", new UserData());
-            stages = Load("scd.dat", new StageClearData());
-            cards = Load("ccd.dat", new UserCharacterData());
-
-            Assert.Equal(4, user.Heart);
-            Assert.Equal(250, user.Gold);
-            Assert.Equal(2, user.EquippedCard);
-            Assert.Equal(2, stages.GetStageClearInfo("stage1").Star);
-            Assert.Equal(2, stages.GetStagePlayInfo("stage1").PlayCount);
-            Assert.True(stages.GetStarBoxInfo("starbox_theme1").Received);
-            Assert.True(stages.GetPortInfo("port1").Passed);
-            Assert.Equal(2, stages.GetThemeStarNum("theme1"));
-            Assert.Equal(3, cards.GetCharacterInfo("mama2").Num);
-            Assert.Equal(2, cards.GetCharacterInfo("mama2").Level);
+            Assert.Equal(4, loaded.UserData.Heart);
+            Assert.Equal(250, loaded.UserData.Gold);
+            Assert.Equal(2, loaded.UserData.EquippedCard);
+            Assert.Equal(2, loaded.StageClearData.GetStageClearInfo("stage1").Star);
+            Assert.Equal(2, loaded.StageClearData.GetStagePlayInfo("stage1").PlayCount);
+            Assert.True(loaded.StageClearData.GetStarBoxInfo("starbox_theme1").Received);
+            Assert.True(loaded.StageClearData.GetPortInfo("port1").Passed);
+            Assert.True(loaded.IsStageOpen(DataManager.instance.GameStage.GetStageData("stage2")));
+            Assert.Equal(3, loaded.Booster.GetBoosterInfo("ready_turn").Count);
+            Assert.Equal(3, loaded.CharacterCard.GetCharacterInfo("mama2").Num);
+            Assert.Equal(2, loaded.CharacterCard.GetCharacterInfo("mama2").Level);
         }
 
         [Fact]
@@ -109,24 +109,6 @@ namespace MagneticPuzzle.Tests
             user.ReadFrom(saved);
             user.UpdateTimer();
             Assert.Equal(DataManager.instance.Common.MaxHeart, user.Heart);
-        }
-
-        void Save(string name, IFileData data)
-        {
-            Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "user"));
-            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "user", name))))
-            {
-                data.WriteTo(writer);
-            }
-        }
-
-        T Load<T>(string name, T data) where T : IFileData
-        {
-            using (BinaryReader reader = new BinaryReader(File.OpenRead(Path.Combine(Application.persistentDataPath, "user", name))))
-            {
-                data.ReadFrom(reader);
-            }
-            return data;
         }
     }
 }

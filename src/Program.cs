@@ -171,6 +171,7 @@ public static class Program
 		AddButton("UI Root/Lobby/HeartPanel/CloseButton", heart, "ClosePanel");
 
 		GUIGoldShopPanel goldShop = LobbyPanel<GUIGoldShopPanel>("GoldShopPanel");
+		goldShop.m_listItemPrefab = ItemPrefab<GUIGoldShopListItem>("GoldShopItem", "BuyBtnClicked");
 		AddButton("UI Root/Lobby/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
 
 		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("DailyRewardPanel");
@@ -225,6 +226,7 @@ public static class Program
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/EffectButton", levelUp, "EffectBtnClicked");
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
 		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("CharacterPanel");
+		character.m_listItemPrefab = ItemPrefab<GUICharacterListItem>("CharacterItem", "BtnClicked");
 		character.m_equipBtn = AddButton("UI Root/Lobby/CharacterPanel/EquipButton", character, "EquipBtnClicked");
 		character.m_unequipBtn = AddButton("UI Root/Lobby/CharacterPanel/UnequipButton", character, "UnequipBtnClicked");
 		character.m_levelupBtn = AddButton("UI Root/Lobby/CharacterPanel/LevelUpButton", character, "LevelupBtnClicked");
@@ -235,6 +237,7 @@ public static class Program
 		characterButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(characterButton, "BtnClicked"));
 
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
+		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
 		AddButton("UI Root/Lobby/CashShopPanel/CloseButton", cashShop, "ClosePanel");
 		LobbyPanel<GUISendHeart>("SendHeartPanel");
 		LobbyPanel<GUISocialConnectPanel>("SocialConnectPanel");
@@ -276,6 +279,15 @@ public static class Program
 		panel.gameObject.AddComponent<GUICloseWindowAnim>();
 		panel.gameObject.SetActive(false);
 		return panel;
+	}
+
+	// 목록 항목 프리팹: T 와, 누르면 T 의 method 를 부르는 버튼
+	static GameObject ItemPrefab<T>(string name, string method) where T : MonoBehaviour
+	{
+		GameObject prefab = Player.Prefab(name);
+		T item = prefab.AddComponent<T>();
+		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, method));
+		return prefab;
 	}
 
 	// 테마 하나의 스테이지 지도 프리팹 (StagePortalInfo.stagePortalPrefab): 테마의 스테이지 버튼 (ThemeData),

@@ -91,4 +91,97 @@ public class LobbyTests : IDisposable
 		Assert.Null(Player.Find(Map + "StageMap_theme1"));
 		Assert.Empty(Player.Errors);
 	}
+
+	[Fact]
+	public void TheTopBarShowsHeartsGoldAndEssenceAndHeartsComeBackOverTime()
+	{
+		StartGame();
+		User.UserData.UseHeart(3);
+		User.UserData.AddEssence(7);
+		Player.Frames(1);
+		Assert.Equal("2", Player.Text(Lobby + "/TopBar/m_heartNumber"));
+		Assert.Equal(User.UserData.Gold.ToString("n0"), Player.Text(Lobby + "/TopBar/m_goldNumber"));
+		Assert.Equal("7", Player.Text(Lobby + "/TopBar/m_crystalNumber"));
+		Assert.StartsWith("29:5", Player.Text(Lobby + "/TopBar/m_heartTimeLabel"));
+
+		// half an hour later (HeartRefreshSeconds 1800) a heart has come back
+		Player.Set(User.UserData, "m_lastHeartUpdateTime", DateTime.Now.AddSeconds(-1801).Ticks);
+		Player.Frames(1);
+		Assert.Equal("3", Player.Text(Lobby + "/TopBar/m_heartNumber"));
+
+		Click(Lobby + "/TopBar/HeartButton");
+		Assert.True(Shown(Lobby + "/HeartPanel"));
+		Assert.Equal("3", Player.Text(Lobby + "/HeartPanel/m_heartNumber"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheDailyRewardComesOnceADay()
+	{
+		Program.RegisterScenes();
+		Player.LoadScene(Program.LogoScene);
+		Player.Frames(60);
+		Assert.True(Shown(Lobby + "/DailyRewardPanel"));
+		Assert.Equal("X Gold 100", Player.Text(Lobby + "/DailyRewardPanel/Day1/m_rewardLabel"));
+		long gold = User.UserData.Gold;
+
+		Restart();
+		Assert.False(Shown(Lobby + "/DailyRewardPanel"));
+		Assert.Equal(gold, User.UserData.Gold);
+
+		// the next day: day 2's booster
+		User.UserData.LastDailyRewardTime = DateTime.Now.AddDays(-1).Ticks;
+		User.SaveUserData();
+		Player.Reset();
+		Program.RegisterScenes();
+		Player.LoadScene(Program.LogoScene);
+		Player.Frames(60);
+		Assert.True(Shown(Lobby + "/DailyRewardPanel/Day2/m_checkObject"));
+		Assert.Equal(1, User.Booster.GetBoosterInfo("ready_turn").Count);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheGoldShopBuysGoldWithEssenceAndTooLittleEssenceLeadsToTheCashShop()
+	{
+		StartGame();
+		User.UserData.AddEssence(15);
+		long gold = User.UserData.Gold;
+
+		Click(Lobby + "/TopBar/GoldButton");
+		Assert.Equal("10", Player.Text(Lobby + "/GoldShopPanel/m_grid/gold_1000/m_priceLabel"));
+		Click(Lobby + "/GoldShopPanel/m_grid/gold_1000");
+		Assert.Equal(gold + 1000, User.UserData.Gold);
+		Assert.Equal(5, User.UserData.Essence);
+		Assert.Equal((gold + 1000).ToString("n0"), Player.Text(Lobby + "/GoldShopPanel/m_curGoldLabel"));
+
+		Click(Lobby + "/GoldShopPanel/m_grid/gold_1000");
+		Player.Frames(20);
+		Assert.Equal(gold + 1000, User.UserData.Gold);
+		Assert.False(Shown(Lobby + "/GoldShopPanel"));
+		Assert.True(Shown(Lobby + "/CashShopPanel"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheStarBoxOpensWhenTheThemeHasTheStars()
+	{
+		ClearUpTo("stage3");
+		StartGame();
+		Click(Map + "StageMap_theme1/theme1/starbox_theme1");
+		Assert.Equal("6/9", Player.Text(Lobby + "/StarBoxPanel/m_barGaugeLabel"));
+		Assert.False(Player.Find(Lobby + "/StarBoxPanel/ReceiveButton").GetComponent<UIButton>().isEnabled);
+		Click(Lobby + "/StarBoxPanel/CloseButton");
+		Player.Frames(20);
+
+		ClearUpTo("stage4");
+		Restart();
+		long essence = User.UserData.Essence;
+		Click(Map + "StageMap_theme1/theme1/starbox_theme1");
+		Assert.Equal("9/9", Player.Text(Lobby + "/StarBoxPanel/m_barGaugeLabel"));
+		Click(Lobby + "/StarBoxPanel/ReceiveButton");
+		Assert.Equal(essence + 10, User.UserData.Essence);
+		Assert.True(User.StageClearData.GetStarBoxInfo("starbox_theme1").Received);
+		Assert.Empty(Player.Errors);
+	}
 }

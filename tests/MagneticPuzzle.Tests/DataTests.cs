@@ -110,5 +110,33 @@ namespace MagneticPuzzle.Tests
             user.UpdateTimer();
             Assert.Equal(DataManager.instance.Common.MaxHeart, user.Heart);
         }
+
+        [Fact]
+        public void TreasureBoxRewardsStayWithinTheBoxCost()
+        {
+            TreasureBoxDataManager boxes = DataManager.instance.TreasureBox;
+            for (int i = 0; i < 50; ++i)
+            {
+                TreasureBoxData box = boxes.GetFreeTreasureBox(i % 2 == 0);
+                if (i % 2 == 0)
+                    Assert.Equal("ruby_box", box.InternalName);   // the only box with a mileage ratio
+
+                System.Collections.Generic.List<TreasureRewardData> picked = DataManager.instance.TreasureReward.GetTreasureRandomReward(box.InternalName, box.Cost);
+                Assert.NotEmpty(picked);
+                int cost = 0;
+                foreach (TreasureRewardData reward in picked)
+                {
+                    Assert.Equal(box.InternalName, reward.BoxName);
+                    cost += reward.Cost;
+                }
+                Assert.InRange(cost, 1, box.Cost);
+
+                int gold = 0;
+                foreach (RewardData reward in boxes.OpenTreasureBox(box))
+                    if (reward.Type == REWARD_TYPE.RT_GOLD)
+                        gold += int.Parse(reward.Param1);
+                Assert.InRange(gold, box.GoldMin, box.GoldMax);
+            }
+        }
     }
 }

@@ -4,7 +4,12 @@ namespace SA.Analytics.Google
 {
     public static class Manager
     {
-        private static readonly Client s_client = new Client();
+        private static Client s_client = new Client();
+
+        static Manager()
+        {
+            UnityEngine.Player.ResetStatics += () => { s_client = new Client(); IsTracking = false; };
+        }
 
         public static bool IsTracking { get; private set; }
 

@@ -8,6 +8,12 @@ public class AndroidInAppPurchaseManager : SA.Common.Pattern.Singleton<AndroidIn
     public static event Action<BillingResult> ActionProductPurchased;
     public static event Action<BillingResult> ActionProductConsumed;
 
+    // a fresh engine (each test) starts with no subscribers, as a fresh process on the phone
+    static AndroidInAppPurchaseManager()
+    {
+        UnityEngine.Player.ResetStatics += () => { ActionRetrieveProducsFinished = null; ActionProductPurchased = null; ActionProductConsumed = null; };
+    }
+
     private AN_BillingClient m_client;
 
     public static AN_InAppClient Client

@@ -7,6 +7,12 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
 {
     public static event Action<AN_Locale> LocaleInfoLoaded;
 
+    // a fresh engine (each test) starts with no subscribers, as a fresh process on the phone
+    static AndroidNativeUtility()
+    {
+        UnityEngine.Player.ResetStatics += () => { LocaleInfoLoaded = null; };
+    }
+
     public void LoadLocaleInfo()
     {
         string name = Environment.GetEnvironmentVariable("MAGNETICPUZZLE_LOCALE");

@@ -10,6 +10,12 @@ public class GooglePlayConnection : SA.Common.Pattern.Singleton<GooglePlayConnec
     public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
     public static event Action<GPConnectionState> ActionConnectionStateChanged;
 
+    // a fresh engine (each test) starts with no subscribers, as a fresh process on the phone
+    static GooglePlayConnection()
+    {
+        UnityEngine.Player.ResetStatics += () => { ActionConnectionResultReceived = null; ActionConnectionStateChanged = null; };
+    }
+
     public bool IsConnected { get; private set; }
 
     public void Connect()

@@ -9,6 +9,12 @@ public class GooglePlaySavedGamesManager : SA.Common.Pattern.Singleton<GooglePla
     public static event Action<GP_SpanshotLoadResult> ActionGameSaveLoaded;
     public static event Action<GP_SpanshotLoadResult> ActionGameSaveResult;
 
+    // a fresh engine (each test) starts with no subscribers, as a fresh process on the phone
+    static GooglePlaySavedGamesManager()
+    {
+        UnityEngine.Player.ResetStatics += () => { ActionGameSaveLoaded = null; ActionGameSaveResult = null; };
+    }
+
     public static string SnapshotPath(string name)
     {
         return Path.Combine(Application.persistentDataPath, "SavedGames", name);

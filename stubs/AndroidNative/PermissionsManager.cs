@@ -9,6 +9,12 @@ public class PermissionsManager : SA.Common.Pattern.Singleton<PermissionsManager
 {
     public static event Action<AN_GrantPermissionsResult> ActionPermissionsRequestCompleted;
 
+    // a fresh engine (each test) starts with no subscribers, as a fresh process on the phone
+    static PermissionsManager()
+    {
+        UnityEngine.Player.ResetStatics += () => { ActionPermissionsRequestCompleted = null; };
+    }
+
     private static string GrantsPath
     {
         get { return Path.Combine(Application.persistentDataPath, "AndroidPermissions.txt"); }

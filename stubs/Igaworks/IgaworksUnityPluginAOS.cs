@@ -8,6 +8,11 @@ namespace IgaworksUnityAOS
     {
         public static List<string> Recorded = new List<string>();
 
+        static IgaworksUnityPluginAOS()
+        {
+            UnityEngine.Player.ResetStatics += Recorded.Clear;
+        }
+
         public static void InitPlugin()
         {
             Recorded.Add("InitPlugin");

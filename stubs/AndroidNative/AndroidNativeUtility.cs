@@ -1,5 +1,5 @@
 // Stands in for AndroidNativeUtility of the Android plug-in: the phone's locale comes from the setting
-// MAGNETICPUZZLE_LOCALE (a culture name such as "ko-KR"), else from the machine's culture.
+// MAGNETICPUZZLE_LOCALE (a culture name such as "ko" or "ko-KR"), else from the machine's culture.
 using System;
 using System.Globalization;
 
@@ -19,7 +19,7 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
         string country = string.Empty;
         try
         {
-            CultureInfo culture = string.IsNullOrEmpty(name) ? CultureInfo.CurrentCulture : new CultureInfo(name.Replace('_', '-'));
+            CultureInfo culture = string.IsNullOrEmpty(name) ? CultureInfo.CurrentCulture : CultureInfo.CreateSpecificCulture(name.Replace('_', '-'));
             country = new RegionInfo(culture.Name).TwoLetterISORegionName;
         }
         catch (ArgumentException)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using MagneticPuzzle;
 using UnityEngine;
 using Xunit;
@@ -15,7 +16,17 @@ public class LobbyTests : IDisposable
 	public LobbyTests()
 	{
 		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_data);
+		NewProcess();
+	}
+
+	// what a new start of the app clears: the engine and the game's own statics (the loaded tables with their
+	// language, the stage last played)
+	static void NewProcess()
+	{
 		Player.Reset();
+		typeof(DataManager).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		GameManager.gameStageData = null;
+		GameManager.nextGameStageData = null;
 	}
 
 	public void Dispose()
@@ -29,22 +40,31 @@ public class LobbyTests : IDisposable
 	// from the boot scene to the lobby, with today's daily reward closed
 	static void StartGame()
 	{
-		Program.RegisterScenes();
-		Player.LoadScene(Program.LogoScene);
-		for (int i = 0; i < 300 && Player.SceneName != Program.MainScene; i++)
-			Player.Frames(1);
-		Player.Frames(5);
+		Boot();
 		if (Player.Find(Lobby + "/DailyRewardPanel").activeSelf)
 			Click(Lobby + "/DailyRewardPanel/CloseButton");
 		Player.Frames(20);
+	}
+
+	static void Boot()
+	{
+		Program.RegisterScenes();
+		Player.LoadScene(Program.LogoScene);
+		// the boot waits for the cross-promotion request, which fails offline in real time
+		DateTime until = DateTime.Now.AddSeconds(30);
+		while (Player.SceneName != Program.MainScene && DateTime.Now < until)
+		{
+			Player.Frames(1);
+			System.Threading.Thread.Sleep(5);
+		}
+		Player.Frames(5);
 	}
 
 	// the phone is closed and the game started again: what was saved is loaded
 	static void Restart()
 	{
 		User.SaveAll();
-		GameManager.gameStageData = null;
-		Player.Reset();
+		NewProcess();
 		StartGame();
 	}
 
@@ -118,9 +138,7 @@ public class LobbyTests : IDisposable
 	[Fact]
 	public void TheDailyRewardComesOnceADay()
 	{
-		Program.RegisterScenes();
-		Player.LoadScene(Program.LogoScene);
-		Player.Frames(60);
+		Boot();
 		Assert.True(Shown(Lobby + "/DailyRewardPanel"));
 		Assert.Equal("X Gold 100", Player.Text(Lobby + "/DailyRewardPanel/Day1/m_rewardLabel"));
 		long gold = User.UserData.Gold;
@@ -132,10 +150,8 @@ public class LobbyTests : IDisposable
 		// the next day: day 2's booster
 		User.UserData.LastDailyRewardTime = DateTime.Now.AddDays(-1).Ticks;
 		User.SaveUserData();
-		Player.Reset();
-		Program.RegisterScenes();
-		Player.LoadScene(Program.LogoScene);
-		Player.Frames(60);
+		NewProcess();
+		Boot();
 		Assert.True(Shown(Lobby + "/DailyRewardPanel/Day2/m_checkObject"));
 		Assert.Equal(1, User.Booster.GetBoosterInfo("ready_turn").Count);
 		Assert.Empty(Player.Errors);

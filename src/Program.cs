@@ -252,10 +252,17 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
 		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
-		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/BGMButton");
-		AddButton("UI Root/Lobby/MenuPanel/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
-		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/VFXButton");
-		AddButton("UI Root/Lobby/MenuPanel/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/VFXButton"), "OnButtonDown");
+		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
+		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
+		menuSlide.from = new Vector3(-720f, 0f, 0f);
+		menuSlide.duration = 0.3f;
+		menuSlide.enabled = false;
+		// 설정 탭: 배경음과 효과음 버튼
+		menu.m_settingObject = Player.Create("UI Root/Lobby/MenuPanel/Setting");
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/BGMButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
 
 		// 뒤로 가기 키: 종료를 묻는 창
 		BackButtonManager back = Player.Add<BackButtonManager>("BackButtonManager");

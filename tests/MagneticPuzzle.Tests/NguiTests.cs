@@ -52,54 +52,63 @@ public class NguiTests : IDisposable
 	}
 
 	[Fact]
-	public void SoundButtonsTurnSoundOffAndOnAndTheChoiceOutlivesARestart()
+	public void MenuSlidesOpenItsSoundButtonsTurnSoundOffAndOnAndItClosesWhenItsTweenEnds()
 	{
-		StartOptions();
+		StartLobby();
 		Assert.True(SoundManager.instance.IsBGMOn);
 		Assert.True(SoundManager.instance.IsVFXOn);
-		// At start each toggle is set to the opposite of its sound's state; after a press it shows the new state.
-		Assert.False(Player.Find("Options/BGMButton").GetComponent<UIToggle>().value);
+		TweenPosition slide = Player.Find(Menu).GetComponent<TweenPosition>();
 
-		Player.Click("Options/BGMButton");
-		Player.Click("Options/VFXButton");
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Frames(1);
+		Assert.True(slide.enabled);
+		Assert.True(Player.Find(Menu).transform.localPosition.x < 0f);
+		Player.Frames(10);
+		Assert.False(slide.enabled);
+		Assert.Equal(Vector3.zero, Player.Find(Menu).transform.localPosition);
+		Assert.Contains("Setting", Player.Tree(Menu));
+
+		// At start each toggle is set to the opposite of its sound's state; after a press it shows the new state.
+		Assert.False(Player.Find(Menu + "/Setting/BGMButton").GetComponent<UIToggle>().value);
+		Player.Click(Menu + "/Setting/BGMButton");
+		Player.Click(Menu + "/Setting/VFXButton");
 		Assert.False(SoundManager.instance.IsBGMOn);
 		Assert.False(SoundManager.instance.IsVFXOn);
-		Assert.False(Player.Find("Options/BGMButton").GetComponent<UIToggle>().value);
+		Assert.False(Player.Find(Menu + "/Setting/BGMButton").GetComponent<UIToggle>().value);
+
+		Player.Click(Menu + "/CloseButton");
+		Player.Frames(5);
+		Assert.True(Player.Find(Menu).activeSelf);
+		Player.Frames(6);
+		Assert.False(Player.Find(Menu).activeSelf);
+		Assert.Equal(new Vector3(-720f, 0f, 0f), Player.Find(Menu).transform.localPosition);
 		Assert.Empty(Player.Errors);
 
-		StartOptions();
+		StartLobby();
 		Assert.False(SoundManager.instance.IsBGMOn);
 		Assert.False(SoundManager.instance.IsVFXOn);
-		Assert.True(Player.Find("Options/VFXButton").GetComponent<UIToggle>().value);
-
-		Player.Click("Options/BGMButton");
+		Assert.True(Player.Find(Menu + "/Setting/VFXButton").GetComponent<UIToggle>().value);
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Frames(12);
+		Player.Click(Menu + "/Setting/BGMButton");
 		Assert.True(SoundManager.instance.IsBGMOn);
-		Assert.False(SoundManager.instance.IsVFXOn);
 
-		StartOptions();
+		StartLobby();
 		Assert.True(SoundManager.instance.IsBGMOn);
 		Assert.False(SoundManager.instance.IsVFXOn);
 		Assert.Empty(Player.Errors);
 	}
 
-	// A fresh start on the same saved data, with an options panel holding the music and effects buttons.
-	static void StartOptions()
+	const string Menu = "UI Root/Lobby/MenuPanel";
+
+	// A fresh start on the same saved data, from the boot scene to the lobby.
+	static void StartLobby()
 	{
 		Player.Reset();
-		Player.RegisterScene("Options", () =>
-		{
-			AddSoundButton("Options/BGMButton", true);
-			AddSoundButton("Options/VFXButton", false);
-		});
-		Player.LoadScene("Options");
-		Player.Frames(1);
-	}
-
-	static void AddSoundButton(string path, bool isBGM)
-	{
-		GUISoundButton sound = Player.Add<GUISoundButton>(path);
-		sound.m_isBGM = isBGM;
-		sound.gameObject.AddComponent<UIToggle>();
-		sound.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(sound, "OnButtonDown"));
+		Program.RegisterScenes();
+		Player.LoadScene(Program.LogoScene);
+		for (int i = 0; i < 300 && Player.SceneName != Program.MainScene; i++)
+			Player.Frames(1);
+		Player.Frames(5);
 	}
 }

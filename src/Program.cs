@@ -232,7 +232,11 @@ public static class Program
 
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
 		gameOver.SetActive(false);
-		gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		MagneticPuzzle.GUIGameOver guiGameOver = gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		GameObject adMovie = Player.Create("UI Root/Game/AdMovie");
+		adMovie.SetActive(false);
+		adMovie.AddComponent<Animator>();
+		guiGameOver.m_adMoviePanel = adMovie.AddComponent<GUIAdMoviePanel>();
 		gameManager.m_gameOverPanel = gameOver;
 	}
 

@@ -1,0 +1,204 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace MagneticPuzzle.Tests
+{
+    public class GameTests : IDisposable
+    {
+        readonly string m_dataDir;
+
+        public GameTests()
+        {
+            m_dataDir = Path.Combine(Path.GetTempPath(), "mp-game-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_dataDir);
+            Player.Reset();
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
+        }
+
+
+        // the colour at a cell, -1 for none
+        static int Colour(int x, int y)
+        {
+            if (x < 0 || y < 0 || x >= GameManager.MaxWidth || y >= GameManager.MaxHeight) return -1;
+            BlockController b = GameManager.instance.GetBlockByXY(x, y);
+            return (b == null || !b.IsNormalBlock) ? -1 : (int)b.BlockType;
+        }
+
+        static bool LineAt(int[,] c, int x, int y)
+        {
+            int w = c.GetLength(0), h = c.GetLength(1), k = c[x, y];
+            if (k < 0) return false;
+            int n = 1; for (int i = x - 1; i >= 0 && c[i, y] == k; i--) n++; for (int i = x + 1; i < w && c[i, y] == k; i++) n++;
+            if (n >= 3) return true;
+            n = 1; for (int j = y - 1; j >= 0 && c[x, j] == k; j--) n++; for (int j = y + 1; j < h && c[x, j] == k; j++) n++;
+            return n >= 3;
+        }
+
+        // a swap of (x,y) with its right or upper neighbour that makes (or doesn't make) a line of three
+        static bool FindSwap(bool matching, out CellIndex2 from, out CellIndex2 to)
+        {
+            int w = GameManager.MaxWidth, h = GameManager.MaxHeight;
+            int[,] c = new int[w, h];
+            for (int x = 0; x < w; x++) for (int y = 0; y < h; y++) c[x, y] = Colour(x, y);
+            for (int x = 0; x < w; x++) for (int y = 0; y < h; y++)
+                foreach (var d in new[] { new CellIndex2(1, 0), new CellIndex2(0, 1) })
+                {
+                    int tx = x + d.x, ty = y + d.y;
+                    if (tx >= w || ty >= h || c[x, y] < 0 || c[tx, ty] < 0 || c[x, y] == c[tx, ty]) continue;
+                    (c[x, y], c[tx, ty]) = (c[tx, ty], c[x, y]);
+                    bool line = LineAt(c, x, y) || LineAt(c, tx, ty);
+                    (c[x, y], c[tx, ty]) = (c[tx, ty], c[x, y]);
+                    if (line == matching) { from = new CellIndex2(x, y); to = new CellIndex2(tx, ty); return true; }
+                }
+            from = to = default(CellIndex2);
+            return false;
+        }
+
+        // press on one cell, drag to the other, release: as the player does
+        static void Swipe(CellIndex2 from, CellIndex2 to)
+        {
+            Camera cam = GameManager.instance.GameCamera;
+            Vector3 a = cam.WorldToScreenPoint(GameManager.instance.GetBlockPosition(from.x, from.y));
+            Vector3 b = cam.WorldToScreenPoint(GameManager.instance.GetBlockPosition(to.x, to.y));
+            Player.Command("press " + (int)a.x + " " + (int)a.y);
+            Player.Frames(1);
+            Player.Command("move " + (int)b.x + " " + (int)b.y);
+            Player.Frames(1);
+            Player.Command("release");
+            Player.Frames(1);
+        }
+
+        // from the main scene: the stage tapped on the lobby's map, its info panel's Start pressed, the goals
+        // shown; returns when the board takes input
+        static void StartStage(string stage)
+        {
+            Program.RegisterScenes();
+            Player.LoadScene(Program.MainScene);
+            Player.Frames(2);
+            Player.Click("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/" + stage);
+            Player.Frames(1);
+            StartButton();
+        }
+
+        static void StartButton()
+        {
+            Player.Click("UI Root/Game/StageInfo/StartButton");
+            for (int i = 0; i < 300 && GameManager.instance.gamePhase != GAME_PHASE.INPUTABLE; i++)
+                Player.Frames(1);
+        }
+
+        // matching swipes until the game ends
+        static int PlayToTheEnd()
+        {
+            int moves = 0;
+            for (int i = 0; i < 3000 && !GameManager.instance.IsGameEnd; i++)
+            {
+                CellIndex2 from, to;
+                if (GameManager.instance.gamePhase == GAME_PHASE.INPUTABLE && FindSwap(true, out from, out to))
+                {
+                    Swipe(from, to);
+                    moves++;
+                    for (int j = 0; j < 60 && GameManager.instance.gamePhase == GAME_PHASE.INPUTABLE; j++)
+                        Player.Frames(1);
+                }
+                Player.Frames(1);
+            }
+            return moves;
+        }
+
+        [Fact]
+        public void StageOneIsPlayedToItsGoalAndTheClearIsSaved()
+        {
+            UserDataManager user = UserDataManager.instance;
+            long hearts = user.UserData.Heart;
+            long gold = user.UserData.Gold;
+            StartStage("stage1");
+
+            Assert.Equal("300", Player.Text("UI Root/Game/StageInfo/Goal0/Count"));
+            Assert.Equal(hearts - 1, user.UserData.Heart);
+            Assert.Equal("20", Player.Text("UI Root/Game/m_gameOverNumberText"));
+
+            int moves = PlayToTheEnd();
+            Assert.True(GameManager.instance.Score >= 300);
+            Assert.True(moves < 20);
+            Player.Frames(600);
+
+            Assert.True(Player.Find("UI Root/Game/GameClear").activeSelf);
+            StageClearInfo clear = user.StageClearData.GetStageClearInfo("stage1");
+            Assert.Equal(GameManager.gameStageData.GetStar(GameManager.instance.Score), clear.Star);
+            Assert.True(user.UserData.Gold > gold);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void RunningOutOfTurnsOpensTheGameOverPopupAndQuitGoesBackToTheLobby()
+        {
+            StartStage("stage1");
+            // the same board again with a goal out of reach and two turns
+            Hashtable table = JsonManager.ReadJsonString(Resources.Load<TextAsset>("MagneticPuzzle/StageData/stage1").text);
+            ((Hashtable)((ArrayList)table["GameClearConditions"])[0])["Count"] = 99999;
+            ((Hashtable)((ArrayList)table["GameOverConditions"])[0])["Count"] = 2;
+            GameManager.instance.InitGame(new StageData(table));
+            StartButton();
+
+            Assert.Equal(2, PlayToTheEnd());
+            Player.Frames(60);
+            Assert.Equal(GAME_PHASE.GAMEEND, GameManager.instance.gamePhase);
+            Assert.True(Player.Find("UI Root/Game/GameOver").activeSelf);
+            Assert.Null(UserDataManager.instance.StageClearData.GetStageClearInfo("stage1"));
+
+            Player.Send("UI Root/Game/GameOver", "OnGiveUp", null);
+            Player.Send("UI Root/Game/GameOver", "ExitGame", null);
+            Player.Frames(2);
+            Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.LOBBY, GUILoadingGame.instance.currentSceneName);
+            Assert.False(Player.Find("UI Root/Game").activeSelf);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void ASwapThatMatchesBreaksTheLineAndTheBlocksAboveDropAndRefill()
+        {
+            StartStage("stage1");
+            CellIndex2 from, to;
+            Assert.True(FindSwap(true, out from, out to));
+
+            Swipe(from, to);
+            Player.Frames(120);
+
+            Assert.True(GameManager.instance.Score >= 30);
+            Assert.Equal(1, GameManager.instance.gameCondition.CurrentTurn);
+            Assert.Equal("19", Player.Text("UI Root/Game/m_gameOverNumberText"));
+            for (int x = 0; x < GameManager.MaxWidth; x++)
+                for (int y = 0; y < GameManager.MaxHeight; y++)
+                    Assert.NotEqual(-1, Colour(x, y));
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void ASwapThatMatchesNothingSwapsBackAndCostsNoTurn()
+        {
+            StartStage("stage1");
+            CellIndex2 from, to;
+            Assert.True(FindSwap(false, out from, out to));
+            int colourFrom = Colour(from.x, from.y), colourTo = Colour(to.x, to.y);
+
+            Swipe(from, to);
+            Player.Frames(60);
+
+            Assert.Equal(colourFrom, Colour(from.x, from.y));
+            Assert.Equal(colourTo, Colour(to.x, to.y));
+            Assert.Equal(0, GameManager.instance.Score);
+            Assert.Equal(0, GameManager.instance.gameCondition.CurrentTurn);
+            Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Assert.Empty(Player.Errors);
+        }
+    }
+}

@@ -108,7 +108,16 @@ public class NguiTests : IDisposable
 		Program.RegisterScenes();
 		Player.LoadScene(Program.LogoScene);
 		for (int i = 0; i < 300 && Player.SceneName != Program.MainScene; i++)
+		{
 			Player.Frames(1);
+			// in Korean the terms of service come first: ticking both boxes accepts them
+			GameObject terms = Player.Find("UI Root/TermsOfService");
+			if (terms != null && terms.activeSelf)
+			{
+				Player.Click("UI Root/TermsOfService/Agreement1");
+				Player.Click("UI Root/TermsOfService/Agreement2");
+			}
+		}
 		Player.Frames(5);
 	}
 }

@@ -370,6 +370,22 @@ public static class Program
 				data.blockData.Add(special == null ? resourceManager.m_defaultBlockData[i] : Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + special + (i + 1)));
 			resourceManager.m_specialBlockData.Add(data);
 		}
+		// 블록 프리팹 (XCObjectPool 의 "block"): 블록 그림은 DefaultBlockAnimation2D 와 그 스프라이트
+		GameObject blockPrefab = Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "block");
+		if (blockPrefab.transform.Find("BlockAnimation") == null)
+		{
+			MagneticPuzzle.BlockController block = blockPrefab.GetComponent<MagneticPuzzle.BlockController>();
+			if (block.m_blockAnimation != null)
+				UnityEngine.Object.DestroyImmediate(block.m_blockAnimation.gameObject);
+			GameObject blockAnimation = new GameObject("BlockAnimation");
+			blockAnimation.transform.parent = blockPrefab.transform;
+			GameObject blockSprite = new GameObject("Sprite");
+			blockSprite.transform.parent = blockAnimation.transform;
+			MagneticPuzzle.DefaultBlockAnimation2D animation = blockAnimation.AddComponent<MagneticPuzzle.DefaultBlockAnimation2D>();
+			animation.m_spriteRenderer = blockSprite.AddComponent<SpriteRenderer>();
+			animation.m_tempAnimator = blockAnimation.AddComponent<Animator>();
+			block.m_blockAnimation = animation;
+		}
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
 		Player.Add<MagneticPuzzle.ClientDataManager>("Game");

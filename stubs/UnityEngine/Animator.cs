@@ -11,6 +11,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
 		readonly List<StateMachineBehaviour> m_behaviours = new List<StateMachineBehaviour>();
 		readonly Dictionary<string, string> m_transitions = new Dictionary<string, string>();
+		readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		readonly List<AnimationEvent> m_fired = new List<AnimationEvent>();
 		string m_state = "";
 		float m_stateStart, m_startNormalized;
 
@@ -70,6 +72,7 @@ namespace UnityEngine
 			var old = GetCurrentAnimatorStateInfo(0);
 			if (m_state != "") foreach (var b in m_behaviours.ToArray()) b.OnStateExit(this, old, 0);
 			m_state = stateName;
+			m_fired.Clear();
 			m_stateStart = Time.time;
 			m_startNormalized = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
 			var info = GetCurrentAnimatorStateInfo(0);
@@ -78,6 +81,33 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float duration) { Play(stateName); }
 		public void Rebind() { m_parameters.Clear(); m_state = ""; }
 		public void Update(float deltaTime) { }
+
+		/// <summary>Host side: a clip event: when the state's normalized time reaches normalizedTime (once each time the
+		/// state is entered), SendMessage(function, parameter) on this object (an AnimationEvent to a handler taking one).</summary>
+		public void AddEvent(string state, float normalizedTime, string function, object parameter = null)
+		{
+			m_events.Add(new AnimationEvent { m_state = state, time = normalizedTime, functionName = function, m_parameter = parameter,
+				stringParameter = parameter as string, intParameter = parameter is int i ? i : 0, floatParameter = parameter is float f ? f : 0f });
+		}
+
+		internal void RunEvents()
+		{
+			if (m_events.Count == 0) return;
+			float t = GetCurrentAnimatorStateInfo(0).normalizedTime;
+			foreach (var e in m_events.ToArray())
+			{
+				if (e.m_state != m_state || t < e.time || m_fired.Contains(e)) continue;
+				m_fired.Add(e);
+				foreach (var c in gameObject.GetComponents<MonoBehaviour>())
+				{
+					var m = Player.Method(c.GetType(), e.functionName);
+					if (m == null) continue;
+					var ps = m.GetParameters();
+					object arg = ps.Length == 1 && ps[0].ParameterType == typeof(AnimationEvent) ? e : e.m_parameter;
+					Player.Call(c, e.functionName, arg, arg != null);
+				}
+			}
+		}
 
 		public T GetBehaviour<T>() where T : StateMachineBehaviour { foreach (var b in m_behaviours) if (b is T t) return t; return null; }
 		/// <summary>Host side: attaches a state behaviour (what the controller asset does in Unity).</summary>

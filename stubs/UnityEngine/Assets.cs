@@ -90,8 +90,10 @@ namespace UnityEngine
 
 	public class AnimationEvent
 	{
+		internal string m_state;
+		internal object m_parameter;
 		public string stringParameter, functionName;
 		public int intParameter;
-		public float floatParameter;
+		public float floatParameter, time;
 	}
 }

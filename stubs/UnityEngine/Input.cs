@@ -20,7 +20,7 @@ namespace UnityEngine
 		static int s_downFrame = -1, s_upFrame = -1, s_escapeFrame = -1;
 
 		public static Vector3 mousePosition { get { return s_mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && (s_held || Time.frameCount == s_upFrame); }
+		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == s_downFrame; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == s_upFrame; }
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && Time.frameCount == s_escapeFrame; }

@@ -85,7 +85,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Reads a JSON object's members into the fields of the same name (ScriptableObject assets); a reference to
-	/// an asset is its Resources path.</summary>
+	/// an asset (alone, or in an array or list) is its Resources path.</summary>
 	internal static class JsonFields
 	{
 		static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
@@ -102,8 +102,18 @@ namespace UnityEngine
 						try
 						{
 							// an asset reference is written as its Resources path
+							var element = f.FieldType.IsArray ? f.FieldType.GetElementType()
+								: f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? f.FieldType.GetGenericArguments()[0] : null;
 							if (typeof(Object).IsAssignableFrom(f.FieldType) && member.Value.ValueKind == JsonValueKind.String)
 								f.SetValue(target, Resources.Load(member.Value.GetString(), f.FieldType));
+							else if (element != null && typeof(Object).IsAssignableFrom(element) && member.Value.ValueKind == JsonValueKind.Array)
+							{
+								var assets = new List<Object>();
+								foreach (var item in member.Value.EnumerateArray()) assets.Add(item.ValueKind == JsonValueKind.String ? Resources.Load(item.GetString(), element) : null);
+								var array = Array.CreateInstance(element, assets.Count);
+								for (int i = 0; i < assets.Count; i++) array.SetValue(assets[i], i);
+								f.SetValue(target, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
+							}
 							else
 								f.SetValue(target, JsonSerializer.Deserialize(member.Value.GetRawText(), f.FieldType, s_options));
 						}

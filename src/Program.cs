@@ -244,6 +244,7 @@ public static class Program
 		LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
 
 		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("CouponPanel");
+		coupon.m_couponNumberLabel = Player.Add<UILabel>("UI Root/Lobby/CouponPanel/CouponNumber");
 		AddButton("UI Root/Lobby/CouponPanel/ApplyButton", coupon, "OnApply");
 		AddButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
 		GUISupportPanel support = LobbyPanel<GUISupportPanel>("SupportPanel");

@@ -168,4 +168,33 @@ public class ProtocolTests : IDisposable
 		Assert.True(Player.QuitRequested);
 		Assert.Empty(Player.Errors);
 	}
+
+	// the menu's coupon panel: the player types a code and taps Apply; the answer shows in the system panel
+	static string ApplyCoupon(string code)
+	{
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Click("UI Root/Lobby/MenuPanel/CouponButton");
+		Player.Frames(2);
+		Player.Find("UI Root/Lobby/CouponPanel/CouponNumber").GetComponent<UILabel>().text = code;
+		Player.Click("UI Root/Lobby/CouponPanel/ApplyButton");
+		Player.Frames(2);
+		return Player.Find("UI Root/SystemPanel").GetComponent<GUISystemPanel>().m_description.text;
+	}
+
+	[Fact]
+	public void ACouponGrantsItsRewardsOnceAndTheSecondTrySaysItWasUsed()
+	{
+		StartGame();
+		UserDataManager user = XCSingleton<UserDataManager>.instance;
+		long gold = user.UserData.Gold;
+
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_complete_description"), ApplyCoupon("WELCOME2026"));
+		Assert.Equal(gold + 500, user.UserData.Gold);
+		Assert.Equal(2, user.Booster.GetBoosterInfo("ready_turn").Count);
+
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_fail_description"), ApplyCoupon("WELCOME2026"));
+		Assert.Equal(gold + 500, user.UserData.Gold);
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_err01"), ApplyCoupon("NOSUCHCODE"));
+		Assert.Empty(Player.Errors);
+	}
 }

@@ -256,6 +256,9 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
 		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/VFXButton");
 		AddButton("UI Root/Lobby/MenuPanel/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/VFXButton"), "OnButtonDown");
+		// Google Play 저장 게임: 저장과 불러오기
+		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
+		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");
 
 		// 뒤로 가기 키: 종료를 묻는 창
 		BackButtonManager back = Player.Add<BackButtonManager>("BackButtonManager");

@@ -89,7 +89,7 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
     // save-game-to-Cloud
     public void SaveGameToCloud(Texture2D texture = null)
     {
-        StartCoroutine(OnSaveGameToCloud(texture));
+        StartCoroutine("OnSaveGameToCloud", texture);
     }
     /// <summary>
     /// Uploads the four snapshots one at a time. Each CreateNewSnapshot sets the flag to true, and
@@ -158,7 +158,7 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
     // load-game-from-Cloud
     public void LoadGameFromCloud()
     {
-        StartCoroutine(OnLoadGameFromCloud());
+        StartCoroutine("OnLoadGameFromCloud");
     }
     /// <summary>
     /// Local progress is reset to defaults and written to disk before anything is downloaded. A

@@ -55,4 +55,57 @@ public class AndroidTests : IDisposable
 		Assert.True(start.GetComponent<Animator>().enabled);
 		Assert.Empty(Player.Errors);
 	}
+
+	static void StartLobby()
+	{
+		Player.LoadScene(Program.MainScene);
+		Player.Frames(2);
+	}
+
+	// a menu button; the first tap only connects Google Play (a local player), the next asks, and yes goes on
+	static void CloudButton(string button, bool connect)
+	{
+		if (connect)
+		{
+			Player.Click("UI Root/Lobby/MenuPanel/" + button);
+			Player.Frames(2);
+			Assert.True(GooglePlayConnection.Instance.IsConnected);
+		}
+		Player.Click("UI Root/Lobby/MenuPanel/" + button);
+		Player.Frames(1);
+		Player.Click("UI Root/YesOrNoPanel/YesButton");
+	}
+
+	[Fact]
+	public void MenuSavesTheFourSaveFilesAsSnapshotsAndLoadsThemBack()
+	{
+		StartLobby();
+		UserDataManager userData = XCSingleton<UserDataManager>.instance;
+		userData.UserData.AddGold(1234);
+		long savedGold = userData.UserData.Gold;
+		CloudButton("SaveButton", true);
+		Player.Frames(10);
+		foreach (string name in new[] { UserDataManager.USER_DATA_NAME, UserDataManager.STAGE_CLEAR_DATA_NAME, UserDataManager.BOOSTER_DATA_NAME, UserDataManager.CHARACTER_CARD_DATA_NAME })
+			Assert.True(File.Exists(GooglePlaySavedGamesManager.SnapshotPath(name)), name);
+
+		// spending after the save; loading gives back the saved progress and reloads the scene
+		userData.UserData.UseGold(1000);
+		CloudButton("LoadButton", false);
+		Player.Frames(15);
+		Assert.Equal(savedGold, XCSingleton<UserDataManager>.instance.UserData.Gold);
+		Assert.False(Player.Find("UI Root/SystemPanel").activeSelf);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void LoadingWithNothingSavedSaysSoAndStopsThere()
+	{
+		StartLobby();
+		CloudButton("LoadButton", true);
+		Player.Frames(30);
+		// the failure of the first snapshot stops the load: no further loads, no scene reload
+		Assert.Equal("Notice", Player.Text("UI Root/SystemPanel/m_title"));
+		Assert.EndsWith("(Snapshot not found: " + UserDataManager.USER_DATA_NAME + ")", Player.Text("UI Root/SystemPanel/m_description"));
+		Assert.Empty(Player.Errors);
+	}
 }

@@ -104,7 +104,7 @@ public class AndroidTests : IDisposable
 		CloudButton("LoadButton", true);
 		Player.Frames(30);
 		// the failure of the first snapshot stops the load: no further loads, no scene reload
-		Assert.Equal("Notice", Player.Text("UI Root/SystemPanel/m_title"));
+		Assert.Equal(DataManager.instance.String.Get("ui_system_message_title"), Player.Text("UI Root/SystemPanel/m_title"));
 		Assert.EndsWith("(Snapshot not found: " + UserDataManager.USER_DATA_NAME + ")", Player.Text("UI Root/SystemPanel/m_description"));
 		Assert.Empty(Player.Errors);
 	}

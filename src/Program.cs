@@ -247,6 +247,7 @@ public static class Program
 		LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
 
 		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("CouponPanel");
+		coupon.m_couponNumberLabel = Player.Add<UILabel>("UI Root/Lobby/CouponPanel/CouponNumber");
 		AddButton("UI Root/Lobby/CouponPanel/ApplyButton", coupon, "OnApply");
 		AddButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
 		GUISupportPanel support = LobbyPanel<GUISupportPanel>("SupportPanel");
@@ -255,10 +256,20 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
 		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
-		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/BGMButton");
-		AddButton("UI Root/Lobby/MenuPanel/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
-		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/VFXButton");
-		AddButton("UI Root/Lobby/MenuPanel/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/VFXButton"), "OnButtonDown");
+		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
+		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
+		menuSlide.from = new Vector3(-720f, 0f, 0f);
+		menuSlide.duration = 0.3f;
+		menuSlide.enabled = false;
+		// 설정 탭: 배경음과 효과음 버튼
+		menu.m_settingObject = Player.Create("UI Root/Lobby/MenuPanel/Setting");
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/BGMButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
+		// Google Play 저장 게임: 저장과 불러오기
+		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
+		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");
 
 		// 뒤로 가기 키: 종료를 묻는 창
 		BackButtonManager back = Player.Add<BackButtonManager>("BackButtonManager");
@@ -382,6 +393,22 @@ public static class Program
 				data.blockData.Add(special == null ? resourceManager.m_defaultBlockData[i] : Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + special + (i + 1)));
 			resourceManager.m_specialBlockData.Add(data);
 		}
+		// 블록 프리팹 (XCObjectPool 의 "block"): 블록 그림은 DefaultBlockAnimation2D 와 그 스프라이트
+		GameObject blockPrefab = Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "block");
+		if (blockPrefab.transform.Find("BlockAnimation") == null)
+		{
+			MagneticPuzzle.BlockController block = blockPrefab.GetComponent<MagneticPuzzle.BlockController>();
+			if (block.m_blockAnimation != null)
+				UnityEngine.Object.DestroyImmediate(block.m_blockAnimation.gameObject);
+			GameObject blockAnimation = new GameObject("BlockAnimation");
+			blockAnimation.transform.parent = blockPrefab.transform;
+			GameObject blockSprite = new GameObject("Sprite");
+			blockSprite.transform.parent = blockAnimation.transform;
+			MagneticPuzzle.DefaultBlockAnimation2D animation = blockAnimation.AddComponent<MagneticPuzzle.DefaultBlockAnimation2D>();
+			animation.m_spriteRenderer = blockSprite.AddComponent<SpriteRenderer>();
+			animation.m_tempAnimator = blockAnimation.AddComponent<Animator>();
+			block.m_blockAnimation = animation;
+		}
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
 		Player.Add<MagneticPuzzle.ClientDataManager>("Game");
@@ -449,7 +476,11 @@ public static class Program
 
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
 		gameOver.SetActive(false);
-		gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		MagneticPuzzle.GUIGameOver guiGameOver = gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		GameObject adMovie = Player.Create("UI Root/Game/AdMovie");
+		adMovie.SetActive(false);
+		adMovie.AddComponent<Animator>();
+		guiGameOver.m_adMoviePanel = adMovie.AddComponent<GUIAdMoviePanel>();
 		gameManager.m_gameOverPanel = gameOver;
 	}
 

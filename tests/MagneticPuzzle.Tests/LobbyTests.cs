@@ -200,4 +200,164 @@ public class LobbyTests : IDisposable
 		Assert.True(User.StageClearData.GetStarBoxInfo("starbox_theme1").Received);
 		Assert.Empty(Player.Errors);
 	}
+
+	// the map swap after a port opens plays the port, the loading cover and the arrival (about 3 s)
+	static void WaitForMap(string theme)
+	{
+		for (int i = 0; i < 300 && Player.Find(Map + "StageMap_" + theme) == null; i++)
+			Player.Frames(1);
+		Player.Frames(120);
+	}
+
+	[Fact]
+	public void APortOpensForGoldWhileItsTimeRunsAndForFreeWhenItIsUp()
+	{
+		StartGame();
+		User.StageClearData.AddStageInfoForTest("stage6");
+		Restart();
+		// stage5 cleared: the port's hour started at this load; 60 minutes left cost 10 gold each
+		Assert.Equal("0:59:59", Player.Text(Map + "StageMap_theme1/port1/m_timeLabel"));
+		User.UserData.AddGold(600);
+		long gold = User.UserData.Gold;
+		Click(Map + "StageMap_theme1/port1");
+		Assert.Equal("X600", Player.Text(Lobby + "/PortPanel/m_goldLabel"));
+		Assert.Equal("X36", Player.Text(Lobby + "/PortPanel/m_cashLabel"));
+		Click(Lobby + "/PortPanel/GoldButton");
+		Assert.Equal(gold - 600, User.UserData.Gold);
+		Assert.True(User.StageClearData.GetPortInfo("port1").Passed);
+		WaitForMap("theme2");
+		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));
+
+		// again, with the hour gone by: the port opens for nothing
+		User.StageClearData.AddPortInfo("port1", DateTime.Now.AddMinutes(-61).Ticks, false);
+		User.UserData.AddGold(1000);
+		Restart();
+		gold = User.UserData.Gold;
+		Click(Map + "StageMap_theme1/port1");
+		Assert.False(Shown(Lobby + "/PortPanel"));
+		Assert.True(User.StageClearData.GetPortInfo("port1").Passed);
+		Assert.Equal(gold, User.UserData.Gold);
+		WaitForMap("theme2");
+		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheNpcGivesItsFreeBoosterWhenItHasRecharged()
+	{
+		StartGame();
+		ClearUpTo("stage3");
+		Restart();
+		// stage2 cleared opened the NPC's booster; its first one is ready 600 s later
+		BoosterInfo booster = User.Booster.GetBoosterInfo("npc_turn");
+		Click(Map + "StageMap_theme1/theme1/npc_turn");
+		Assert.True(Shown(Lobby + "/NPCBoosterPanel"));
+		Assert.StartsWith("0:09:5", Player.Text(Lobby + "/NPCBoosterPanel/m_timeLabel"));
+		Click(Lobby + "/NPCBoosterPanel/ReceiveButton");
+		Assert.Equal(0, booster.Count);
+
+		booster.LastUpdateTime = DateTime.Now.AddSeconds(-601).Ticks;
+		Player.Frames(1);
+		Click(Lobby + "/NPCBoosterPanel/ReceiveButton");
+		Assert.Equal(1, booster.Count);
+		Player.Frames(90);
+		Assert.False(Shown(Lobby + "/NPCBoosterPanel"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void ATreasureBoxOpensFreeWhenItsTimeIsUpAndOneIsBought()
+	{
+		StartGame();
+		long gold = User.UserData.Gold;
+		Click(Lobby + "/TreasureBoxButton");
+		Assert.Equal("Please...", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
+		Click(Lobby + "/TreasureBoxPanel/FreeOpenButton");
+		Player.Frames(20);
+		Assert.True(Shown(Lobby + "/TreasureOpenPanel"));
+		Assert.True(User.UserData.Gold > gold);
+		Click(Lobby + "/TreasureOpenPanel/SkipButton");
+
+		// the next free box waits TreasureOpenSeconds (4 hours)
+		Click(Lobby + "/TreasureBoxButton");
+		Assert.StartsWith("3:59:5", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
+		Assert.False(Player.Find(Lobby + "/TreasureBoxPanel/FreeOpenButton").GetComponent<UIButton>().isEnabled);
+		Player.Set(User.UserData, "m_lastTreasureTime", DateTime.Now.AddSeconds(-14401).Ticks);
+		Player.Frames(2);
+		Assert.Equal("Please...", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
+		Assert.True(Player.Find(Lobby + "/TreasureBoxPanel/FreeOpenButton").GetComponent<UIButton>().isEnabled);
+
+		// bought: the gold box for 500 gold, after the yes/no question; it holds 100..300 gold
+		User.UserData.AddGold(500);
+		gold = User.UserData.Gold;
+		Click(Lobby + "/TreasureBoxPanel/gold_box");
+		Assert.True(Shown("UI Root/YesOrNoPanel"));
+		Click("UI Root/YesOrNoPanel/YesButton");
+		Player.Frames(20);
+		Assert.True(Shown(Lobby + "/TreasureOpenPanel"));
+		Assert.InRange(User.UserData.Gold - (gold - 500), 100, 300 + 1000);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void CharactersAreListedEquippedLevelledUpAndSpareCardsBecomeMileage()
+	{
+		StartGame();
+		User.CharacterCard.AddCharacterInfo("bear1", 5);
+		User.UserData.AddGold(1000);
+		Click(Lobby + "/CharacterButton");
+		Assert.True(Shown(Lobby + "/CharacterPanel/m_grid/c_1"));
+		Assert.True(Shown(Lobby + "/CharacterPanel/m_grid/c_2"));
+		Assert.True(Shown(Lobby + "/CharacterPanel/m_grid/c_3"));
+		Click(Lobby + "/CharacterPanel/m_grid/c_1");
+		Assert.Equal("Papa Bear", Player.Text(Lobby + "/CharacterPanel/m_nameLabel"));
+
+		Click(Lobby + "/CharacterPanel/EquipButton");
+		Assert.Equal(1, User.UserData.EquippedCard);
+		Assert.True(Shown(Lobby + "/CharacterPanel/UnequipButton"));
+
+		// level 2 costs 100 gold and 2 cards
+		long gold = User.UserData.Gold;
+		Click(Lobby + "/CharacterPanel/LevelUpButton");
+		Assert.True(Shown(Lobby + "/CharacterLevelUpPanel"));
+		Click(Lobby + "/CharacterLevelUpPanel/LevelUpButton");
+		CharacterCardInfo card = User.CharacterCard.GetCharacterInfo("bear1");
+		Assert.Equal(2, card.Level);
+		Assert.Equal(3, card.Num);
+		Assert.Equal(gold - 100, User.UserData.Gold);
+		Player.Frames(150);
+		Click(Lobby + "/CharacterLevelUpPanel/EffectButton");
+		Player.Frames(30);
+
+		// two spare cards of grade 1 into mileage
+		Click(Lobby + "/CharacterPanel/ConvertMileageButton");
+		Assert.True(Shown(Lobby + "/MileageConvertPanel"));
+		Click(Lobby + "/MileageConvertPanel/PlusButton");
+		Click(Lobby + "/MileageConvertPanel/PlusButton");
+		Click(Lobby + "/MileageConvertPanel/ConvertButton");
+		Assert.Equal(1, card.Num);
+		Assert.Equal(2 * DataManager.instance.Character.GetCharacterData("bear1").GetMileageConvertNum(), User.UserData.CardMileage);
+		Player.Frames(80);
+		Assert.False(Shown(Lobby + "/MileageConvertPanel"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheBackKeyAsksWhetherToQuit()
+	{
+		StartGame();
+		Player.Command("key escape");
+		Player.Frames(2);
+		Assert.True(Shown("UI Root/GameQuitPanel"));
+		Click("UI Root/GameQuitPanel/NoButton");
+		Player.Frames(20);
+		Assert.False(Shown("UI Root/GameQuitPanel"));
+		Assert.False(Player.QuitRequested);
+
+		Player.Command("key escape");
+		Player.Frames(2);
+		Click("UI Root/GameQuitPanel/YesButton");
+		Assert.True(Player.QuitRequested);
+		Assert.Empty(Player.Errors);
+	}
 }

@@ -59,6 +59,11 @@ public class BootTests : IDisposable
 		Assert.Equal(Program.MainScene, Player.SceneName);
 		Assert.Null(GameObject.Find("UI Root/LogoScene"));
 		Assert.False(XCSingleton<UserDataManager>.isNull);
+		// the lobby of the main scene comes up with the saved player's hearts
+		Player.Frames(30);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyGUIManager>());
+		Assert.Equal(XCSingleton<UserDataManager>.instance.UserData.Heart.ToString(), Player.Text("UI Root/Lobby/TopBar/m_heartNumber"));
+		Assert.Empty(Player.Errors);
 
 		// a second start remembers the answer
 		Boot();

@@ -253,6 +253,9 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
 		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
+		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
+		AddButton("UI Root/Lobby/SupportPanel/RequestButton", support, "RequestSupport");
+		AddButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
 		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/BGMButton");
 		AddButton("UI Root/Lobby/MenuPanel/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
 		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/VFXButton");

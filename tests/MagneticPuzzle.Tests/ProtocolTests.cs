@@ -94,12 +94,13 @@ public class ProtocolTests : IDisposable
 		});
 	}
 
-	// the menu's Google sign-in: NetworkManager.ConnectSocialGoogle, answered by connectFinishedEvent
+	// the menu's Google sign-in button; the state NetworkManager answers (1 a new account, 2 one with data)
 	static int SignInWithGoogle()
 	{
 		int state = 0;
 		XCSingleton<NetworkManager>.instance.connectFinishedEvent += (success, s, error) => state = success ? s : -1;
-		XCSingleton<NetworkManager>.instance.ConnectSocialGoogle();
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Click("UI Root/Lobby/MenuPanel/GoogleButton");
 		Player.Frames(10);
 		return state;
 	}
@@ -130,16 +131,14 @@ public class ProtocolTests : IDisposable
 		StartGame();
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 		Assert.Equal(2, SignInWithGoogle());
-		bool? loaded = null;
-		XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += success => loaded = success;
-		XCSingleton<NetworkManager>.instance.LoadAllFromServer();
 		Player.Frames(10);
-		Assert.True(loaded);
 		Assert.Equal(booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 
-		// logging out wipes the phone's data
-		XCSingleton<SocialManager>.instance.LogoutGoogle();
-		Player.Frames(2);
+		// logging out (the same button, then Yes) wipes the phone's data
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Click("UI Root/Lobby/MenuPanel/GoogleButton");
+		Player.Click("UI Root/YesOrNoPanel/YesButton");
+		Player.Frames(5);
 		Assert.False(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 		Assert.Empty(Player.Errors);

@@ -68,6 +68,7 @@ public class iTween : MonoBehaviour
     {
         foreach (iTween tween in target.GetComponents<iTween>())
         {
+            tween.enabled = false;
             Destroy(tween);
         }
     }

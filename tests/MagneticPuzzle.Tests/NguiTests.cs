@@ -99,6 +99,25 @@ public class NguiTests : IDisposable
 		Assert.Empty(Player.Errors);
 	}
 
+	[Fact]
+	public void TapsAreHeldOffWhileTheLobbySwapsStageMaps()
+	{
+		StartLobby();
+		GUIMenuPanel menu = Player.Find(Menu).GetComponent<GUIMenuPanel>();
+
+		XCSingleton<LobbyGUIManager>.instance.ChangeGUIStageMapCtrl("theme2", true, false);
+		Player.Frames(1);
+		Player.Click("UI Root/Lobby/MenuButton");
+		Assert.False(menu.IsOpen);
+
+		for (int i = 0; i < 300 && XCSingleton<LobbyGUIManager>.instance.m_loadingAnimator.enabled; i++)
+			Player.Frames(1);
+		Player.Frames(1);
+		Player.Click("UI Root/Lobby/MenuButton");
+		Assert.True(menu.IsOpen);
+		Assert.Empty(Player.Errors);
+	}
+
 	const string Menu = "UI Root/Lobby/MenuPanel";
 
 	// A fresh start on the same saved data, from the boot scene to the lobby.

@@ -145,6 +145,26 @@ public static class Program
 		BuildUIRoot();
 		BuildLobby();
 		BuildGame();
+		BuildReadyBoosters();
+	}
+
+	// 스테이지 정보 (게임 쪽 "UI Root/Game/StageInfo") 의 준비 부스터 칸 다섯과 부스터 구입 창
+	static void BuildReadyBoosters()
+	{
+		GUIStageInfoCtrl stageInfo = Player.Find("UI Root/Game/StageInfo").GetComponent<GUIStageInfoCtrl>();
+		stageInfo.gameObject.AddComponent<GUIGameStageInfo>().m_normalGUIStageInfoCtrl = stageInfo;
+		stageInfo.m_guiStageReadyItemCtrl = new GUIStageReadyItemCtrl[5];
+		for (int i = 0; i < 5; ++i)
+			stageInfo.m_guiStageReadyItemCtrl[i] = Player.Add<GUIStageReadyItemCtrl>("UI Root/Game/StageInfo/Boosters/Booster" + i);
+		stageInfo.m_grid = Player.Add<UIGrid>("UI Root/Game/StageInfo/Boosters");
+
+		GUIBuyBoosterCtrl buyBooster = Player.Add<GUIBuyBoosterCtrl>("UI Root/Game/StageInfo/BuyBooster");
+		buyBooster.gameObject.AddComponent<Animator>();
+		buyBooster.gameObject.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/Game/StageInfo/BuyBooster/BuyButton", buyBooster, "BoosterBuy");
+		AddButton("UI Root/Game/StageInfo/BuyBooster/CloseButton", buyBooster, "OnClosePanel");
+		buyBooster.gameObject.SetActive(false);
+		stageInfo.m_buyBoosterCtrl = buyBooster;
 	}
 
 	// 로비: LobbyGUIManager 와 그 창들 (닫혀 있다가 스크립트가 연다), 윗줄, 테마마다 스테이지 지도 프리팹
@@ -167,36 +187,36 @@ public static class Program
 		AddButton("UI Root/Lobby/TopBar/CashButton", userInfo, "OpenCashBuyPanel");
 
 		GUIHeartPanel heart = LobbyPanel<GUIHeartPanel>("HeartPanel");
-		AddButton("UI Root/Lobby/HeartPanel/RequestButton", heart, "RequestHeartBtnClicked");
-		AddButton("UI Root/Lobby/HeartPanel/CloseButton", heart, "ClosePanel");
+		AddButton("UI Root/HeartPanel/RequestButton", heart, "RequestHeartBtnClicked");
+		AddButton("UI Root/HeartPanel/CloseButton", heart, "ClosePanel");
 
 		GUIGoldShopPanel goldShop = LobbyPanel<GUIGoldShopPanel>("GoldShopPanel");
 		goldShop.m_listItemPrefab = ItemPrefab<GUIGoldShopListItem>("GoldShopItem", "BuyBtnClicked");
-		AddButton("UI Root/Lobby/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
+		AddButton("UI Root/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
 
-		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("DailyRewardPanel");
+		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("Lobby/DailyRewardPanel");
 		daily.m_guiDailyRewardListItem = new GUIDailyRewardListItem[7];
 		for (int i = 0; i < 7; ++i)
 			daily.m_guiDailyRewardListItem[i] = Player.Add<GUIDailyRewardListItem>("UI Root/Lobby/DailyRewardPanel/Day" + (i + 1));
 		AddButton("UI Root/Lobby/DailyRewardPanel/CloseButton", daily, "ClosePanel");
 
-		GUIStarBoxPanel starBox = LobbyPanel<GUIStarBoxPanel>("StarBoxPanel");
+		GUIStarBoxPanel starBox = LobbyPanel<GUIStarBoxPanel>("Lobby/StarBoxPanel");
 		starBox.m_gaugeTextures = new Texture2D[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
 		starBox.m_rewardBtn = AddButton("UI Root/Lobby/StarBoxPanel/ReceiveButton", starBox, "ReceiveBtnClicked");
 		AddButton("UI Root/Lobby/StarBoxPanel/CloseButton", starBox, "ClosePanel");
 
-		GUIPortPanel port = LobbyPanel<GUIPortPanel>("PortPanel");
+		GUIPortPanel port = LobbyPanel<GUIPortPanel>("Lobby/PortPanel");
 		AddButton("UI Root/Lobby/PortPanel/GoldButton", port, "GoldBtnClicked");
 		AddButton("UI Root/Lobby/PortPanel/CashButton", port, "CashBtnClicked");
 		AddButton("UI Root/Lobby/PortPanel/CloseButton", port, "ClosePanel");
 
-		GUINPCBoosterPanel npcBooster = LobbyPanel<GUINPCBoosterPanel>("NPCBoosterPanel");
+		GUINPCBoosterPanel npcBooster = LobbyPanel<GUINPCBoosterPanel>("Lobby/NPCBoosterPanel");
 		npcBooster.m_receiveBtn = AddButton("UI Root/Lobby/NPCBoosterPanel/ReceiveButton", npcBooster, "ReceiveBtnClicked");
 		AddButton("UI Root/Lobby/NPCBoosterPanel/CloseButton", npcBooster, "ClosePanel");
 
-		GUITreasureOpenPanel treasureOpen = LobbyPanel<GUITreasureOpenPanel>("TreasureOpenPanel");
+		GUITreasureOpenPanel treasureOpen = LobbyPanel<GUITreasureOpenPanel>("Lobby/TreasureOpenPanel");
 		AddButton("UI Root/Lobby/TreasureOpenPanel/SkipButton", treasureOpen, "SkipBtnClicked");
-		GUITreasureBoxPanel treasureBox = LobbyPanel<GUITreasureBoxPanel>("TreasureBoxPanel");
+		GUITreasureBoxPanel treasureBox = LobbyPanel<GUITreasureBoxPanel>("Lobby/TreasureBoxPanel");
 		treasureBox.m_freeOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/FreeOpenButton", treasureBox, "FreeOpenBtnClicked");
 		treasureBox.m_adOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/AdOpenButton", treasureBox, "AdOpenBtnClicked");
 		AddButton("UI Root/Lobby/TreasureBoxPanel/CloseButton", treasureBox, "ClosePanel");
@@ -216,16 +236,16 @@ public static class Program
 		treasureButton.m_backgroundTween = Player.Add<TweenScale>("UI Root/Lobby/TreasureBoxButton/Background");
 		treasureButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(treasureButton, "BtnClicked"));
 
-		GUIMileageConvertPanel mileage = LobbyPanel<GUIMileageConvertPanel>("MileageConvertPanel");
+		GUIMileageConvertPanel mileage = LobbyPanel<GUIMileageConvertPanel>("Lobby/MileageConvertPanel");
 		mileage.m_convertBtn = AddButton("UI Root/Lobby/MileageConvertPanel/ConvertButton", mileage, "ConvertMileageBtnClicked");
 		AddButton("UI Root/Lobby/MileageConvertPanel/PlusButton", mileage, "PlusBtnClicked");
 		AddButton("UI Root/Lobby/MileageConvertPanel/MinusButton", mileage, "MinusBtnClicked");
 		AddButton("UI Root/Lobby/MileageConvertPanel/CloseButton", mileage, "ClosePanel");
-		GUICharacterLevelUpPanel levelUp = LobbyPanel<GUICharacterLevelUpPanel>("CharacterLevelUpPanel");
+		GUICharacterLevelUpPanel levelUp = LobbyPanel<GUICharacterLevelUpPanel>("Lobby/CharacterLevelUpPanel");
 		levelUp.m_levelupBtn = AddButton("UI Root/Lobby/CharacterLevelUpPanel/LevelUpButton", levelUp, "LevelUpBtnClicked");
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/EffectButton", levelUp, "EffectBtnClicked");
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
-		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("CharacterPanel");
+		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("Lobby/CharacterPanel");
 		character.m_listItemPrefab = ItemPrefab<GUICharacterListItem>("CharacterItem", "BtnClicked");
 		character.m_equipBtn = AddButton("UI Root/Lobby/CharacterPanel/EquipButton", character, "EquipBtnClicked");
 		character.m_unequipBtn = AddButton("UI Root/Lobby/CharacterPanel/UnequipButton", character, "UnequipBtnClicked");
@@ -238,19 +258,19 @@ public static class Program
 
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
 		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
-		AddButton("UI Root/Lobby/CashShopPanel/CloseButton", cashShop, "ClosePanel");
-		LobbyPanel<GUISendHeart>("SendHeartPanel");
-		LobbyPanel<GUISocialConnectPanel>("SocialConnectPanel");
-		LobbyPanel<GUIPackageNewsCtrl>("PackageNewsPanel");
-		LobbyPanel<GUICrossPromotion>("CrossPromotionPanel");
-		LobbyPanel<GUIPanelFriendRanking>("FriendRankingPanel");
+		AddButton("UI Root/CashShopPanel/CloseButton", cashShop, "ClosePanel");
+		LobbyPanel<GUISendHeart>("Lobby/SendHeartPanel");
+		LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
+		LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
+		LobbyPanel<GUICrossPromotion>("Lobby/CrossPromotionPanel");
+		LobbyPanel<GUIPanelFriendRanking>("Lobby/FriendRankingPanel");
 		LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
 
-		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("CouponPanel");
+		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("Lobby/CouponPanel");
 		coupon.m_couponNumberLabel = Player.Add<UILabel>("UI Root/Lobby/CouponPanel/CouponNumber");
 		AddButton("UI Root/Lobby/CouponPanel/ApplyButton", coupon, "OnApply");
 		AddButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
-		GUISupportPanel support = LobbyPanel<GUISupportPanel>("SupportPanel");
+		GUISupportPanel support = LobbyPanel<GUISupportPanel>("Lobby/SupportPanel");
 		GUIMenuPanel menu = Player.Add<GUIMenuPanel>("UI Root/Lobby/MenuPanel");
 		AddButton("UI Root/Lobby/MenuButton", menu, "SettingBtnClicked");
 		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
@@ -284,10 +304,10 @@ public static class Program
 		back.m_gameQuitPanel.SetActive(false);
 	}
 
-	// 로비의 창 하나: 닫힌 채로 시작하고 GUICloseWindowAnim 으로 열고 닫는다
-	static T LobbyPanel<T>(string name) where T : MonoBehaviour
+	// 로비의 창 하나 (UI Root 아래 path): 닫힌 채로 시작하고 GUICloseWindowAnim 으로 열고 닫는다
+	static T LobbyPanel<T>(string path) where T : MonoBehaviour
 	{
-		T panel = Player.Add<T>("UI Root/Lobby/" + name);
+		T panel = Player.Add<T>("UI Root/" + path);
 		panel.gameObject.AddComponent<UIPanel>();
 		panel.gameObject.AddComponent<Animator>();
 		panel.gameObject.AddComponent<GUICloseWindowAnim>();

@@ -130,8 +130,8 @@ public class LobbyTests : IDisposable
 		Assert.Equal("3", Player.Text(Lobby + "/TopBar/m_heartNumber"));
 
 		Click(Lobby + "/TopBar/HeartButton");
-		Assert.True(Shown(Lobby + "/HeartPanel"));
-		Assert.Equal("3", Player.Text(Lobby + "/HeartPanel/m_heartNumber"));
+		Assert.True(Shown("UI Root/HeartPanel"));
+		Assert.Equal("3", Player.Text("UI Root/HeartPanel/m_heartNumber"));
 		Assert.Empty(Player.Errors);
 	}
 
@@ -165,17 +165,17 @@ public class LobbyTests : IDisposable
 		long gold = User.UserData.Gold;
 
 		Click(Lobby + "/TopBar/GoldButton");
-		Assert.Equal("10", Player.Text(Lobby + "/GoldShopPanel/m_grid/gold_1000/m_priceLabel"));
-		Click(Lobby + "/GoldShopPanel/m_grid/gold_1000");
+		Assert.Equal("10", Player.Text("UI Root/GoldShopPanel/m_grid/gold_1000/m_priceLabel"));
+		Click("UI Root/GoldShopPanel/m_grid/gold_1000");
 		Assert.Equal(gold + 1000, User.UserData.Gold);
 		Assert.Equal(5, User.UserData.Essence);
-		Assert.Equal((gold + 1000).ToString("n0"), Player.Text(Lobby + "/GoldShopPanel/m_curGoldLabel"));
+		Assert.Equal((gold + 1000).ToString("n0"), Player.Text("UI Root/GoldShopPanel/m_curGoldLabel"));
 
-		Click(Lobby + "/GoldShopPanel/m_grid/gold_1000");
+		Click("UI Root/GoldShopPanel/m_grid/gold_1000");
 		Player.Frames(20);
 		Assert.Equal(gold + 1000, User.UserData.Gold);
-		Assert.False(Shown(Lobby + "/GoldShopPanel"));
-		Assert.True(Shown(Lobby + "/CashShopPanel"));
+		Assert.False(Shown("UI Root/GoldShopPanel"));
+		Assert.True(Shown("UI Root/CashShopPanel"));
 		Assert.Empty(Player.Errors);
 	}
 
@@ -335,6 +335,40 @@ public class LobbyTests : IDisposable
 		Player.Frames(2);
 		Click("UI Root/GameQuitPanel/YesButton");
 		Assert.True(Player.QuitRequested);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void ABoosterIsBoughtWithGoldAndTooLittleGoldLeadsToTheGoldShop()
+	{
+		StartGame();
+		ClearUpTo("stage4");
+		Restart();
+		Click(Map + "StageMap_theme1/theme1/stage4");
+		Player.Frames(30);
+		Assert.True(Shown("UI Root/Game/StageInfo/Boosters/Booster0"));
+		User.UserData.UseGold((int)User.UserData.Gold - 299);
+
+		// ready_turn costs 300 gold
+		Click("UI Root/Game/StageInfo/Boosters/Booster0");
+		Assert.True(Shown("UI Root/Game/StageInfo/BuyBooster"));
+		Assert.Equal("300", Player.Text("UI Root/Game/StageInfo/BuyBooster/m_boosterPrice"));
+		Click("UI Root/Game/StageInfo/BuyBooster/BuyButton");
+		Player.Frames(20);
+		Assert.True(Shown("UI Root/GoldShopPanel"));
+		Assert.False(Shown("UI Root/Game/StageInfo/BuyBooster"));
+		Assert.Equal(0, User.Booster.GetBoosterInfo("ready_turn").Count);
+
+		// back from the shop with enough gold: the purchase goes through
+		User.UserData.AddGold(1);
+		Click("UI Root/GoldShopPanel/CloseButton");
+		Player.Frames(20);
+		Assert.True(Shown("UI Root/Game/StageInfo/BuyBooster"));
+		Click("UI Root/Game/StageInfo/BuyBooster/BuyButton");
+		Player.Frames(20);
+		Assert.Equal(0, User.UserData.Gold);
+		Assert.Equal(1, User.Booster.GetBoosterInfo("ready_turn").Count);
+		Assert.Equal("1", Player.Text("UI Root/Game/StageInfo/Boosters/Booster0/m_itemNumber"));
 		Assert.Empty(Player.Errors);
 	}
 }

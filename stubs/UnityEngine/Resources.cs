@@ -41,7 +41,8 @@ namespace UnityEngine
 		static Object Make(string path, Type type)
 		{
 			var file = FileOf(path);
-			if (type == typeof(TextAsset) || (type == typeof(Object) && file != null))
+			// untyped: the file there, else nothing (as Unity's untyped Load of a missing asset)
+			if (type == typeof(TextAsset) || type == typeof(Object))
 				return file == null ? null : new TextAsset(File.ReadAllBytes(file));
 			if (typeof(ScriptableObject).IsAssignableFrom(type))
 			{
@@ -50,7 +51,7 @@ namespace UnityEngine
 				JsonFields.Read(so, File.ReadAllText(file));
 				return so;
 			}
-			if (type == typeof(GameObject) || type == typeof(Object))
+			if (type == typeof(GameObject))
 			{
 				var prefab = new GameObject(Path.GetFileName(path));
 				Player.MakeAsset(prefab);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,15 +18,21 @@ public class BootTests : IDisposable
 	public void Dispose()
 	{
 		Player.Reset();
+		DropDataManager();
 		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_LOCALE", null);
 		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
+	}
+
+	// DataManager is a plain static: drop it as a new process would, so it reads the language again.
+	static void DropDataManager()
+	{
+		typeof(DataManager).GetField("s_instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
 	}
 
 	static void Boot()
 	{
 		Player.Reset();
-		// DataManager is a plain static: another test in this process may have made it in another language.
-		DataManager.instance.LoadStringData("ko");
+		DropDataManager();
 		Program.RegisterScenes();
 		Player.LoadScene(Program.LogoScene);
 	}

@@ -440,21 +440,39 @@ public static class Program
 		for (int i = 0; i < 3; ++i)
 			gui.m_guiGameQuestCtrl.m_clearConditionCtrls.Add(Player.Add<MagneticPuzzle.GUIClearConditionCtrl>("UI Root/Game/Quest/Goal" + i));
 
+		// 일시 정지: 계속, 다시 하기, 나가기 (뒤의 둘은 묻는 창을 거친다)
 		GameObject pause = Player.Create("UI Root/Game/Pause");
 		pause.SetActive(false);
-		pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>().m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/Pause/QuitPopup");
-		Player.Find("UI Root/Game/Pause/QuitPopup").SetActive(false);
+		MagneticPuzzle.GUIPauseCtrl pauseCtrl = pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>();
+		AddButton("UI Root/Game/Pause/ResumeButton", pauseCtrl, "Unpause");
+		AddButton("UI Root/Game/Pause/RetryButton", pauseCtrl, "Retry");
+		AddButton("UI Root/Game/Pause/ExitButton", pauseCtrl, "ExitGame");
+		pauseCtrl.m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/QuitPopup");
+		AddButton("UI Root/Game/QuitPopup/YesButton", pauseCtrl.m_guiGameQuitPopup, "OnYes");
+		AddButton("UI Root/Game/QuitPopup/NoButton", pauseCtrl.m_guiGameQuitPopup, "OnNo");
+		pauseCtrl.m_guiGameQuitPopup.gameObject.SetActive(false);
 		gameManager.m_pausePanel = pause;
-		gameManager.m_pauseButton = Player.Create("UI Root/Game/PauseButton");
-		gameManager.m_pauseButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(gameManager, "Pause"));
+		gameManager.m_pauseButton = AddButton("UI Root/Game/PauseButton", gameManager, "Pause").gameObject;
 
-		gameManager.m_gameClearPanel = Player.Create("UI Root/Game/GameClear");
-		gameManager.m_gameClearPanel.SetActive(false);
-		gameManager.m_gameClearPanel.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+		GameObject gameClear = Player.Create("UI Root/Game/GameClear");
+		gameClear.SetActive(false);
+		MagneticPuzzle.GUIGameClearCtrl gameClearCtrl = gameClear.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+		AddButton("UI Root/Game/GameClear/NextButton", gameClearCtrl, "NextStage");
+		AddButton("UI Root/Game/GameClear/RetryButton", gameClearCtrl, "Retry");
+		AddButton("UI Root/Game/GameClear/ExitButton", gameClearCtrl, "ExitGame");
+		gameManager.m_gameClearPanel = gameClear;
 
+		// 턴이 다 되었을 때: 광고로 이어 하기 또는 포기, 포기하면 다시 하기 또는 나가기
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
 		gameOver.SetActive(false);
 		MagneticPuzzle.GUIGameOver guiGameOver = gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		guiGameOver.m_continuePanel = Player.Create("UI Root/Game/GameOver/Continue");
+		guiGameOver.m_adButton = AddButton("UI Root/Game/GameOver/Continue/AdButton", guiGameOver, "OnWatchAd").gameObject;
+		AddButton("UI Root/Game/GameOver/Continue/GiveUpButton", guiGameOver, "OnGiveUp");
+		guiGameOver.m_failPanel = Player.Create("UI Root/Game/GameOver/Fail");
+		AddButton("UI Root/Game/GameOver/Fail/RetryButton", guiGameOver, "Retry");
+		AddButton("UI Root/Game/GameOver/Fail/ExitButton", guiGameOver, "ExitGame");
+		gameManager.m_gameOverPanel = gameOver;
 		GameObject adMovie = Player.Create("UI Root/Game/AdMovie");
 		adMovie.SetActive(false);
 		adMovie.AddComponent<Animator>();

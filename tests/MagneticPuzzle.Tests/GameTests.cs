@@ -200,5 +200,38 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
             Assert.Empty(Player.Errors);
         }
+
+        [Fact]
+        public void PauseRetryAndQuitAskFirst()
+        {
+            StartStage("stage1");
+            long hearts = UserDataManager.instance.UserData.Heart;
+
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Frames(1);
+            Assert.True(Player.Find("UI Root/Game/Pause").activeSelf);
+            Player.Click("UI Root/Game/Pause/RetryButton");
+            Player.Frames(1);
+            Assert.False(Player.Find("UI Root/Game/Pause").activeSelf);
+            Player.Click("UI Root/Game/QuitPopup/YesButton");
+            Player.Frames(2);
+            Assert.True(Player.Find("UI Root/Game/StageInfo").activeSelf);
+            StartButton();
+            Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Assert.Equal(hearts - 1, UserDataManager.instance.UserData.Heart);
+
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Player.Click("UI Root/Game/QuitPopup/NoButton");
+            Player.Frames(2);
+            Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.GAME, GUILoadingGame.instance.currentSceneName);
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Player.Click("UI Root/Game/QuitPopup/YesButton");
+            Player.Frames(2);
+            Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.LOBBY, GUILoadingGame.instance.currentSceneName);
+            Assert.True(Player.Find("UI Root/Lobby").activeSelf);
+            Assert.Empty(Player.Errors);
+        }
     }
 }

@@ -171,7 +171,10 @@ namespace MagneticPuzzle.Tests
             Assert.True(FindSwap(true, out from, out to));
 
             Swipe(from, to);
-            Player.Frames(120);
+            Player.Frames(10);
+            // until the board takes input again (or, had the cascade reached the goal, the clear begins)
+            for (int i = 0; i < 900 && GameManager.instance.gamePhase != GAME_PHASE.INPUTABLE && GameManager.instance.gamePhase != GAME_PHASE.WAITFOREND; i++)
+                Player.Frames(1);
 
             Assert.True(GameManager.instance.Score >= 30);
             Assert.Equal(1, GameManager.instance.gameCondition.CurrentTurn);

@@ -171,6 +171,7 @@ public static class Program
 		AddButton("UI Root/Lobby/HeartPanel/CloseButton", heart, "ClosePanel");
 
 		GUIGoldShopPanel goldShop = LobbyPanel<GUIGoldShopPanel>("GoldShopPanel");
+		goldShop.m_listItemPrefab = ItemPrefab<GUIGoldShopListItem>("GoldShopItem", "BuyBtnClicked");
 		AddButton("UI Root/Lobby/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
 
 		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("DailyRewardPanel");
@@ -225,6 +226,7 @@ public static class Program
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/EffectButton", levelUp, "EffectBtnClicked");
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
 		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("CharacterPanel");
+		character.m_listItemPrefab = ItemPrefab<GUICharacterListItem>("CharacterItem", "BtnClicked");
 		character.m_equipBtn = AddButton("UI Root/Lobby/CharacterPanel/EquipButton", character, "EquipBtnClicked");
 		character.m_unequipBtn = AddButton("UI Root/Lobby/CharacterPanel/UnequipButton", character, "UnequipBtnClicked");
 		character.m_levelupBtn = AddButton("UI Root/Lobby/CharacterPanel/LevelUpButton", character, "LevelupBtnClicked");
@@ -235,6 +237,7 @@ public static class Program
 		characterButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(characterButton, "BtnClicked"));
 
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
+		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
 		AddButton("UI Root/Lobby/CashShopPanel/CloseButton", cashShop, "ClosePanel");
 		LobbyPanel<GUISendHeart>("SendHeartPanel");
 		LobbyPanel<GUISocialConnectPanel>("SocialConnectPanel");
@@ -253,10 +256,20 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
 		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
-		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/BGMButton");
-		AddButton("UI Root/Lobby/MenuPanel/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
-		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/VFXButton");
-		AddButton("UI Root/Lobby/MenuPanel/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/VFXButton"), "OnButtonDown");
+		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
+		AddButton("UI Root/Lobby/SupportPanel/RequestButton", support, "RequestSupport");
+		AddButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
+		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
+		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
+		menuSlide.from = new Vector3(-720f, 0f, 0f);
+		menuSlide.duration = 0.3f;
+		menuSlide.enabled = false;
+		// 설정 탭: 배경음과 효과음 버튼
+		menu.m_settingObject = Player.Create("UI Root/Lobby/MenuPanel/Setting");
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/BGMButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
 		// Google Play 저장 게임: 저장과 불러오기
 		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
 		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");
@@ -280,6 +293,15 @@ public static class Program
 		panel.gameObject.AddComponent<GUICloseWindowAnim>();
 		panel.gameObject.SetActive(false);
 		return panel;
+	}
+
+	// 목록 항목 프리팹: T 와, 누르면 T 의 method 를 부르는 버튼
+	static GameObject ItemPrefab<T>(string name, string method) where T : MonoBehaviour
+	{
+		GameObject prefab = Player.Prefab(name);
+		T item = prefab.AddComponent<T>();
+		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, method));
+		return prefab;
 	}
 
 	// 테마 하나의 스테이지 지도 프리팹 (StagePortalInfo.stagePortalPrefab): 테마의 스테이지 버튼 (ThemeData),

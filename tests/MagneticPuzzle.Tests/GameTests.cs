@@ -171,7 +171,10 @@ namespace MagneticPuzzle.Tests
             Assert.True(FindSwap(true, out from, out to));
 
             Swipe(from, to);
-            Player.Frames(120);
+            Player.Frames(10);
+            // until the board takes input again (or, had the cascade reached the goal, the clear begins)
+            for (int i = 0; i < 900 && GameManager.instance.gamePhase != GAME_PHASE.INPUTABLE && GameManager.instance.gamePhase != GAME_PHASE.WAITFOREND; i++)
+                Player.Frames(1);
 
             Assert.True(GameManager.instance.Score >= 30);
             Assert.Equal(1, GameManager.instance.gameCondition.CurrentTurn);
@@ -198,6 +201,39 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(0, GameManager.instance.Score);
             Assert.Equal(0, GameManager.instance.gameCondition.CurrentTurn);
             Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void PauseRetryAndQuitAskFirst()
+        {
+            StartStage("stage1");
+            long hearts = UserDataManager.instance.UserData.Heart;
+
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Frames(1);
+            Assert.True(Player.Find("UI Root/Game/Pause").activeSelf);
+            Player.Click("UI Root/Game/Pause/RetryButton");
+            Player.Frames(1);
+            Assert.False(Player.Find("UI Root/Game/Pause").activeSelf);
+            Player.Click("UI Root/Game/QuitPopup/YesButton");
+            Player.Frames(2);
+            Assert.True(Player.Find("UI Root/Game/StageInfo").activeSelf);
+            StartButton();
+            Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Assert.Equal(hearts - 1, UserDataManager.instance.UserData.Heart);
+
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Player.Click("UI Root/Game/QuitPopup/NoButton");
+            Player.Frames(2);
+            Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.GAME, GUILoadingGame.instance.currentSceneName);
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Player.Click("UI Root/Game/QuitPopup/YesButton");
+            Player.Frames(2);
+            Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.LOBBY, GUILoadingGame.instance.currentSceneName);
+            Assert.True(Player.Find("UI Root/Lobby").activeSelf);
             Assert.Empty(Player.Errors);
         }
     }

@@ -1,10 +1,24 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 namespace MagneticPuzzle.Tests
 {
+    static class FreshData
+    {
+        // The tables (and the language they were read in) live in DataManager's static instance: a fresh engine
+        // drops it, as a new process would, so each test reads them again in its own language.
+        [ModuleInitializer]
+        internal static void DropTablesOnReset()
+        {
+            FieldInfo instance = typeof(DataManager).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            Player.ResetStatics += () => instance.SetValue(null, null);
+        }
+    }
+
     public class DataTests : IDisposable
     {
         readonly string m_dataDir;

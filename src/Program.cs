@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -294,6 +295,8 @@ public static class Program
 		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
 		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");
 
+		BuildTutorials();
+
 		// 뒤로 가기 키: 종료를 묻는 창
 		BackButtonManager back = Player.Add<BackButtonManager>("BackButtonManager");
 		back.m_gameQuitPanel = Player.Create("UI Root/GameQuitPanel");
@@ -302,6 +305,62 @@ public static class Program
 		AddButton("UI Root/GameQuitPanel/YesButton", back, "OnYes");
 		AddButton("UI Root/GameQuitPanel/NoButton", back, "OnNo");
 		back.m_gameQuitPanel.SetActive(false);
+	}
+
+	// 로비와 게임의 첫 튜토리얼 (인스펙터의 튜토리얼 시퀀스): Resources/MagneticPuzzle/Tutorial/TutorialSequences.json
+	static void BuildTutorials()
+	{
+		Hashtable table = JsonManager.ReadJsonString(Resources.Load<TextAsset>("MagneticPuzzle/Tutorial/TutorialSequences").text);
+
+		MagneticPuzzle.GUITutorial.GUITutorialManager lobbyTutorial = Player.Add<MagneticPuzzle.GUITutorial.GUITutorialManager>("UI Root/Lobby/Tutorial");
+		lobbyTutorial.gameObject.AddComponent<Animator>();
+		foreach (Hashtable sequenceTable in (ArrayList)table["lobby"])
+		{
+			MagneticPuzzle.GUITutorial.TutorialSequence sequence = new MagneticPuzzle.GUITutorial.TutorialSequence();
+			sequence.startCondition = (MagneticPuzzle.TUTORIAL_SEQUENCE_START_CONDITION)Enum.Parse(typeof(MagneticPuzzle.TUTORIAL_SEQUENCE_START_CONDITION), (string)sequenceTable["startCondition"]);
+			sequence.startConditionParam = (string)sequenceTable["startConditionParam"];
+			sequence.isBlockStageInfo = (bool)sequenceTable["isBlockStageInfo"];
+			foreach (Hashtable itemTable in (ArrayList)sequenceTable["items"])
+			{
+				MagneticPuzzle.GUITutorial.TutorialItem item = new MagneticPuzzle.GUITutorial.TutorialItem();
+				item.tutorialGameObject = TutorialText("UI Root/Lobby/Tutorial/" + itemTable["object"], (string)itemTable["text"]);
+				item.startCondition = (MagneticPuzzle.TUTORIAL_ITEM_START_CONDITION)Enum.Parse(typeof(MagneticPuzzle.TUTORIAL_ITEM_START_CONDITION), (string)itemTable["startCondition"]);
+				item.completeCondition = (MagneticPuzzle.TUTORIAL_ITEM_COMPLETE_CONDITION)Enum.Parse(typeof(MagneticPuzzle.TUTORIAL_ITEM_COMPLETE_CONDITION), (string)itemTable["completeCondition"]);
+				item.completeConditionParam = (string)itemTable["completeConditionParam"];
+				sequence.tutorialItems.Add(item);
+			}
+			lobbyTutorial.m_tutorialSequences.Add(sequence);
+		}
+
+		MagneticPuzzle.GameTutorial.TutorialManager gameTutorial = Player.Add<MagneticPuzzle.GameTutorial.TutorialManager>("Tutorial");
+		gameTutorial.gameObject.AddComponent<Animator>();
+		foreach (Hashtable sequenceTable in (ArrayList)table["game"])
+		{
+			MagneticPuzzle.GameTutorial.TutorialSequence sequence = new MagneticPuzzle.GameTutorial.TutorialSequence();
+			sequence.tutorialSequenceStartCondition = (MagneticPuzzle.TUTORIAL_SEQUENCE_START_CONDITION)Enum.Parse(typeof(MagneticPuzzle.TUTORIAL_SEQUENCE_START_CONDITION), (string)sequenceTable["startCondition"]);
+			sequence.tutorialTargetStage = (string)sequenceTable["targetStage"];
+			sequence.tutorialSequenceObject = TutorialText("UI Root/GameTutorial", (string)sequenceTable["text"]).AddComponent<Animator>();
+			foreach (Hashtable itemTable in (ArrayList)sequenceTable["items"])
+			{
+				MagneticPuzzle.GameTutorial.TutorialItem item = new MagneticPuzzle.GameTutorial.TutorialItem();
+				item.tutorialAnimationName = (string)itemTable["animation"];
+				item.tutorialItemStartCondition = (MagneticPuzzle.TUTORIAL_ITEM_START_CONDITION)Enum.Parse(typeof(MagneticPuzzle.TUTORIAL_ITEM_START_CONDITION), (string)itemTable["startCondition"]);
+				item.startConditionGamePhase = (MagneticPuzzle.GAME_PHASE)Enum.Parse(typeof(MagneticPuzzle.GAME_PHASE), (string)itemTable["startPhase"]);
+				item.tutorialCompleteCondition = (MagneticPuzzle.TUTORIAL_ITEM_COMPLETE_CONDITION)Enum.Parse(typeof(MagneticPuzzle.TUTORIAL_ITEM_COMPLETE_CONDITION), (string)itemTable["completeCondition"]);
+				item.completeConditionGamePhase = (MagneticPuzzle.GAME_PHASE)Enum.Parse(typeof(MagneticPuzzle.GAME_PHASE), (string)itemTable["completePhase"]);
+				sequence.tutorialItems.Add(item);
+			}
+			gameTutorial.m_tutorialSequences.Add(sequence);
+		}
+	}
+
+	// 튜토리얼이 보여 주는 말풍선: 꺼진 채로 시작한다
+	static GameObject TutorialText(string path, string text)
+	{
+		GameObject bubble = Player.Create(path);
+		Player.Add<UILabel>(path + "/Label").text = text;
+		bubble.SetActive(false);
+		return bubble;
 	}
 
 	// 로비의 창 하나 (UI Root 아래 path): 닫힌 채로 시작하고 GUICloseWindowAnim 으로 열고 닫는다

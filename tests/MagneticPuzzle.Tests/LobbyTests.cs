@@ -74,6 +74,14 @@ public class LobbyTests : IDisposable
 		Player.Frames(2);
 	}
 
+	static void Tap()
+	{
+		Player.Command("press 360 1200");
+		Player.Frames(1);
+		Player.Command("release");
+		Player.Frames(2);
+	}
+
 	static bool Shown(string path)
 	{
 		GameObject go = Player.Find(path);
@@ -369,6 +377,37 @@ public class LobbyTests : IDisposable
 		Assert.Equal(0, User.UserData.Gold);
 		Assert.Equal(1, User.Booster.GetBoosterInfo("ready_turn").Count);
 		Assert.Equal("1", Player.Text("UI Root/Game/StageInfo/Boosters/Booster0/m_itemNumber"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheFirstLobbyAndInGameTutorialStepsPlay()
+	{
+		// in the game: stage1's tutorial once the board takes input, a tap moves it to the next step
+		StartGame();
+		Click(Map + "StageMap_theme1/theme1/stage1");
+		Click("UI Root/Game/StageInfo/StartButton");
+		for (int i = 0; i < 300 && !Shown("UI Root/GameTutorial"); i++)
+			Player.Frames(1);
+		Assert.Equal("Line up three blocks of one colour: drag a block to make a match.", Player.Text("UI Root/GameTutorial/Label"));
+		Assert.True(Player.Find("UI Root/GameTutorial").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("tutorial_match"));
+		Tap();
+		Assert.True(Player.Find("UI Root/GameTutorial").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("tutorial_move"));
+
+		// in the lobby: once stage1 is cleared, a tap and then stage 2's button, nothing else
+		ClearUpTo("stage2");
+		Restart();
+		Assert.False(Shown(Lobby + "/DailyRewardPanel"));
+		Assert.True(Shown(Lobby + "/Tutorial/WellDone"));
+		Tap();
+		Assert.False(Shown(Lobby + "/Tutorial/WellDone"));
+		Assert.Equal("Tap stage 2 to play it.", Player.Text(Lobby + "/Tutorial/TapStage2/Label"));
+		Click(Lobby + "/TreasureBoxButton");
+		Assert.False(Shown(Lobby + "/TreasureBoxPanel"));
+		Click(Map + "StageMap_theme1/theme1/stage2");
+		Assert.False(Shown(Lobby + "/Tutorial/TapStage2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("t_0"));
+		Assert.Equal("stage2", GameManager.gameStageData.InternalName);
 		Assert.Empty(Player.Errors);
 	}
 }

@@ -16,8 +16,6 @@ namespace MagneticPuzzle
         bool m_isHintMoveOn;
         bool m_isExplosionMarkOn;
 
-        public int Index { get { return m_index; } }
-
         public void Init(int index, CellInfo cellInfo)
         {
             m_index = index;

@@ -33,7 +33,7 @@ namespace MagneticPuzzle
 		/// <summary>
 		/// The pair's mix row: rainbow with rainbow, rainbow with any other, bomb with bomb, a line
 		/// or a cross, two lines, or crosses with lines. A pair with no row of its own (a missile
-		/// or colouring, or a normal block) goes off as the stronger of the two.
+		/// or colouring, or a normal block) goes off as the later type of the two.
 		/// </summary>
 		public static SpecialBlockFunction GetMixSpecialBlockFunction( SPECIAL_BLOCK_TYPE a, SPECIAL_BLOCK_TYPE b )
 		{

@@ -26,8 +26,9 @@ public static class Program
 				if (!Player.Command(line))
 					break;
 			}
-			catch (FormatException e)
+			catch (Exception e)
 			{
+				// 명령의 인자가 틀렸을 때: 알리고 다음 줄로
 				Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
 			}
 		}
@@ -55,24 +56,192 @@ public static class Program
 		cameraObject.tag = "MainCamera";
 		cameraObject.AddComponent<Camera>().orthographicSize = 1f;
 		cameraObject.AddComponent<UICamera>();
+		uiRoot.AddComponent<GUIRootInitializer>();
+		BuildSharedPanels();
 		return uiRoot;
+	}
+
+	// 모든 씬의 UI Root 에 있는 공용 창: 시스템 메시지, 예/아니오, 서버 연결 (닫혀 있다가 스크립트가 연다)
+	static void BuildSharedPanels()
+	{
+		GameObject systemPanel = Player.Create("UI Root/SystemPanel");
+		GUISystemPanel system = systemPanel.AddComponent<GUISystemPanel>();
+		systemPanel.AddComponent<UIPanel>();
+		systemPanel.AddComponent<Animator>();
+		systemPanel.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/SystemPanel/OKButton", system, "OnClose");
+		systemPanel.SetActive(false);
+
+		GameObject yesOrNoPanel = Player.Create("UI Root/YesOrNoPanel");
+		GUIYesOrNoPanel yesOrNo = yesOrNoPanel.AddComponent<GUIYesOrNoPanel>();
+		yesOrNoPanel.AddComponent<UIPanel>();
+		AddButton("UI Root/YesOrNoPanel/NoButton", yesOrNo, "NoBtnClicked");
+		AddButton("UI Root/YesOrNoPanel/YesButton", yesOrNo, "YesBtnClicked");
+		yesOrNo.m_noBtnLabel = Player.Add<UILabel>("UI Root/YesOrNoPanel/NoButton/Label");
+		yesOrNo.m_yesBtnLabel = Player.Add<UILabel>("UI Root/YesOrNoPanel/YesButton/Label");
+		yesOrNoPanel.SetActive(false);
+
+		GameObject loadingPanel = Player.Create("UI Root/ServerLoadingPanel");
+		GUIServerLoadingPanel loading = loadingPanel.AddComponent<GUIServerLoadingPanel>();
+		loadingPanel.AddComponent<UIPanel>();
+		loadingPanel.AddComponent<Animator>();
+		loadingPanel.AddComponent<GUICloseWindowAnim>();
+		loading.m_connectingObject = Player.Create("UI Root/ServerLoadingPanel/Connecting");
+		loading.m_failObject = Player.Create("UI Root/ServerLoadingPanel/Fail");
+		loading.m_sessionExpiredObject = Player.Create("UI Root/ServerLoadingPanel/SessionExpired");
+		AddButton("UI Root/ServerLoadingPanel/Fail/OKButton", loading, "OKBtnClicked");
+		AddButton("UI Root/ServerLoadingPanel/SessionExpired/OKButton", loading, "OKBtnClicked");
+		loadingPanel.SetActive(false);
+	}
+
+	// NGUI 버튼: 누르면 target 의 method 를 부른다 (인스펙터의 On Click 목록)
+	static UIButton AddButton(string path, MonoBehaviour target, string method)
+	{
+		UIButton button = Player.Add<UIButton>(path);
+		button.onClick.Add(new EventDelegate(target, method));
+		return button;
 	}
 
 	// 시작 씬: 로고, 약관, 크로스 프로모션 뒤 MagneticPuzzle 을 부른다
 	static void BuildLogoScene()
 	{
 		BuildUIRoot();
+		GUILogoScene logo = Player.Add<GUILogoScene>("UI Root/LogoScene");
+		logo.m_versionLabel = Player.Add<UILabel>("UI Root/LogoScene/Version");
+		BuildTermsOfService();
 	}
 
-	// 예전 시작 씬
+	// 약관 창: 한국어로 처음 시작할 때 Open 이 켠다. 두 동의 토글이 모두 켜지면 닫히고 기억된다
+	static GUITermsOfService BuildTermsOfService()
+	{
+		GUITermsOfService terms = Player.Add<GUITermsOfService>("UI Root/TermsOfService");
+		terms.m_agreement1 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement1").gameObject;
+		terms.m_agreement2 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement2").gameObject;
+		terms.m_pushAlarmToggle = Player.Add<UIToggle>("UI Root/TermsOfService/PushAlarm");
+		terms.m_gameQuitPanel = Player.Add<GUICloseWindowAnim>("UI Root/TermsOfService/GameQuitPanel").gameObject;
+		terms.m_gameQuitPanel.SetActive(false);
+		terms.m_pushAlarmAgreement = Player.Create("UI Root/TermsOfService/PushAlarmAgreement");
+		terms.m_pushAlarmAgreement.SetActive(false);
+		terms.m_pushAlarmDisagreement = Player.Create("UI Root/TermsOfService/PushAlarmDisagreement");
+		terms.m_pushAlarmDisagreement.SetActive(false);
+		terms.gameObject.SetActive(false);
+		return terms;
+	}
+
+	// 예전 시작 씬: 애니메이터의 로고 뒤 약관 (애니메이션 이벤트 OpenTermsOfService), 시작 버튼 StartGame 이 LobbyScene 을 부른다
 	static void BuildStartScene()
 	{
 		BuildUIRoot();
+		GUIStartScene start = Player.Add<GUIStartScene>("UI Root/StartScene");
+		start.gameObject.AddComponent<Animator>();
+		start.m_versionLabel = Player.Add<UILabel>("UI Root/StartScene/Version");
+		start.m_termsOfService = BuildTermsOfService().gameObject;
 	}
 
 	// 로비와 게임이 함께 있는 씬
 	static void BuildMainScene()
 	{
 		BuildUIRoot();
+		BuildGame();
+	}
+
+	// 게임 쪽: 보드의 매니저들 ("Game", 보드는 "Game/TileRoot"), 게임 GUI ("UI Root/Game", 로비에서는 꺼 둔다).
+	// GUILoadingGame 이 "UI Root/Lobby" 와 "UI Root/Game" 을 바꾼다
+	static void BuildGame()
+	{
+		MagneticPuzzle.GameManager gameManager = Player.Add<MagneticPuzzle.GameManager>("Game");
+		Player.Create("Game/TileRoot").tag = "TileRoot";
+		MagneticPuzzle.ResourceManager resourceManager = Player.Add<MagneticPuzzle.ResourceManager>("Game");
+		string[] defaultBlocks = { "Red", "Yellow", "Green", "Blue", "Purple", "Orange", "White" };
+		resourceManager.m_defaultBlockData = new MagneticPuzzle.BlockData[defaultBlocks.Length];
+		for (int i = 0; i < defaultBlocks.Length; ++i)
+			resourceManager.m_defaultBlockData[i] = Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + defaultBlocks[i]);
+		// 특수 블록: SPECIAL_BLOCK_TYPE 순서 (0 은 기본 블록), 색마다 하나
+		string[] specialBlocks = { null, "Rainbow", "Bomb", "RowBomb", "ColumnBomb", "CrossBomb" };
+		foreach (string special in specialBlocks)
+		{
+			MagneticPuzzle.SpecialBlockData data = new MagneticPuzzle.SpecialBlockData();
+			for (int i = 0; i < defaultBlocks.Length; ++i)
+				data.blockData.Add(special == null ? resourceManager.m_defaultBlockData[i] : Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + special + (i + 1)));
+			resourceManager.m_specialBlockData.Add(data);
+		}
+		Player.Add<MagneticPuzzle.ObserverManager>("Game");
+		Player.Add<SpriteManager>("Game");
+		Player.Add<MagneticPuzzle.ClientDataManager>("Game");
+		Player.Add<XCObjectPool>("Game");
+
+		GUILoadingGame loadingGame = Player.Add<GUILoadingGame>("Game");
+		if (Player.Find("UI Root/Lobby") == null)
+			Player.Create("UI Root/Lobby");
+		loadingGame.m_lobbyRoot = Player.Find("UI Root/Lobby");
+		loadingGame.m_gameRoot = Player.Create("UI Root/Game");
+		loadingGame.m_gameRoot.SetActive(false);
+
+		MagneticPuzzle.GameGUIManager gui = loadingGame.m_gameRoot.AddComponent<MagneticPuzzle.GameGUIManager>();
+		gui.m_guiCamera = Player.Find("UI Root/Camera").GetComponent<Camera>();
+
+		// 목표 항목 셋: 시작 패널의 목표가 날아가 자리를 잡는다
+		for (int i = 0; i < 3; ++i)
+		{
+			GameObject item = Player.Create("UI Root/Game/Goals/Goal" + i);
+			item.AddComponent<TweenScale>();
+			gui.m_guiClearConditionItems.Add(item.AddComponent<MagneticPuzzle.GUIClearConditionItem>());
+		}
+
+		Player.Add<TweenScale>("UI Root/Game/ScoreEffect");
+		gui.m_guiScoreEffectCtrl = Player.Add<GUIScoreEffectCtrl>("UI Root/Game/ScoreEffect");
+
+		// 점수 게이지와 별 셋
+		MagneticPuzzle.GUIScoreCtrl score = Player.Add<MagneticPuzzle.GUIScoreCtrl>("UI Root/Game/ScoreGauge");
+		score.m_rankObject = Objects("UI Root/Game/ScoreGauge/Rank", 3);
+		score.m_scoreLevelMarker = Objects("UI Root/Game/ScoreGauge/Star", 3);
+		gui.m_guiScoreCtl = score;
+
+		// 스테이지 정보: 이름, 설명, 목표, 시작 버튼
+		GUIStageInfoCtrl stageInfo = Player.Add<GUIStageInfoCtrl>("UI Root/Game/StageInfo");
+		stageInfo.m_blockSprite = new UI2DSprite[3];
+		stageInfo.m_blockLabel = new UILabel[3];
+		for (int i = 0; i < 3; ++i)
+		{
+			stageInfo.m_blockSprite[i] = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Goal" + i + "/Sprite");
+			stageInfo.m_blockLabel[i] = Player.Add<UILabel>("UI Root/Game/StageInfo/Goal" + i + "/Count");
+		}
+		stageInfo.m_bossSprite = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Boss/Sprite");
+		stageInfo.m_normalStageStartBtnObject = Player.Create("UI Root/Game/StageInfo/StartButton");
+		stageInfo.m_normalStageStartBtnObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stageInfo, "GameStart"));
+		gui.m_guiStageInfoCtrl = stageInfo;
+
+		// 게임 시작 때의 목표 안내
+		GameObject quest = Player.Create("UI Root/Game/Quest");
+		quest.SetActive(false);
+		gui.m_guiGameQuestCtrl = quest.AddComponent<MagneticPuzzle.GUIGameQuestCtrl>();
+		for (int i = 0; i < 3; ++i)
+			gui.m_guiGameQuestCtrl.m_clearConditionCtrls.Add(Player.Add<MagneticPuzzle.GUIClearConditionCtrl>("UI Root/Game/Quest/Goal" + i));
+
+		GameObject pause = Player.Create("UI Root/Game/Pause");
+		pause.SetActive(false);
+		pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>().m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/Pause/QuitPopup");
+		Player.Find("UI Root/Game/Pause/QuitPopup").SetActive(false);
+		gameManager.m_pausePanel = pause;
+		gameManager.m_pauseButton = Player.Create("UI Root/Game/PauseButton");
+		gameManager.m_pauseButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(gameManager, "Pause"));
+
+		gameManager.m_gameClearPanel = Player.Create("UI Root/Game/GameClear");
+		gameManager.m_gameClearPanel.SetActive(false);
+		gameManager.m_gameClearPanel.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+
+		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
+		gameOver.SetActive(false);
+		gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		gameManager.m_gameOverPanel = gameOver;
+	}
+
+	// PATH0 .. PATH(n-1): 인스펙터의 오브젝트 배열
+	static GameObject[] Objects(string path, int n)
+	{
+		GameObject[] objects = new GameObject[n];
+		for (int i = 0; i < n; ++i)
+			objects[i] = Player.Create(path + i);
+		return objects;
 	}
 }

@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace MagneticPuzzle.Tests
+{
+    public class SpecialsTests : IDisposable
+    {
+        readonly string m_dataDir;
+
+        public SpecialsTests()
+        {
+            m_dataDir = Path.Combine(Path.GetTempPath(), "mp-specials-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_dataDir);
+            Player.Reset();
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
+        }
+
+        // records the cells of the blocks the game destroys
+        class DestroyedCells : GameObserverNormalClass
+        {
+            public readonly List<CellIndex2> Cells = new List<CellIndex2>();
+            public override void OnDestroyBlock(BlockController block) { Cells.Add(block.CellIndex); }
+        }
+
+        // the main scene, the stage chosen as on the map, its info panel's Start pressed; returns when the board takes input
+        static void StartStage(string stage, Action beforeStart = null)
+        {
+            Program.RegisterScenes();
+            Player.LoadScene(Program.MainScene);
+            Player.Frames(2);
+            if (beforeStart != null) beforeStart();
+            GameManager.gameStageData = DataManager.instance.GameStage.GetStageData(stage);
+            GameManager.stageName = GameManager.gameStageData.StageDataName;
+            XCSingleton<GUILoadingGame>.instance.LoadGame();
+            Player.Frames(1);
+            Player.Click("UI Root/Game/StageInfo/StartButton");
+            WaitForInput();
+        }
+
+        static void WaitForInput()
+        {
+            for (int i = 0; i < 3000 && GameManager.instance.gamePhase != GAME_PHASE.INPUTABLE; i++)
+                Player.Frames(1);
+            Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+        }
+
+        // every block a colour that makes no line: (x + 2y) mod 5
+        static void PaintNoLines()
+        {
+            for (int x = 0; x < GameManager.MaxWidth; x++)
+                for (int y = 0; y < GameManager.MaxHeight; y++)
+                    Paint(x, y, (x + 2 * y) % 5);
+        }
+
+        static void Paint(int x, int y, int colour)
+        {
+            BlockController block = GameManager.instance.GetBlockByXY(x, y);
+            if (block.BlockType != (BLOCK_TYPE)colour || block.IsSpecial)
+                block.ChangeDefaultBlockColor((BLOCK_TYPE)colour);
+        }
+
+        static void MakeSpecial(int x, int y, SPECIAL_BLOCK_TYPE type)
+        {
+            BlockController block = GameManager.instance.GetBlockByXY(x, y);
+            block.ChangeBlockData(ResourceManager.instance.GetSpecialBlockData(block.BlockType, type));
+        }
+
+        static Vector3 Screen(int x, int y)
+        {
+            return GameManager.instance.GameCamera.WorldToScreenPoint(GameManager.instance.GetBlockPosition(x, y));
+        }
+
+        static void Swipe(int fx, int fy, int tx, int ty)
+        {
+            Vector3 a = Screen(fx, fy), b = Screen(tx, ty);
+            Player.Command("press " + (int)a.x + " " + (int)a.y);
+            Player.Frames(1);
+            Player.Command("move " + (int)b.x + " " + (int)b.y);
+            Player.Frames(1);
+            Player.Command("release");
+            Player.Frames(1);
+        }
+
+        static void Tap(int x, int y)
+        {
+            Vector3 a = Screen(x, y);
+            Player.Command("press " + (int)a.x + " " + (int)a.y);
+            Player.Frames(1);
+            Player.Command("release");
+            Player.Frames(1);
+        }
+
+        // a swap of two neighbours that makes a line of three, on the colours as they stand
+        static bool FindMatchingSwap(out CellIndex2 from, out CellIndex2 to)
+        {
+            int w = GameManager.MaxWidth, h = GameManager.MaxHeight;
+            int[,] c = new int[w, h];
+            for (int x = 0; x < w; x++)
+                for (int y = 0; y < h; y++)
+                {
+                    BlockController b = GameManager.instance.GetBlockByXY(x, y);
+                    c[x, y] = (b == null || !b.IsNormalBlock || !b.IsMovable || b.IsSpecial) ? -1 - x - y * w : (int)b.BlockType;
+                }
+            Func<int, int, bool> line = (x, y) =>
+            {
+                int n = 1, k = c[x, y];
+                for (int i = x - 1; i >= 0 && c[i, y] == k; i--) n++;
+                for (int i = x + 1; i < w && c[i, y] == k; i++) n++;
+                if (n >= 3) return true;
+                n = 1;
+                for (int j = y - 1; j >= 0 && c[x, j] == k; j--) n++;
+                for (int j = y + 1; j < h && c[x, j] == k; j++) n++;
+                return n >= 3;
+            };
+            for (int x = 0; x < w; x++)
+                for (int y = 0; y < h; y++)
+                    foreach (CellIndex2 d in new[] { new CellIndex2(1, 0), new CellIndex2(0, 1) })
+                    {
+                        int tx = x + d.x, ty = y + d.y;
+                        if (tx >= w || ty >= h || c[x, y] < 0 || c[tx, ty] < 0) continue;
+                        (c[x, y], c[tx, ty]) = (c[tx, ty], c[x, y]);
+                        bool found = line(x, y) || line(tx, ty);
+                        (c[x, y], c[tx, ty]) = (c[tx, ty], c[x, y]);
+                        if (found) { from = new CellIndex2(x, y); to = new CellIndex2(tx, ty); return true; }
+                    }
+            from = to = default(CellIndex2);
+            return false;
+        }
+
+        static void PlayAMatch()
+        {
+            CellIndex2 from, to;
+            Assert.True(FindMatchingSwap(out from, out to));
+            Swipe(from.x, from.y, to.x, to.y);
+            Player.Frames(10);
+            WaitForInput();
+        }
+
+        static DestroyedCells Watch()
+        {
+            DestroyedCells watch = new DestroyedCells();
+            ObserverManager.instance.AddGameObserver(watch);
+            return watch;
+        }
+
+        [Fact]
+        public void AMatchOfFourMakesALineBombAndTappingItBreaksItsColumn()
+        {
+            StartStage("stage4");
+            PaintNoLines();
+            // K K . K on row 3 and the missing K just above the gap: swapping it down makes a row of four
+            Paint(0, 3, 1); Paint(1, 3, 1); Paint(3, 3, 1); Paint(2, 4, 1);
+
+            Swipe(2, 4, 2, 3);
+            Player.Frames(10);
+            WaitForInput();
+
+            BlockController bomb = GameManager.instance.GetBlockByXY(2, 3);
+            Assert.Equal(SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB, bomb.SpecialBlockType);
+            Assert.Equal(BLOCK_TYPE.BLOCK_2, bomb.BlockType);
+
+            DestroyedCells watch = Watch();
+            int score = GameManager.instance.Score;
+            Tap(2, 3);
+            Player.Frames(10);
+            WaitForInput();
+
+            for (int y = 0; y < GameManager.MaxHeight; y++)
+                Assert.Contains(new CellIndex2(2, y), watch.Cells);
+            Assert.True(GameManager.instance.Score > score);
+            Assert.Equal(2, GameManager.instance.gameCondition.CurrentTurn);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void TappingASpecialNextToAnotherMixesThem()
+        {
+            StartStage("stage4");
+            PaintNoLines();
+            MakeSpecial(2, 3, SPECIAL_BLOCK_TYPE.BLOCK_ROW_BOMB);
+            MakeSpecial(3, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
+
+            DestroyedCells watch = Watch();
+            Tap(2, 3);
+            Player.Frames(10);
+            WaitForInput();
+
+            // a row and a column mixed: the whole row and the whole column through the tapped block
+            for (int i = 0; i < GameManager.MaxWidth; i++)
+            {
+                Assert.Contains(new CellIndex2(i, 3), watch.Cells);
+                Assert.Contains(new CellIndex2(2, i), watch.Cells);
+            }
+            Assert.DoesNotContain(new CellIndex2(3, 0), watch.Cells);
+            Assert.Equal(1, GameManager.instance.gameCondition.CurrentTurn);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void BreakingBlocksFillsTheFeverGaugeAndFeverLastsItsTurns()
+        {
+            StartStage("stage4");
+            // every block a line bomb: one tap sets off the whole board
+            for (int x = 0; x < GameManager.MaxWidth; x++)
+                for (int y = 0; y < GameManager.MaxHeight; y++)
+                    MakeSpecial(x, y, (x + y) % 2 == 0 ? SPECIAL_BLOCK_TYPE.BLOCK_ROW_BOMB : SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
+            Assert.Equal(FEVER_PHASE.FEVER_WAIT, GameManager.instance.feverPhase);
+
+            Tap(0, 0);
+            Player.Frames(10);
+            WaitForInput();
+            Assert.Equal(FEVER_PHASE.FEVER_PLAYING, GameManager.instance.feverPhase);
+            Assert.True(GameManager.instance.m_hugTimeStartPanel.activeSelf);
+
+            // fever runs s_feverModeTurn turns, then the gauge starts again from empty
+            for (int turn = 1; turn <= GameManager.s_feverModeTurn; turn++)
+            {
+                Assert.Equal(turn, GameManager.instance.feverModeTurn);
+                MakeSpecial(0, 0, SPECIAL_BLOCK_TYPE.BLOCK_BOMB);
+                Tap(0, 0);
+                Player.Frames(10);
+                WaitForInput();
+            }
+            Assert.Equal(FEVER_PHASE.FEVER_WAIT, GameManager.instance.feverPhase);
+            Assert.True(GameManager.instance.feverGauge < GameManager.instance.feverGaugeMax);
+            Assert.Empty(Player.Errors);
+        }
+
+        // the score each turn start adds, from the start of TURNSTART to the start of INPUTABLE
+        class TurnStartScores : GameObserverNormalClass
+        {
+            public readonly List<int> Gains = new List<int>();
+            int m_score;
+            public override void OnStartPhase(GAME_PHASE phase)
+            {
+                if (phase == GAME_PHASE.TURNSTART) m_score = GameManager.instance.Score;
+                if (phase == GAME_PHASE.INPUTABLE) Gains.Add(GameManager.instance.Score - m_score);
+            }
+        }
+
+        [Fact]
+        public void AnEquippedCardsSkillFillsFromMatchesAndFiresAtTheTurnStart()
+        {
+            // bear1: score_up(500) at level 1, gauge 40
+            StartStage("stage4", () => UserDataManager.instance.UserData.EquippedCard = 1);
+            CharacterBase card = GameManager.instance.characterController;
+            Assert.NotNull(card);
+            Assert.Equal(40, card.MaxEssense);
+
+            TurnStartScores scores = new TurnStartScores();
+            ObserverManager.instance.AddGameObserver(scores);
+            for (int i = 0; i < 40 && !scores.Gains.Contains(500); i++)
+                PlayAMatch();
+
+            Assert.Contains(500, scores.Gains);
+            Assert.True(card.CurrentEssense < card.MaxEssense);
+            Assert.Empty(Player.Errors);
+        }
+    }
+}

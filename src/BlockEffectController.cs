@@ -4,9 +4,10 @@ using UnityEngine;
 /// A moving effect (attack, stun, skill) that flies from a block to its target (the target block,
 /// else the object it is parented to) in s_moveDuration seconds. On arrival an attack (amount
 /// above 0) deals its amount to the boss, as a special attack when isSpecial; then the owner's
-/// callback runs and the effect goes back to the pool.
+/// callback runs and the effect goes back to the pool a frame later. An attack holds the turn end
+/// until that frame, so the turn's goals are judged after it has landed.
 /// </summary>
-public class BlockEffectController : MonoBehaviour
+public class BlockEffectController : MagneticPuzzle.GameObserverMonobehaviourClass
 {
 	public static float s_moveDuration = 0.5f;
 
@@ -33,12 +34,25 @@ public class BlockEffectController : MonoBehaviour
 		if (block != null)
 			SelfTransform.position = block.SelfTransform.position;
 		m_startPosition = SelfTransform.position;
+
+		if (m_amount > 0)
+			XCSingleton<MagneticPuzzle.ObserverManager>.instance.AddGameObserver(this);
+	}
+
+	public override bool OnUpdateTurnEndPhase()
+	{
+		return false;
 	}
 
 	void Update()
 	{
 		if (!m_isMoving)
+		{
+			// Landed last frame: the turn end held one more frame, so the goals saw the hit.
+			XCSingleton<MagneticPuzzle.ObserverManager>.instance.RemoveGameObserver(this);
+			XCSingleton<XCObjectPool>.instance.Destroy(gameObject);
 			return;
+		}
 
 		m_time += Time.deltaTime;
 		Vector3 end = (m_target != null) ? m_target.SelfTransform.position : (SelfTransform.parent != null ? SelfTransform.parent.position : m_startPosition);
@@ -55,7 +69,5 @@ public class BlockEffectController : MonoBehaviour
 
 		if (m_onArrived != null)
 			m_onArrived(this);
-
-		XCSingleton<XCObjectPool>.instance.Destroy(gameObject);
 	}
 }

@@ -31,14 +31,14 @@ namespace MagneticPuzzle.Tests
         }
 
         // the main scene, the stage chosen as on the map, its info panel's Start pressed; returns when the board takes input
-        static void StartStage(string stage, Action beforeStart = null)
+        static void StartStage(string stage, Action beforeStart = null, string stageFile = null)
         {
             Program.RegisterScenes();
             Player.LoadScene(Program.MainScene);
             Player.Frames(2);
             if (beforeStart != null) beforeStart();
             GameManager.gameStageData = DataManager.instance.GameStage.GetStageData(stage);
-            GameManager.stageName = GameManager.gameStageData.StageDataName;
+            GameManager.stageName = stageFile ?? GameManager.gameStageData.StageDataName;
             XCSingleton<GUILoadingGame>.instance.LoadGame();
             Player.Frames(1);
             Player.Click("UI Root/Game/StageInfo/StartButton");
@@ -250,19 +250,68 @@ namespace MagneticPuzzle.Tests
         public void AnEquippedCardsSkillFillsFromMatchesAndFiresAtTheTurnStart()
         {
             // bear1: score_up(500) at level 1, gauge 40
-            StartStage("stage4", () => UserDataManager.instance.UserData.EquippedCard = 1);
+            // (on the boss stage's board, whose goal no match reaches, so the stage lasts)
+            StartStage("stage4", () => UserDataManager.instance.UserData.EquippedCard = 1, "bossstage1");
             CharacterBase card = GameManager.instance.characterController;
             Assert.NotNull(card);
             Assert.Equal(40, card.MaxEssense);
 
             TurnStartScores scores = new TurnStartScores();
             ObserverManager.instance.AddGameObserver(scores);
-            for (int i = 0; i < 40 && !scores.Gains.Contains(500); i++)
+            int moves = 0;
+            for (; moves < 40 && !scores.Gains.Contains(500); moves++)
                 PlayAMatch();
 
             Assert.Contains(500, scores.Gains);
             Assert.True(card.CurrentEssense < card.MaxEssense);
             Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void TheBossActsOnItsScheduleAndItsDefeatClearsTheStage()
+        {
+            // no row of the stage table names a boss: this test gives stage4 the first boss and its stage file
+            Google2u.ClientStageDataRow row = Google2u.ClientStageData.Instance.GetRow("stage4");
+            try
+            {
+                row._BossID = "boss1";
+                StartStage("stage4", null, "bossstage1");
+                BossBase boss = GameManager.instance.bossController;
+                Assert.NotNull(boss);
+                Assert.Equal(10, boss.hp);
+
+                // boss1: nothing on turns 0-2, then its first skill makes two 1-HP waffles (no special
+                // block is made meanwhile: the boss would be stunned by it and skip its turn)
+                GameManager.IsCreateSpecialBlock = false;
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("WaffleHP1"));
+                    PlayAMatch();
+                }
+                Assert.Equal(3, GameManager.instance.gameCondition.CurrentTurn);
+                Assert.Equal(2, GameManager.instance.FindAllBlocksByBlockDataName("WaffleHP1").Count);
+                Assert.Equal(10, boss.hp);
+                GameManager.IsCreateSpecialBlock = true;
+
+                // five line bombs on a row free of waffles: each one broken attacks the boss for 2
+                int y = 0;
+                while (GameManager.instance.FindAllBlocksByBlockDataName("WaffleHP1").Exists(w => w.YPos == y)) y++;
+                for (int x = 0; x < 5; x++)
+                    MakeSpecial(x, y, SPECIAL_BLOCK_TYPE.BLOCK_ROW_BOMB);
+                Tap(0, y);
+                for (int i = 0; i < 3000 && !GameManager.instance.IsGameEnd; i++)
+                    Player.Frames(1);
+
+                Assert.True(boss.IsDead);
+                Assert.Equal(0, boss.hp);
+                Assert.True(GameManager.instance.IsGameEnd);
+                Assert.Empty(Player.Errors);
+            }
+            finally
+            {
+                GameManager.IsCreateSpecialBlock = true;
+                row._BossID = "";
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -142,7 +143,237 @@ public static class Program
 	static void BuildMainScene()
 	{
 		BuildUIRoot();
+		BuildLobby();
 		BuildGame();
+	}
+
+	// 로비: LobbyGUIManager 와 그 창들 (닫혀 있다가 스크립트가 연다), 윗줄, 테마마다 스테이지 지도 프리팹
+	static void BuildLobby()
+	{
+		LobbyGUIManager lobby = Player.Add<LobbyGUIManager>("UI Root/Lobby");
+		foreach (GameThemeData theme in DataManager.instance.GameTheme.GetAllDatas().Values)
+		{
+			StagePortalInfo portal = new StagePortalInfo();
+			portal.stagePortalPrefab = StageMapPrefab(theme);
+			portal.themeNames = new string[] { theme.InternalName };
+			lobby.m_stagePortalInfos.Add(portal);
+		}
+		lobby.m_loadingAnimator = Player.Add<Animator>("UI Root/Lobby/Loading");
+		lobby.m_loadingAnimator.AddTransition("LoadingComplete", "field_loading_end");
+
+		GUIUserInfoPanel userInfo = Player.Add<GUIUserInfoPanel>("UI Root/Lobby/TopBar");
+		AddButton("UI Root/Lobby/TopBar/HeartButton", userInfo, "OpenHeartPanel");
+		AddButton("UI Root/Lobby/TopBar/GoldButton", userInfo, "OpenGoldBuyPanel");
+		AddButton("UI Root/Lobby/TopBar/CashButton", userInfo, "OpenCashBuyPanel");
+
+		GUIHeartPanel heart = LobbyPanel<GUIHeartPanel>("HeartPanel");
+		AddButton("UI Root/Lobby/HeartPanel/RequestButton", heart, "RequestHeartBtnClicked");
+		AddButton("UI Root/Lobby/HeartPanel/CloseButton", heart, "ClosePanel");
+
+		GUIGoldShopPanel goldShop = LobbyPanel<GUIGoldShopPanel>("GoldShopPanel");
+		goldShop.m_listItemPrefab = ItemPrefab<GUIGoldShopListItem>("GoldShopItem", "BuyBtnClicked");
+		AddButton("UI Root/Lobby/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
+
+		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("DailyRewardPanel");
+		daily.m_guiDailyRewardListItem = new GUIDailyRewardListItem[7];
+		for (int i = 0; i < 7; ++i)
+			daily.m_guiDailyRewardListItem[i] = Player.Add<GUIDailyRewardListItem>("UI Root/Lobby/DailyRewardPanel/Day" + (i + 1));
+		AddButton("UI Root/Lobby/DailyRewardPanel/CloseButton", daily, "ClosePanel");
+
+		GUIStarBoxPanel starBox = LobbyPanel<GUIStarBoxPanel>("StarBoxPanel");
+		starBox.m_gaugeTextures = new Texture2D[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		starBox.m_rewardBtn = AddButton("UI Root/Lobby/StarBoxPanel/ReceiveButton", starBox, "ReceiveBtnClicked");
+		AddButton("UI Root/Lobby/StarBoxPanel/CloseButton", starBox, "ClosePanel");
+
+		GUIPortPanel port = LobbyPanel<GUIPortPanel>("PortPanel");
+		AddButton("UI Root/Lobby/PortPanel/GoldButton", port, "GoldBtnClicked");
+		AddButton("UI Root/Lobby/PortPanel/CashButton", port, "CashBtnClicked");
+		AddButton("UI Root/Lobby/PortPanel/CloseButton", port, "ClosePanel");
+
+		GUINPCBoosterPanel npcBooster = LobbyPanel<GUINPCBoosterPanel>("NPCBoosterPanel");
+		npcBooster.m_receiveBtn = AddButton("UI Root/Lobby/NPCBoosterPanel/ReceiveButton", npcBooster, "ReceiveBtnClicked");
+		AddButton("UI Root/Lobby/NPCBoosterPanel/CloseButton", npcBooster, "ClosePanel");
+
+		GUITreasureOpenPanel treasureOpen = LobbyPanel<GUITreasureOpenPanel>("TreasureOpenPanel");
+		AddButton("UI Root/Lobby/TreasureOpenPanel/SkipButton", treasureOpen, "SkipBtnClicked");
+		GUITreasureBoxPanel treasureBox = LobbyPanel<GUITreasureBoxPanel>("TreasureBoxPanel");
+		treasureBox.m_freeOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/FreeOpenButton", treasureBox, "FreeOpenBtnClicked");
+		treasureBox.m_adOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/AdOpenButton", treasureBox, "AdOpenBtnClicked");
+		AddButton("UI Root/Lobby/TreasureBoxPanel/CloseButton", treasureBox, "ClosePanel");
+		int boxIndex = 0;
+		foreach (TreasureBoxData box in DataManager.instance.TreasureBox.GetTreasureBoxList())
+		{
+			// 파는 상자마다 하나: m_index 는 상자 목록에서의 순서
+			if (box.PriceType == TreasureBoxData.PriceType_e.TPT_GOLD || box.PriceType == TreasureBoxData.PriceType_e.TPT_CASH)
+			{
+				GUITreasureBoxItem item = Player.Add<GUITreasureBoxItem>("UI Root/Lobby/TreasureBoxPanel/" + box.InternalName);
+				item.m_index = boxIndex;
+				AddButton("UI Root/Lobby/TreasureBoxPanel/" + box.InternalName, item, "OnBtnDown");
+			}
+			++boxIndex;
+		}
+		GUITreasureBoxCtrl treasureButton = Player.Add<GUITreasureBoxCtrl>("UI Root/Lobby/TreasureBoxButton");
+		treasureButton.m_backgroundTween = Player.Add<TweenScale>("UI Root/Lobby/TreasureBoxButton/Background");
+		treasureButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(treasureButton, "BtnClicked"));
+
+		GUIMileageConvertPanel mileage = LobbyPanel<GUIMileageConvertPanel>("MileageConvertPanel");
+		mileage.m_convertBtn = AddButton("UI Root/Lobby/MileageConvertPanel/ConvertButton", mileage, "ConvertMileageBtnClicked");
+		AddButton("UI Root/Lobby/MileageConvertPanel/PlusButton", mileage, "PlusBtnClicked");
+		AddButton("UI Root/Lobby/MileageConvertPanel/MinusButton", mileage, "MinusBtnClicked");
+		AddButton("UI Root/Lobby/MileageConvertPanel/CloseButton", mileage, "ClosePanel");
+		GUICharacterLevelUpPanel levelUp = LobbyPanel<GUICharacterLevelUpPanel>("CharacterLevelUpPanel");
+		levelUp.m_levelupBtn = AddButton("UI Root/Lobby/CharacterLevelUpPanel/LevelUpButton", levelUp, "LevelUpBtnClicked");
+		AddButton("UI Root/Lobby/CharacterLevelUpPanel/EffectButton", levelUp, "EffectBtnClicked");
+		AddButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
+		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("CharacterPanel");
+		character.m_listItemPrefab = ItemPrefab<GUICharacterListItem>("CharacterItem", "BtnClicked");
+		character.m_equipBtn = AddButton("UI Root/Lobby/CharacterPanel/EquipButton", character, "EquipBtnClicked");
+		character.m_unequipBtn = AddButton("UI Root/Lobby/CharacterPanel/UnequipButton", character, "UnequipBtnClicked");
+		character.m_levelupBtn = AddButton("UI Root/Lobby/CharacterPanel/LevelUpButton", character, "LevelupBtnClicked");
+		character.m_mileageConvertBtn = AddButton("UI Root/Lobby/CharacterPanel/ConvertMileageButton", character, "ConvertMileageBtnClicked");
+		AddButton("UI Root/Lobby/CharacterPanel/MileageButton", character, "MileageBtnClicked");
+		AddButton("UI Root/Lobby/CharacterPanel/CloseButton", character, "ClosePanel");
+		GUICharacterBtnCtrl characterButton = Player.Add<GUICharacterBtnCtrl>("UI Root/Lobby/CharacterButton");
+		characterButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(characterButton, "BtnClicked"));
+
+		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
+		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
+		AddButton("UI Root/Lobby/CashShopPanel/CloseButton", cashShop, "ClosePanel");
+		LobbyPanel<GUISendHeart>("SendHeartPanel");
+		LobbyPanel<GUISocialConnectPanel>("SocialConnectPanel");
+		LobbyPanel<GUIPackageNewsCtrl>("PackageNewsPanel");
+		LobbyPanel<GUICrossPromotion>("CrossPromotionPanel");
+		LobbyPanel<GUIPanelFriendRanking>("FriendRankingPanel");
+		LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
+
+		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("CouponPanel");
+		coupon.m_couponNumberLabel = Player.Add<UILabel>("UI Root/Lobby/CouponPanel/CouponNumber");
+		AddButton("UI Root/Lobby/CouponPanel/ApplyButton", coupon, "OnApply");
+		AddButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
+		GUISupportPanel support = LobbyPanel<GUISupportPanel>("SupportPanel");
+		GUIMenuPanel menu = Player.Add<GUIMenuPanel>("UI Root/Lobby/MenuPanel");
+		AddButton("UI Root/Lobby/MenuButton", menu, "SettingBtnClicked");
+		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
+		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
+		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
+		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
+		AddButton("UI Root/Lobby/SupportPanel/RequestButton", support, "RequestSupport");
+		AddButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
+		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
+		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
+		menuSlide.from = new Vector3(-720f, 0f, 0f);
+		menuSlide.duration = 0.3f;
+		menuSlide.enabled = false;
+		// 설정 탭: 배경음과 효과음 버튼
+		menu.m_settingObject = Player.Create("UI Root/Lobby/MenuPanel/Setting");
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/BGMButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
+		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
+		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
+		// Google Play 저장 게임: 저장과 불러오기
+		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
+		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");
+
+		// 뒤로 가기 키: 종료를 묻는 창
+		BackButtonManager back = Player.Add<BackButtonManager>("BackButtonManager");
+		back.m_gameQuitPanel = Player.Create("UI Root/GameQuitPanel");
+		back.m_gameQuitPanel.AddComponent<GUICloseWindowAnim>();
+		Player.Add<UILabel>("UI Root/GameQuitPanel/Label").text = "Quit the game?";
+		AddButton("UI Root/GameQuitPanel/YesButton", back, "OnYes");
+		AddButton("UI Root/GameQuitPanel/NoButton", back, "OnNo");
+		back.m_gameQuitPanel.SetActive(false);
+	}
+
+	// 로비의 창 하나: 닫힌 채로 시작하고 GUICloseWindowAnim 으로 열고 닫는다
+	static T LobbyPanel<T>(string name) where T : MonoBehaviour
+	{
+		T panel = Player.Add<T>("UI Root/Lobby/" + name);
+		panel.gameObject.AddComponent<UIPanel>();
+		panel.gameObject.AddComponent<Animator>();
+		panel.gameObject.AddComponent<GUICloseWindowAnim>();
+		panel.gameObject.SetActive(false);
+		return panel;
+	}
+
+	// 목록 항목 프리팹: T 와, 누르면 T 의 method 를 부르는 버튼
+	static GameObject ItemPrefab<T>(string name, string method) where T : MonoBehaviour
+	{
+		GameObject prefab = Player.Prefab(name);
+		T item = prefab.AddComponent<T>();
+		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, method));
+		return prefab;
+	}
+
+	// 테마 하나의 스테이지 지도 프리팹 (StagePortalInfo.stagePortalPrefab): 테마의 스테이지 버튼 (ThemeData),
+	// 별 상자 (StarBoxData), 앞뒤 테마로 가는 포트 (PortData), NPC 부스터 (BoosterData)
+	static GameObject StageMapPrefab(GameThemeData theme)
+	{
+		GameObject map = Player.Prefab("StageMap_" + theme.InternalName);
+		map.AddComponent<UIPanel>();
+		map.AddComponent<UIScrollView>();
+		map.AddComponent<GUIStageMapCtrl>();
+
+		GameObject themeObject = PrefabChild(map, theme.InternalName);
+		themeObject.AddComponent<GUIStageMapThemeCtrl>().m_themeInternalName = theme.InternalName;
+
+		List<string> stages = new List<string>(theme.StageDatas);
+		if (!string.IsNullOrEmpty(theme.BonusStage))
+			stages.Add(theme.BonusStage);
+		foreach (string stage in stages)
+		{
+			GameObject item = PrefabChild(themeObject, stage);
+			GUIStageMapListItem listItem = item.AddComponent<GUIStageMapListItem>();
+			listItem.m_stageDataName = stage;
+			item.AddComponent<UIButton>().onClick.Add(new EventDelegate(listItem, "OnStartGame"));
+		}
+
+		StarBoxData starBox = DataManager.instance.StarBox.GetStarBoxDataInTheme(theme.InternalName);
+		if (starBox != null)
+		{
+			GameObject box = PrefabChild(themeObject, starBox.InternalName);
+			box.AddComponent<Animator>();
+			GUIStageMapStarboxCtrl starBoxCtrl = box.AddComponent<GUIStageMapStarboxCtrl>();
+			starBoxCtrl.m_starboxName = starBox.InternalName;
+			starBoxCtrl.m_gaugeSprites = new Sprite[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+			box.AddComponent<UIButton>().onClick.Add(new EventDelegate(starBoxCtrl, "BtnClicked"));
+		}
+
+		foreach (PortData port in DataManager.instance.Port.GetPortList())
+		{
+			// 시작 스테이지가 이 테마에 있으면 다음 테마로 가는 포트, 그 포트가 여는 스테이지가 이 테마에 있으면 앞 테마로
+			GameStageData startStage = DataManager.instance.GameStage.GetStageData(port.StartConditionStage);
+			bool isNext = startStage != null && startStage.Theme == theme.InternalName;
+			bool isPrev = startStage != null && startStage.NextStage != null && startStage.NextStage.Theme == theme.InternalName;
+			if (!isNext && !isPrev)
+				continue;
+
+			GameObject portObject = PrefabChild(map, port.InternalName);
+			GUIStageMapPortCtrl portCtrl = portObject.AddComponent<GUIStageMapPortCtrl>();
+			portCtrl.m_portName = port.InternalName;
+			portCtrl.m_isNext = isNext;
+			portCtrl.m_animator = PrefabChild(portObject, "Animator").AddComponent<Animator>();
+			portCtrl.m_animator.AddTransition("on_port_open", "Port_Open");
+			portObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(portCtrl, "BtnClicked"));
+		}
+
+		foreach (BoosterData booster in DataManager.instance.Booster.GetBoosterList())
+		{
+			if (booster.Type != BoosterData.TYPE.BT_NPC)
+				continue;
+
+			GameObject npc = PrefabChild(themeObject, booster.InternalName);
+			GUIStageMapNpcBoosterCtrl npcCtrl = npc.AddComponent<GUIStageMapNpcBoosterCtrl>();
+			npcCtrl.m_boosterName = booster.InternalName;
+			npc.AddComponent<UIButton>().onClick.Add(new EventDelegate(npcCtrl, "BtnClicked"));
+		}
+		return map;
+	}
+
+	static GameObject PrefabChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
 	}
 
 	// 게임 쪽: 보드의 매니저들 ("Game", 보드는 "Game/TileRoot"), 게임 GUI ("UI Root/Game", 로비에서는 꺼 둔다).
@@ -164,6 +395,22 @@ public static class Program
 			for (int i = 0; i < defaultBlocks.Length; ++i)
 				data.blockData.Add(special == null ? resourceManager.m_defaultBlockData[i] : Resources.Load<MagneticPuzzle.BlockData>("MagneticPuzzle/BlockData/" + special + (i + 1)));
 			resourceManager.m_specialBlockData.Add(data);
+		}
+		// 블록 프리팹 (XCObjectPool 의 "block"): 블록 그림은 DefaultBlockAnimation2D 와 그 스프라이트
+		GameObject blockPrefab = Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "block");
+		if (blockPrefab.transform.Find("BlockAnimation") == null)
+		{
+			MagneticPuzzle.BlockController block = blockPrefab.GetComponent<MagneticPuzzle.BlockController>();
+			if (block.m_blockAnimation != null)
+				UnityEngine.Object.DestroyImmediate(block.m_blockAnimation.gameObject);
+			GameObject blockAnimation = new GameObject("BlockAnimation");
+			blockAnimation.transform.parent = blockPrefab.transform;
+			GameObject blockSprite = new GameObject("Sprite");
+			blockSprite.transform.parent = blockAnimation.transform;
+			MagneticPuzzle.DefaultBlockAnimation2D animation = blockAnimation.AddComponent<MagneticPuzzle.DefaultBlockAnimation2D>();
+			animation.m_spriteRenderer = blockSprite.AddComponent<SpriteRenderer>();
+			animation.m_tempAnimator = blockAnimation.AddComponent<Animator>();
+			block.m_blockAnimation = animation;
 		}
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
@@ -218,21 +465,43 @@ public static class Program
 		for (int i = 0; i < 3; ++i)
 			gui.m_guiGameQuestCtrl.m_clearConditionCtrls.Add(Player.Add<MagneticPuzzle.GUIClearConditionCtrl>("UI Root/Game/Quest/Goal" + i));
 
+		// 일시 정지: 계속, 다시 하기, 나가기 (뒤의 둘은 묻는 창을 거친다)
 		GameObject pause = Player.Create("UI Root/Game/Pause");
 		pause.SetActive(false);
-		pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>().m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/Pause/QuitPopup");
-		Player.Find("UI Root/Game/Pause/QuitPopup").SetActive(false);
+		MagneticPuzzle.GUIPauseCtrl pauseCtrl = pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>();
+		AddButton("UI Root/Game/Pause/ResumeButton", pauseCtrl, "Unpause");
+		AddButton("UI Root/Game/Pause/RetryButton", pauseCtrl, "Retry");
+		AddButton("UI Root/Game/Pause/ExitButton", pauseCtrl, "ExitGame");
+		pauseCtrl.m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/QuitPopup");
+		AddButton("UI Root/Game/QuitPopup/YesButton", pauseCtrl.m_guiGameQuitPopup, "OnYes");
+		AddButton("UI Root/Game/QuitPopup/NoButton", pauseCtrl.m_guiGameQuitPopup, "OnNo");
+		pauseCtrl.m_guiGameQuitPopup.gameObject.SetActive(false);
 		gameManager.m_pausePanel = pause;
-		gameManager.m_pauseButton = Player.Create("UI Root/Game/PauseButton");
-		gameManager.m_pauseButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(gameManager, "Pause"));
+		gameManager.m_pauseButton = AddButton("UI Root/Game/PauseButton", gameManager, "Pause").gameObject;
 
-		gameManager.m_gameClearPanel = Player.Create("UI Root/Game/GameClear");
-		gameManager.m_gameClearPanel.SetActive(false);
-		gameManager.m_gameClearPanel.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+		GameObject gameClear = Player.Create("UI Root/Game/GameClear");
+		gameClear.SetActive(false);
+		MagneticPuzzle.GUIGameClearCtrl gameClearCtrl = gameClear.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+		AddButton("UI Root/Game/GameClear/NextButton", gameClearCtrl, "NextStage");
+		AddButton("UI Root/Game/GameClear/RetryButton", gameClearCtrl, "Retry");
+		AddButton("UI Root/Game/GameClear/ExitButton", gameClearCtrl, "ExitGame");
+		gameManager.m_gameClearPanel = gameClear;
 
+		// 턴이 다 되었을 때: 광고로 이어 하기 또는 포기, 포기하면 다시 하기 또는 나가기
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
 		gameOver.SetActive(false);
-		gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		MagneticPuzzle.GUIGameOver guiGameOver = gameOver.AddComponent<MagneticPuzzle.GUIGameOver>();
+		guiGameOver.m_continuePanel = Player.Create("UI Root/Game/GameOver/Continue");
+		guiGameOver.m_adButton = AddButton("UI Root/Game/GameOver/Continue/AdButton", guiGameOver, "OnWatchAd").gameObject;
+		AddButton("UI Root/Game/GameOver/Continue/GiveUpButton", guiGameOver, "OnGiveUp");
+		guiGameOver.m_failPanel = Player.Create("UI Root/Game/GameOver/Fail");
+		AddButton("UI Root/Game/GameOver/Fail/RetryButton", guiGameOver, "Retry");
+		AddButton("UI Root/Game/GameOver/Fail/ExitButton", guiGameOver, "ExitGame");
+		gameManager.m_gameOverPanel = gameOver;
+		GameObject adMovie = Player.Create("UI Root/Game/AdMovie");
+		adMovie.SetActive(false);
+		adMovie.AddComponent<Animator>();
+		guiGameOver.m_adMoviePanel = adMovie.AddComponent<GUIAdMoviePanel>();
 		gameManager.m_gameOverPanel = gameOver;
 	}
 

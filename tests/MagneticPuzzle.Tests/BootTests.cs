@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,15 +18,21 @@ public class BootTests : IDisposable
 	public void Dispose()
 	{
 		Player.Reset();
+		DropDataManager();
 		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_LOCALE", null);
 		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
+	}
+
+	// DataManager is a plain static: drop it as a new process would, so it reads the language again.
+	static void DropDataManager()
+	{
+		typeof(DataManager).GetField("s_instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
 	}
 
 	static void Boot()
 	{
 		Player.Reset();
-		// DataManager is a plain static: another test in this process may have made it in another language.
-		DataManager.instance.LoadStringData("ko");
+		DropDataManager();
 		Program.RegisterScenes();
 		Player.LoadScene(Program.LogoScene);
 	}
@@ -59,6 +66,11 @@ public class BootTests : IDisposable
 		Assert.Equal(Program.MainScene, Player.SceneName);
 		Assert.Null(GameObject.Find("UI Root/LogoScene"));
 		Assert.False(XCSingleton<UserDataManager>.isNull);
+		// the lobby of the main scene comes up with the saved player's hearts
+		Player.Frames(30);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyGUIManager>());
+		Assert.Equal(XCSingleton<UserDataManager>.instance.UserData.Heart.ToString(), Player.Text("UI Root/Lobby/TopBar/m_heartNumber"));
+		Assert.Empty(Player.Errors);
 
 		// a second start remembers the answer
 		Boot();

@@ -94,12 +94,13 @@ public class ProtocolTests : IDisposable
 		});
 	}
 
-	// the menu's Google sign-in: NetworkManager.ConnectSocialGoogle, answered by connectFinishedEvent
+	// the menu's Google sign-in button; the state NetworkManager answers (1 a new account, 2 one with data)
 	static int SignInWithGoogle()
 	{
 		int state = 0;
 		XCSingleton<NetworkManager>.instance.connectFinishedEvent += (success, s, error) => state = success ? s : -1;
-		XCSingleton<NetworkManager>.instance.ConnectSocialGoogle();
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Click("UI Root/Lobby/MenuPanel/GoogleButton");
 		Player.Frames(10);
 		return state;
 	}
@@ -124,22 +125,20 @@ public class ProtocolTests : IDisposable
 
 		// a new phone: no save files, no prefs; the player signs in to an account that has data, so
 		// the menu loads everything from the server (GUIMenuPanel.ConnectSocialFinished, state 2)
-		Player.Reset();
-		StartGame();
 		Directory.Delete(Path.Combine(m_data, "user"), true);
 		File.Delete(Path.Combine(m_data, "PlayerPrefs.txt"));
+		Player.Reset();
+		StartGame();
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 		Assert.Equal(2, SignInWithGoogle());
-		bool? loaded = null;
-		XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += success => loaded = success;
-		XCSingleton<NetworkManager>.instance.LoadAllFromServer();
 		Player.Frames(10);
-		Assert.True(loaded);
 		Assert.Equal(booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 
-		// logging out wipes the phone's data
-		XCSingleton<SocialManager>.instance.LogoutGoogle();
-		Player.Frames(2);
+		// logging out (the same button, then Yes) wipes the phone's data
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Click("UI Root/Lobby/MenuPanel/GoogleButton");
+		Player.Click("UI Root/YesOrNoPanel/YesButton");
+		Player.Frames(5);
 		Assert.False(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
 		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
 		Assert.Empty(Player.Errors);
@@ -166,6 +165,35 @@ public class ProtocolTests : IDisposable
 		Player.Click("UI Root/ServerLoadingPanel/SessionExpired/OKButton");
 		Assert.Empty(XCSingleton<SessionManager>.instance.SessionKey);
 		Assert.True(Player.QuitRequested);
+		Assert.Empty(Player.Errors);
+	}
+
+	// the menu's coupon panel: the player types a code and taps Apply; the answer shows in the system panel
+	static string ApplyCoupon(string code)
+	{
+		Player.Click("UI Root/Lobby/MenuButton");
+		Player.Click("UI Root/Lobby/MenuPanel/CouponButton");
+		Player.Frames(2);
+		Player.Find("UI Root/Lobby/CouponPanel/CouponNumber").GetComponent<UILabel>().text = code;
+		Player.Click("UI Root/Lobby/CouponPanel/ApplyButton");
+		Player.Frames(2);
+		return Player.Find("UI Root/SystemPanel").GetComponent<GUISystemPanel>().m_description.text;
+	}
+
+	[Fact]
+	public void ACouponGrantsItsRewardsOnceAndTheSecondTrySaysItWasUsed()
+	{
+		StartGame();
+		UserDataManager user = XCSingleton<UserDataManager>.instance;
+		long gold = user.UserData.Gold;
+
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_complete_description"), ApplyCoupon("WELCOME2026"));
+		Assert.Equal(gold + 500, user.UserData.Gold);
+		Assert.Equal(2, user.Booster.GetBoosterInfo("ready_turn").Count);
+
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_fail_description"), ApplyCoupon("WELCOME2026"));
+		Assert.Equal(gold + 500, user.UserData.Gold);
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_err01"), ApplyCoupon("NOSUCHCODE"));
 		Assert.Empty(Player.Errors);
 	}
 }

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The Android plug-in as the game joins it (stubs/AndroidNative): runtime permissions at the older start, the
+// menu's save and load of the game to Google Play saved games, and the cash shop's Google Play billing.
+public class AndroidTests : IDisposable
+{
+	readonly string m_data = Path.Combine(Path.GetTempPath(), "mp-android-" + Guid.NewGuid().ToString("N"));
+
+	public AndroidTests()
+	{
+		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_data);
+		Player.Reset();
+		Program.RegisterScenes();
+	}
+
+	public void Dispose()
+	{
+		Player.Reset();
+		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
+	}
+
+	static GUIStartScene StartOlderScene()
+	{
+		Player.LoadScene(Program.StartScene);
+		Player.Frames(1);
+		return Player.Find("UI Root/StartScene").GetComponent<GUIStartScene>();
+	}
+
+	[Fact]
+	public void OlderStartAsksForPermissionsAndGoesOnWhenGranted()
+	{
+		// the sound files are ready at once, so the start asks through its explanation dialog
+		GUIStartScene start = StartOlderScene();
+		Assert.NotNull(Player.Find("AndroidMessage"));
+		Assert.True(start.m_firstLoadingLabel.enabled);
+		Assert.False(start.GetComponent<Animator>().enabled);
+
+		// the dialog's button, then the system request: both permissions granted, the title plays
+		Player.Frames(5);
+		Assert.True(PermissionsManager.IsPermissionGranted(AN_Permission.ACCESS_COARSE_LOCATION));
+		Assert.True(PermissionsManager.IsPermissionGranted(AN_Permission.WRITE_EXTERNAL_STORAGE));
+		Assert.False(start.m_firstLoadingLabel.enabled);
+		Assert.True(start.GetComponent<Animator>().enabled);
+		Assert.Empty(Player.Errors);
+
+		// the phone keeps the grants: the next start asks nothing
+		Player.Reset();
+		Program.RegisterScenes();
+		start = StartOlderScene();
+		Assert.Null(Player.Find("AndroidMessage"));
+		Player.Frames(1);
+		Assert.True(start.GetComponent<Animator>().enabled);
+		Assert.Empty(Player.Errors);
+	}
+
+	static void StartLobby()
+	{
+		Player.LoadScene(Program.MainScene);
+		Player.Frames(2);
+	}
+
+	// a menu button; the first tap only connects Google Play (a local player), the next asks, and yes goes on
+	static void CloudButton(string button, bool connect)
+	{
+		if (connect)
+		{
+			Player.Click("UI Root/Lobby/MenuPanel/" + button);
+			Player.Frames(2);
+			Assert.True(GooglePlayConnection.Instance.IsConnected);
+		}
+		Player.Click("UI Root/Lobby/MenuPanel/" + button);
+		Player.Frames(1);
+		Player.Click("UI Root/YesOrNoPanel/YesButton");
+	}
+
+	[Fact]
+	public void MenuSavesTheFourSaveFilesAsSnapshotsAndLoadsThemBack()
+	{
+		StartLobby();
+		UserDataManager userData = XCSingleton<UserDataManager>.instance;
+		userData.UserData.AddGold(1234);
+		long savedGold = userData.UserData.Gold;
+		CloudButton("SaveButton", true);
+		Player.Frames(10);
+		foreach (string name in new[] { UserDataManager.USER_DATA_NAME, UserDataManager.STAGE_CLEAR_DATA_NAME, UserDataManager.BOOSTER_DATA_NAME, UserDataManager.CHARACTER_CARD_DATA_NAME })
+			Assert.True(File.Exists(GooglePlaySavedGamesManager.SnapshotPath(name)), name);
+
+		// spending after the save; loading gives back the saved progress and reloads the scene
+		userData.UserData.UseGold(1000);
+		CloudButton("LoadButton", false);
+		Player.Frames(15);
+		Assert.Equal(savedGold, XCSingleton<UserDataManager>.instance.UserData.Gold);
+		Assert.False(Player.Find("UI Root/SystemPanel").activeSelf);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void LoadingWithNothingSavedSaysSoAndStopsThere()
+	{
+		StartLobby();
+		CloudButton("LoadButton", true);
+		Player.Frames(30);
+		// the failure of the first snapshot stops the load: no further loads, no scene reload
+		Assert.Equal(DataManager.instance.String.Get("ui_system_message_title"), Player.Text("UI Root/SystemPanel/m_title"));
+		Assert.EndsWith("(Snapshot not found: " + UserDataManager.USER_DATA_NAME + ")", Player.Text("UI Root/SystemPanel/m_description"));
+		Assert.Empty(Player.Errors);
+	}
+}

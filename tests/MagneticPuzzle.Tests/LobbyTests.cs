@@ -1,0 +1,340 @@
+using System;
+using System.IO;
+using System.Reflection;
+using MagneticPuzzle;
+using UnityEngine;
+using Xunit;
+
+// The lobby from the start (boot scene, then the MagneticPuzzle scene's lobby), driven through its own panels and
+// buttons, and the rules those jobs rest on: which stage is open, hearts coming back, prices and shortfalls.
+public class LobbyTests : IDisposable
+{
+	const string Lobby = "UI Root/Lobby";
+	const string Map = "UI Root/Lobby/m_stageMapRoot/";
+	readonly string m_data = Path.Combine(Path.GetTempPath(), "mp-lobby-" + Guid.NewGuid().ToString("N"));
+
+	public LobbyTests()
+	{
+		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_data);
+		NewProcess();
+	}
+
+	// what a new start of the app clears: the engine and the game's own statics (the loaded tables with their
+	// language, the stage last played)
+	static void NewProcess()
+	{
+		Player.Reset();
+		typeof(DataManager).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		GameManager.gameStageData = null;
+		GameManager.nextGameStageData = null;
+	}
+
+	public void Dispose()
+	{
+		Player.Reset();
+		try { Directory.Delete(m_data, true); } catch (IOException) { }
+	}
+
+	static UserDataManager User { get { return XCSingleton<UserDataManager>.instance; } }
+
+	// from the boot scene to the lobby, with today's daily reward closed
+	static void StartGame()
+	{
+		Boot();
+		if (Player.Find(Lobby + "/DailyRewardPanel").activeSelf)
+			Click(Lobby + "/DailyRewardPanel/CloseButton");
+		Player.Frames(20);
+	}
+
+	static void Boot()
+	{
+		Program.RegisterScenes();
+		Player.LoadScene(Program.LogoScene);
+		// the boot waits for the cross-promotion request, which fails offline in real time
+		DateTime until = DateTime.Now.AddSeconds(30);
+		while (Player.SceneName != Program.MainScene && DateTime.Now < until)
+		{
+			Player.Frames(1);
+			System.Threading.Thread.Sleep(5);
+		}
+		Player.Frames(5);
+	}
+
+	// the phone is closed and the game started again: what was saved is loaded
+	static void Restart()
+	{
+		User.SaveAll();
+		NewProcess();
+		StartGame();
+	}
+
+	static void Click(string path)
+	{
+		Assert.True(Player.Click(path), path);
+		Player.Frames(2);
+	}
+
+	static bool Shown(string path)
+	{
+		GameObject go = Player.Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	// progress up to (not including) stage: every stage before it cleared with 3 stars, its ports passed
+	static void ClearUpTo(string stage)
+	{
+		User.StageClearData.AddStageInfoForTest(stage);
+		foreach (GameStageData.OpenCondition condition in DataManager.instance.GameStage.GetStageData(stage).OpenConditions)
+			if (condition.Type == GameStageData.OpenCondition.TYPE.SOC_PORT_OPEN)
+				User.StageClearData.AddPortInfo(condition.Param, 0, true);
+	}
+
+	[Fact]
+	public void TheMapShowsTheNextStagesThemeAndOnlyAnOpenStageStarts()
+	{
+		StartGame();
+		Assert.True(Shown(Map + "StageMap_theme1/theme1/stage1/m_stageOpenObject"));
+		Assert.True(Shown(Map + "StageMap_theme1/theme1/stage2/m_stageCloseObject"));
+
+		Click(Map + "StageMap_theme1/theme1/stage2");
+		Assert.Null(GameManager.gameStageData);
+		Assert.True(Shown(Lobby));
+
+		Click(Map + "StageMap_theme1/theme1/stage1");
+		Player.Frames(30);
+		Assert.Equal("stage1", GameManager.gameStageData.InternalName);
+		Assert.True(Shown("UI Root/Game/StageInfo"));
+
+		ClearUpTo("stage6");
+		Restart();
+		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));
+		Assert.Null(Player.Find(Map + "StageMap_theme1"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheTopBarShowsHeartsGoldAndEssenceAndHeartsComeBackOverTime()
+	{
+		StartGame();
+		User.UserData.UseHeart(3);
+		User.UserData.AddEssence(7);
+		Player.Frames(1);
+		Assert.Equal("2", Player.Text(Lobby + "/TopBar/m_heartNumber"));
+		Assert.Equal(User.UserData.Gold.ToString("n0"), Player.Text(Lobby + "/TopBar/m_goldNumber"));
+		Assert.Equal("7", Player.Text(Lobby + "/TopBar/m_crystalNumber"));
+		Assert.StartsWith("29:5", Player.Text(Lobby + "/TopBar/m_heartTimeLabel"));
+
+		// half an hour later (HeartRefreshSeconds 1800) a heart has come back
+		Player.Set(User.UserData, "m_lastHeartUpdateTime", DateTime.Now.AddSeconds(-1801).Ticks);
+		Player.Frames(1);
+		Assert.Equal("3", Player.Text(Lobby + "/TopBar/m_heartNumber"));
+
+		Click(Lobby + "/TopBar/HeartButton");
+		Assert.True(Shown(Lobby + "/HeartPanel"));
+		Assert.Equal("3", Player.Text(Lobby + "/HeartPanel/m_heartNumber"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheDailyRewardComesOnceADay()
+	{
+		Boot();
+		Assert.True(Shown(Lobby + "/DailyRewardPanel"));
+		Assert.Equal("X Gold 100", Player.Text(Lobby + "/DailyRewardPanel/Day1/m_rewardLabel"));
+		long gold = User.UserData.Gold;
+
+		Restart();
+		Assert.False(Shown(Lobby + "/DailyRewardPanel"));
+		Assert.Equal(gold, User.UserData.Gold);
+
+		// the next day: day 2's booster
+		User.UserData.LastDailyRewardTime = DateTime.Now.AddDays(-1).Ticks;
+		User.SaveUserData();
+		NewProcess();
+		Boot();
+		Assert.True(Shown(Lobby + "/DailyRewardPanel/Day2/m_checkObject"));
+		Assert.Equal(1, User.Booster.GetBoosterInfo("ready_turn").Count);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheGoldShopBuysGoldWithEssenceAndTooLittleEssenceLeadsToTheCashShop()
+	{
+		StartGame();
+		User.UserData.AddEssence(15);
+		long gold = User.UserData.Gold;
+
+		Click(Lobby + "/TopBar/GoldButton");
+		Assert.Equal("10", Player.Text(Lobby + "/GoldShopPanel/m_grid/gold_1000/m_priceLabel"));
+		Click(Lobby + "/GoldShopPanel/m_grid/gold_1000");
+		Assert.Equal(gold + 1000, User.UserData.Gold);
+		Assert.Equal(5, User.UserData.Essence);
+		Assert.Equal((gold + 1000).ToString("n0"), Player.Text(Lobby + "/GoldShopPanel/m_curGoldLabel"));
+
+		Click(Lobby + "/GoldShopPanel/m_grid/gold_1000");
+		Player.Frames(20);
+		Assert.Equal(gold + 1000, User.UserData.Gold);
+		Assert.False(Shown(Lobby + "/GoldShopPanel"));
+		Assert.True(Shown(Lobby + "/CashShopPanel"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheStarBoxOpensWhenTheThemeHasTheStars()
+	{
+		ClearUpTo("stage3");
+		StartGame();
+		Click(Map + "StageMap_theme1/theme1/starbox_theme1");
+		Assert.Equal("6/9", Player.Text(Lobby + "/StarBoxPanel/m_barGaugeLabel"));
+		Assert.False(Player.Find(Lobby + "/StarBoxPanel/ReceiveButton").GetComponent<UIButton>().isEnabled);
+		Click(Lobby + "/StarBoxPanel/CloseButton");
+		Player.Frames(20);
+
+		ClearUpTo("stage4");
+		Restart();
+		long essence = User.UserData.Essence;
+		Click(Map + "StageMap_theme1/theme1/starbox_theme1");
+		Assert.Equal("9/9", Player.Text(Lobby + "/StarBoxPanel/m_barGaugeLabel"));
+		Click(Lobby + "/StarBoxPanel/ReceiveButton");
+		Assert.Equal(essence + 10, User.UserData.Essence);
+		Assert.True(User.StageClearData.GetStarBoxInfo("starbox_theme1").Received);
+		Assert.Empty(Player.Errors);
+	}
+
+	// the map swap after a port opens plays the port, the loading cover and the arrival (about 3 s)
+	static void WaitForMap(string theme)
+	{
+		for (int i = 0; i < 300 && Player.Find(Map + "StageMap_" + theme) == null; i++)
+			Player.Frames(1);
+		Player.Frames(120);
+	}
+
+	[Fact]
+	public void APortOpensForGoldWhileItsTimeRunsAndForFreeWhenItIsUp()
+	{
+		StartGame();
+		User.StageClearData.AddStageInfoForTest("stage6");
+		Restart();
+		// stage5 cleared: the port's hour started at this load; 60 minutes left cost 10 gold each
+		Assert.Equal("0:59:59", Player.Text(Map + "StageMap_theme1/port1/m_timeLabel"));
+		User.UserData.AddGold(600);
+		long gold = User.UserData.Gold;
+		Click(Map + "StageMap_theme1/port1");
+		Assert.Equal("X600", Player.Text(Lobby + "/PortPanel/m_goldLabel"));
+		Assert.Equal("X36", Player.Text(Lobby + "/PortPanel/m_cashLabel"));
+		Click(Lobby + "/PortPanel/GoldButton");
+		Assert.Equal(gold - 600, User.UserData.Gold);
+		Assert.True(User.StageClearData.GetPortInfo("port1").Passed);
+		WaitForMap("theme2");
+		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));
+
+		// again, with the hour gone by: the port opens for nothing
+		User.StageClearData.AddPortInfo("port1", DateTime.Now.AddMinutes(-61).Ticks, false);
+		User.UserData.AddGold(1000);
+		Restart();
+		gold = User.UserData.Gold;
+		Click(Map + "StageMap_theme1/port1");
+		Assert.False(Shown(Lobby + "/PortPanel"));
+		Assert.True(User.StageClearData.GetPortInfo("port1").Passed);
+		Assert.Equal(gold, User.UserData.Gold);
+		WaitForMap("theme2");
+		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void ATreasureBoxOpensFreeWhenItsTimeIsUpAndOneIsBought()
+	{
+		StartGame();
+		long gold = User.UserData.Gold;
+		Click(Lobby + "/TreasureBoxButton");
+		Assert.Equal("Please...", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
+		Click(Lobby + "/TreasureBoxPanel/FreeOpenButton");
+		Player.Frames(20);
+		Assert.True(Shown(Lobby + "/TreasureOpenPanel"));
+		Assert.True(User.UserData.Gold > gold);
+		Click(Lobby + "/TreasureOpenPanel/SkipButton");
+
+		// the next free box waits TreasureOpenSeconds (4 hours)
+		Click(Lobby + "/TreasureBoxButton");
+		Assert.StartsWith("3:59:5", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
+		Assert.False(Player.Find(Lobby + "/TreasureBoxPanel/FreeOpenButton").GetComponent<UIButton>().isEnabled);
+		Player.Set(User.UserData, "m_lastTreasureTime", DateTime.Now.AddSeconds(-14401).Ticks);
+		Player.Frames(2);
+		Assert.Equal("Please...", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
+		Assert.True(Player.Find(Lobby + "/TreasureBoxPanel/FreeOpenButton").GetComponent<UIButton>().isEnabled);
+
+		// bought: the gold box for 500 gold, after the yes/no question; it holds 100..300 gold
+		User.UserData.AddGold(500);
+		gold = User.UserData.Gold;
+		Click(Lobby + "/TreasureBoxPanel/gold_box");
+		Assert.True(Shown("UI Root/YesOrNoPanel"));
+		Click("UI Root/YesOrNoPanel/YesButton");
+		Player.Frames(20);
+		Assert.True(Shown(Lobby + "/TreasureOpenPanel"));
+		Assert.InRange(User.UserData.Gold - (gold - 500), 100, 300 + 1000);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void CharactersAreListedEquippedLevelledUpAndSpareCardsBecomeMileage()
+	{
+		StartGame();
+		User.CharacterCard.AddCharacterInfo("bear1", 5);
+		User.UserData.AddGold(1000);
+		Click(Lobby + "/CharacterButton");
+		Assert.True(Shown(Lobby + "/CharacterPanel/m_grid/c_1"));
+		Assert.True(Shown(Lobby + "/CharacterPanel/m_grid/c_2"));
+		Assert.True(Shown(Lobby + "/CharacterPanel/m_grid/c_3"));
+		Click(Lobby + "/CharacterPanel/m_grid/c_1");
+		Assert.Equal("Papa Bear", Player.Text(Lobby + "/CharacterPanel/m_nameLabel"));
+
+		Click(Lobby + "/CharacterPanel/EquipButton");
+		Assert.Equal(1, User.UserData.EquippedCard);
+		Assert.True(Shown(Lobby + "/CharacterPanel/UnequipButton"));
+
+		// level 2 costs 100 gold and 2 cards
+		long gold = User.UserData.Gold;
+		Click(Lobby + "/CharacterPanel/LevelUpButton");
+		Assert.True(Shown(Lobby + "/CharacterLevelUpPanel"));
+		Click(Lobby + "/CharacterLevelUpPanel/LevelUpButton");
+		CharacterCardInfo card = User.CharacterCard.GetCharacterInfo("bear1");
+		Assert.Equal(2, card.Level);
+		Assert.Equal(3, card.Num);
+		Assert.Equal(gold - 100, User.UserData.Gold);
+		Player.Frames(150);
+		Click(Lobby + "/CharacterLevelUpPanel/EffectButton");
+		Player.Frames(30);
+
+		// two spare cards of grade 1 into mileage
+		Click(Lobby + "/CharacterPanel/ConvertMileageButton");
+		Assert.True(Shown(Lobby + "/MileageConvertPanel"));
+		Click(Lobby + "/MileageConvertPanel/PlusButton");
+		Click(Lobby + "/MileageConvertPanel/PlusButton");
+		Click(Lobby + "/MileageConvertPanel/ConvertButton");
+		Assert.Equal(1, card.Num);
+		Assert.Equal(2 * DataManager.instance.Character.GetCharacterData("bear1").GetMileageConvertNum(), User.UserData.CardMileage);
+		Player.Frames(80);
+		Assert.False(Shown(Lobby + "/MileageConvertPanel"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheBackKeyAsksWhetherToQuit()
+	{
+		StartGame();
+		Player.Command("key escape");
+		Player.Frames(2);
+		Assert.True(Shown("UI Root/GameQuitPanel"));
+		Click("UI Root/GameQuitPanel/NoButton");
+		Player.Frames(20);
+		Assert.False(Shown("UI Root/GameQuitPanel"));
+		Assert.False(Player.QuitRequested);
+
+		Player.Command("key escape");
+		Player.Frames(2);
+		Click("UI Root/GameQuitPanel/YesButton");
+		Assert.True(Player.QuitRequested);
+		Assert.Empty(Player.Errors);
+	}
+}

@@ -115,7 +115,7 @@ namespace MagneticPuzzle.Tests
         }
 
         [Fact]
-        public void StageOneIsPlayedToItsGoalAndTheClearIsSaved()
+        public void StageOneIsPlayedToItsGoalTheClearIsSavedAndTheNextStageOpens()
         {
             UserDataManager user = UserDataManager.instance;
             long hearts = user.UserData.Heart;
@@ -135,6 +135,11 @@ namespace MagneticPuzzle.Tests
             StageClearInfo clear = user.StageClearData.GetStageClearInfo("stage1");
             Assert.Equal(GameManager.gameStageData.GetStar(GameManager.instance.Score), clear.Star);
             Assert.True(user.UserData.Gold > gold);
+            Assert.Empty(Player.Errors);
+            Player.Click("UI Root/Game/GameClear/NextButton");
+            Player.Frames(5);
+            Assert.Equal("stage2", GameManager.gameStageData.InternalName);
+            Assert.Equal("15", Player.Text("UI Root/Game/StageInfo/Goal0/Count"));
             Assert.Empty(Player.Errors);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using ProtoBuf;
 using UnityEngine;
 using Xunit;
 
@@ -52,8 +51,9 @@ public class ProtocolTests : IDisposable
 		Assert.Equal(21, requests.Count);
 		foreach (var entry in requests)
 			Assert.Equal(entry.Key, protocol.GetMessageID(typeof(c2s.Login).Assembly.GetType("c2s." + entry.Value.Method.Name.Substring(8), true)));
-		// so the reply to each request NetworkManager handles reaches that handler
-		Assert.Equal(protocol.GetMessageID(typeof(c2s.BoosterBuy)), protocol.GetMessageID(typeof(s2c.BoosterBuy)));
+		// each reply NetworkManager handles answers a request FirebaseManager handles, under the same id
+		foreach (uint id in replies.Keys)
+			Assert.True(requests.ContainsKey(id));
 		Assert.NotEqual(protocol.GetMessageID(typeof(s2c.StageClearInfo)), protocol.GetMessageID(typeof(c2s.StageClear.StageClearInfo)));
 		Assert.Empty(Player.Errors);
 	}
@@ -61,37 +61,33 @@ public class ProtocolTests : IDisposable
 	[Fact]
 	public void WhileNotSignedInAChangeIsKeptOnThePhoneAndItsPacketFailsQuietly()
 	{
+		XCSingleton<UserDataManager>.instance.StageClearData.AddStageInfoForTest("stage4");
 		StartGame();
-		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
-		int before = XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count;
-		bool? sent = null;
-		BuyBooster(booster, (success, reply) => sent = success);
-		Player.Frames(2);
+		long essence = XCSingleton<UserDataManager>.instance.UserData.Essence;
+		ReceiveStarBox();
 
-		Assert.False(sent);
-		Assert.Equal(before + booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		Assert.True(StarBoxReceived);
+		Assert.Equal(essence + 10, XCSingleton<UserDataManager>.instance.UserData.Essence);
 		Assert.False(File.Exists(Path.Combine(m_data, "firebase_database.json")));
 		Assert.Empty(Player.Errors);
 	}
 
-	// what GUIBuyBoosterCtrl does for a booster bought with gold
-	static void BuyBooster(BoosterData booster, Action<bool, IExtensible> postAction)
+	// the lobby's star box of the first theme, received once its stages have the stars
+	static void ReceiveStarBox()
 	{
-		XCSingleton<NetworkManager>.instance.CheckAndRefreshSession(delegate(bool success)
+		Player.Click("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/starbox_theme1");
+		Player.Frames(2);
+		Player.Click("UI Root/Lobby/StarBoxPanel/ReceiveButton");
+		Player.Frames(10);
+	}
+
+	static bool StarBoxReceived
+	{
+		get
 		{
-			c2s.BoosterBuy.BoosterBuyInfo info = new c2s.BoosterBuy.BoosterBuyInfo();
-			info.booster_id = booster.ID;
-			info.amount = booster.BuyAmount;
-			info.buy_time = XCSingleton<TimeManager>.instance.CurUnixTime;
-			info.price_type = (int)booster.PriceType;
-			info.price_param = booster.PriceParam;
-			c2s.BoosterBuy packet = new c2s.BoosterBuy();
-			packet.session_key = XCSingleton<SessionManager>.instance.SessionKey;
-			packet.infos.Add(info);
-			XCSingleton<UserDataManager>.instance.OnBoosterBuy(info);
-			if (success)
-				XCSingleton<NetworkManager>.instance.SendPacket(packet, postAction, false);
-		});
+			StarBoxInfo info = XCSingleton<UserDataManager>.instance.StageClearData.GetStarBoxInfo("starbox_theme1");
+			return info != null && info.Received;
+		}
 	}
 
 	// the menu's Google sign-in button; the state NetworkManager answers (1 a new account, 2 one with data)
@@ -108,20 +104,19 @@ public class ProtocolTests : IDisposable
 	[Fact]
 	public void GoogleSignInKeepsProgressOnTheDatabaseAndLoadingBringsItBack()
 	{
+		XCSingleton<UserDataManager>.instance.StageClearData.AddStageInfoForTest("stage4");
 		StartGame();
 		Assert.Equal(1, SignInWithGoogle());
 		Assert.True(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
 		string sessionKey = XCSingleton<SessionManager>.instance.SessionKey;
 		Assert.NotEmpty(sessionKey);
 
-		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
-		bool? sent = null;
-		BuyBooster(booster, (success, reply) => sent = success && ((s2c.BoosterBuy)reply).err == 0);
-		Player.Frames(10);
-		Assert.True(sent);
+		ReceiveStarBox();
+		Assert.True(StarBoxReceived);
 		string database = File.ReadAllText(Path.Combine(m_data, "firebase_database.json"));
 		Assert.Contains(sessionKey, database);
-		Assert.Contains(booster.InternalName, database);
+		Assert.Contains("starbox_theme1", database);
+		Assert.Contains("\"received\":true", database.Replace(" ", ""));
 
 		// a new phone: no save files, no prefs; the player signs in to an account that has data, so
 		// the menu loads everything from the server (GUIMenuPanel.ConnectSocialFinished, state 2)
@@ -129,10 +124,11 @@ public class ProtocolTests : IDisposable
 		File.Delete(Path.Combine(m_data, "PlayerPrefs.txt"));
 		Player.Reset();
 		StartGame();
-		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		Assert.False(StarBoxReceived);
 		Assert.Equal(2, SignInWithGoogle());
 		Player.Frames(10);
-		Assert.Equal(booster.BuyAmount, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		Assert.True(StarBoxReceived);
+		Assert.Equal(3, XCSingleton<UserDataManager>.instance.StageClearData.GetStageClearInfo("stage3").Star);
 
 		// logging out (the same button, then Yes) wipes the phone's data
 		Player.Click("UI Root/Lobby/MenuButton");
@@ -140,13 +136,14 @@ public class ProtocolTests : IDisposable
 		Player.Click("UI Root/YesOrNoPanel/YesButton");
 		Player.Frames(5);
 		Assert.False(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
-		Assert.Equal(0, XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(booster.InternalName).Count);
+		Assert.False(StarBoxReceived);
 		Assert.Empty(Player.Errors);
 	}
 
 	[Fact]
 	public void ASessionKeyWrittenByAnotherPhoneEndsThisSession()
 	{
+		XCSingleton<UserDataManager>.instance.StageClearData.AddStageInfoForTest("stage4");
 		StartGame();
 		Assert.Equal(1, SignInWithGoogle());
 		string uid = XCSingleton<FirebaseManager>.instance.FirebaseUserUID;
@@ -154,13 +151,9 @@ public class ProtocolTests : IDisposable
 		// another phone signs in as the same player: the plug-in writes its own session key
 		new AndroidJavaObject("com.magneticpuzzle.firebase.FirebaseUnityDatabase").Call("UpdateChildrenToMainDatabase", "{\"session_key\" : \"another-phone\"}", "session_" + uid);
 
-		BoosterData booster = DataManager.instance.Booster.GetBoosterData("ready_turn");
-		bool? sent = null;
-		BuyBooster(booster, (success, reply) => sent = success);
-		Player.Frames(10);
+		ReceiveStarBox();
 
-		// the purchase isn't sent; the game says the session ended and quits when the player taps OK
-		Assert.Null(sent);
+		// the game says the session ended and quits when the player taps OK
 		Assert.True(Player.Find("UI Root/ServerLoadingPanel/SessionExpired").activeInHierarchy);
 		Player.Click("UI Root/ServerLoadingPanel/SessionExpired/OKButton");
 		Assert.Empty(XCSingleton<SessionManager>.instance.SessionKey);

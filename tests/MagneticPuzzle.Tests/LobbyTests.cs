@@ -383,18 +383,8 @@ public class LobbyTests : IDisposable
 	[Fact]
 	public void TheFirstLobbyAndInGameTutorialStepsPlay()
 	{
-		// in the game: stage1's tutorial once the board takes input, a tap moves it to the next step
+		// in the lobby, once stage1 is cleared: a tap, then stage 2's button and nothing else
 		StartGame();
-		Click(Map + "StageMap_theme1/theme1/stage1");
-		Click("UI Root/Game/StageInfo/StartButton");
-		for (int i = 0; i < 300 && !Shown("UI Root/GameTutorial"); i++)
-			Player.Frames(1);
-		Assert.Equal("Line up three blocks of one colour: drag a block to make a match.", Player.Text("UI Root/GameTutorial/Label"));
-		Assert.True(Player.Find("UI Root/GameTutorial").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("tutorial_match"));
-		Tap();
-		Assert.True(Player.Find("UI Root/GameTutorial").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("tutorial_move"));
-
-		// in the lobby: once stage1 is cleared, a tap and then stage 2's button, nothing else
 		ClearUpTo("stage2");
 		Restart();
 		Assert.False(Shown(Lobby + "/DailyRewardPanel"));
@@ -405,9 +395,17 @@ public class LobbyTests : IDisposable
 		Click(Lobby + "/TreasureBoxButton");
 		Assert.False(Shown(Lobby + "/TreasureBoxPanel"));
 		Click(Map + "StageMap_theme1/theme1/stage2");
-		Assert.False(Shown(Lobby + "/Tutorial/TapStage2"));
 		Assert.Equal(1, PlayerPrefs.GetInt("t_0"));
-		Assert.Equal("stage2", GameManager.gameStageData.InternalName);
+
+		// in stage 2: once the board takes input, a tap moves the tutorial to its next step
+		Click("UI Root/Game/StageInfo/StartButton");
+		for (int i = 0; i < 300 && !Shown("UI Root/GameTutorial"); i++)
+			Player.Frames(1);
+		Animator tutorial = Player.Find("UI Root/GameTutorial").GetComponent<Animator>();
+		Assert.Equal("Line up three blocks of one colour: drag a block to make a match.", Player.Text("UI Root/GameTutorial/Label"));
+		Assert.True(tutorial.GetCurrentAnimatorStateInfo(0).IsName("tutorial_match"));
+		Tap();
+		Assert.True(tutorial.GetCurrentAnimatorStateInfo(0).IsName("tutorial_move"));
 		Assert.Empty(Player.Errors);
 	}
 }

@@ -108,4 +108,30 @@ public class AndroidTests : IDisposable
 		Assert.EndsWith("(Snapshot not found: " + UserDataManager.USER_DATA_NAME + ")", Player.Text("UI Root/SystemPanel/m_description"));
 		Assert.Empty(Player.Errors);
 	}
+
+	[Fact]
+	public void CashShopOpensWithItsProductsAndPricesAndAPurchaseEndsUnpaid()
+	{
+		StartLobby();
+		long essence = XCSingleton<UserDataManager>.instance.UserData.Essence;
+		Player.Click("UI Root/Lobby/TopBar/CashButton");
+		Player.Frames(30);
+
+		// the store lists the shop's rows (packages too) and the panel shows its price for each essence row
+		Assert.Equal(new[] { "essence_100", "essence_550", "starter_package" }, AndroidInAppPurchaseManager.Client.Inventory.Products.ConvertAll(p => p.SKU));
+		GUICashShopListItem[] items = Player.Find("UI Root/Lobby/CashShopPanel/m_grid").GetComponentsInChildren<GUICashShopListItem>();
+		Assert.Equal(new[] { "100", "550" }, Array.ConvertAll(items, i => i.m_amountLabel.text));
+		Assert.Equal(new[] { "$1.99", "$9.99" }, Array.ConvertAll(items, i => i.m_priceLabel.text));
+		Assert.False(Player.Find("UI Root/ServerLoadingPanel").activeSelf);
+
+		// buying: the store answers unpaid; the game says so and grants nothing
+		Player.Send("UI Root/Lobby/CashShopPanel/m_grid/m_listItemPrefab(Clone)", "BuyBtnClicked", null);
+		Player.Frames(30);
+		Assert.True(Player.Find("UI Root/SystemPanel").activeSelf);
+		Assert.False(Player.Find("UI Root/ServerLoadingPanel").activeSelf);
+		Assert.EndsWith("(User cancelled.)", Player.Text("UI Root/SystemPanel/m_description"));
+		Assert.Equal(essence, XCSingleton<UserDataManager>.instance.UserData.Essence);
+		Assert.False(AndroidInAppPurchaseManager.Client.Inventory.IsProductPurchased("essence_100"));
+		Assert.Empty(Player.Errors);
+	}
 }

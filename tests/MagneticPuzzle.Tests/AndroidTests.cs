@@ -125,7 +125,7 @@ public class AndroidTests : IDisposable
 		Assert.False(Player.Find("UI Root/ServerLoadingPanel").activeSelf);
 
 		// buying: the store answers unpaid; the game says so and grants nothing
-		Player.Send("UI Root/Lobby/CashShopPanel/m_grid/m_listItemPrefab(Clone)", "BuyBtnClicked", null);
+		items[0].SendMessage("BuyBtnClicked");
 		Player.Frames(30);
 		Assert.True(Player.Find("UI Root/SystemPanel").activeSelf);
 		Assert.False(Player.Find("UI Root/ServerLoadingPanel").activeSelf);

@@ -256,6 +256,9 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
 		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
+		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
+		AddButton("UI Root/Lobby/SupportPanel/RequestButton", support, "RequestSupport");
+		AddButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
 		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
 		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
 		menuSlide.from = new Vector3(-720f, 0f, 0f);

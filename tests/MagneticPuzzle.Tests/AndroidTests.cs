@@ -119,7 +119,7 @@ public class AndroidTests : IDisposable
 
 		// the store lists the shop's rows (packages too) and the panel shows its price for each essence row
 		Assert.Equal(new[] { "essence_100", "essence_550", "starter_package" }, AndroidInAppPurchaseManager.Client.Inventory.Products.ConvertAll(p => p.SKU));
-		GUICashShopListItem[] items = Player.Find("UI Root/Lobby/CashShopPanel/m_grid").GetComponentsInChildren<GUICashShopListItem>();
+		GUICashShopListItem[] items = Player.Find("UI Root/CashShopPanel").GetComponent<GUICashShopPanel>().m_grid.GetComponentsInChildren<GUICashShopListItem>();
 		Assert.Equal(new[] { "100", "550" }, Array.ConvertAll(items, i => i.m_amountLabel.text));
 		Assert.Equal(new[] { "$1.99", "$9.99" }, Array.ConvertAll(items, i => i.m_priceLabel.text));
 		Assert.False(Player.Find("UI Root/ServerLoadingPanel").activeSelf);

@@ -408,4 +408,118 @@ public class LobbyTests : IDisposable
 		Assert.True(tutorial.GetCurrentAnimatorStateInfo(0).IsName("tutorial_move"));
 		Assert.Empty(Player.Errors);
 	}
+
+	[Fact]
+	public void AStageIsOpenOnlyWhenEveryConditionHolds()
+	{
+		StartGame();
+		GameStageDataManager stages = DataManager.instance.GameStage;
+		Assert.True(User.IsStageOpen(stages.GetStageData("stage1")));
+		Assert.False(User.IsStageOpen(null));
+		Assert.False(User.IsStageOpen(stages.GetStageData("stage2")));
+		Assert.Null(User.GetLastOpenedStage());
+
+		User.StageClearData.AddStageClearInfo("stage1", 100, 1);
+		Assert.True(User.IsStageOpen(stages.GetStageData("stage2")));
+		Assert.Equal("stage2", User.GetLastOpenedStage().InternalName);
+
+		// stage6 needs stage5 cleared and port1 passed: a port still counting down keeps it shut
+		User.StageClearData.AddStageInfoForTest("stage6");
+		Assert.False(User.IsStageOpen(stages.GetStageData("stage6")));
+		User.StageClearData.AddPortInfo("port1", DateTime.Now.Ticks, false);
+		Assert.False(User.IsStageOpen(stages.GetStageData("stage6")));
+		Assert.Equal("stage5", User.GetLastOpenedStage().InternalName);
+		User.StageClearData.AddPortInfo("port1", 0, true);
+		Assert.True(User.IsStageOpen(stages.GetStageData("stage6")));
+		Assert.Equal("stage6", User.GetLastOpenedStage().InternalName);
+	}
+
+	[Fact]
+	public void HeartsComeBackOnePerIntervalUpToTheMaximumKeepingTheTimeTowardTheNext()
+	{
+		StartGame();
+		UserData user = User.UserData;
+		user.UseHeart(5);
+		Assert.True(user.IsHeartEmpty);
+		long start = user.LastHeartUpdateTime;
+
+		// not yet a whole interval: nothing
+		Player.Set(user, "m_lastHeartUpdateTime", start - TimeSpan.FromSeconds(1790).Ticks);
+		Assert.False(user.UpdateTimer());
+		Assert.Equal(0, user.Heart);
+
+		// two intervals and 100 s: two hearts, the clock moves two intervals on and the 100 s count toward the third
+		long last = start - TimeSpan.FromSeconds(2 * 1800 + 100).Ticks;
+		Player.Set(user, "m_lastHeartUpdateTime", last);
+		Assert.True(user.UpdateTimer());
+		Assert.Equal(2, user.Heart);
+		Assert.Equal(last + TimeSpan.FromSeconds(2 * 1800).Ticks, user.LastHeartUpdateTime);
+
+		// a whole day: only up to MaxHeart, and full hearts stop the clock
+		Player.Set(user, "m_lastHeartUpdateTime", start - TimeSpan.FromDays(1).Ticks);
+		Assert.True(user.UpdateTimer());
+		Assert.Equal(5, user.Heart);
+		Assert.True(user.IsHeartFull);
+		Assert.False(user.UpdateTimer());
+	}
+
+	[Fact]
+	public void PricesFollowTheTablesAndEachShortfallLeadsToItsShop()
+	{
+		StartGame();
+		// a port costs PortPriceGold per started minute left, or 6 % of that in essence, rounded up
+		PortInfo port = new PortInfo("port1", DateTime.Now.AddMinutes(-30.5).Ticks, false);
+		Assert.Equal(300, port.GetGoldPrice());
+		Assert.Equal(18, port.GetCashPrice());
+		port.OpenTime = DateTime.Now.AddMinutes(-59.9).Ticks;
+		Assert.Equal(10, port.GetGoldPrice());
+		Assert.Equal(1, port.GetCashPrice());
+
+		// a spare card is worth ceil(Grade x (Grade - 0.5)) mileage: 1, 3, 8 for grades 1..3
+		Assert.Equal(1, DataManager.instance.Character.GetCharacterData("bear1").GetMileageConvertNum());
+		Assert.Equal(3, DataManager.instance.Character.GetCharacterData("mama2").GetMileageConvertNum());
+		Assert.Equal(8, DataManager.instance.Character.GetCharacterData("bear2").GetMileageConvertNum());
+
+		// too few cards for the next level: its button does nothing
+		User.CharacterCard.AddCharacterInfo("bear1", 1);
+		User.UserData.AddGold(1000);
+		long gold = User.UserData.Gold;
+		Click(Lobby + "/CharacterButton");
+		Click(Lobby + "/CharacterPanel/LevelUpButton");
+		Assert.False(Player.Find(Lobby + "/CharacterLevelUpPanel/LevelUpButton").GetComponent<UIButton>().isEnabled);
+		Click(Lobby + "/CharacterLevelUpPanel/LevelUpButton");
+		Assert.Equal(1, User.CharacterCard.GetCharacterInfo("bear1").Level);
+		Assert.Equal(gold, User.UserData.Gold);
+		Click(Lobby + "/CharacterLevelUpPanel/CloseButton");
+		Player.Frames(20);
+
+		// too little gold for it: the gold shop
+		User.CharacterCard.GetCharacterInfo("bear1").Num = 2;
+		User.UserData.UseGold((int)User.UserData.Gold - 99);
+		Click(Lobby + "/CharacterPanel/LevelUpButton");
+		Click(Lobby + "/CharacterLevelUpPanel/LevelUpButton");
+		Player.Frames(20);
+		Assert.Equal(1, User.CharacterCard.GetCharacterInfo("bear1").Level);
+		Assert.True(Shown("UI Root/GoldShopPanel"));
+		Click("UI Root/GoldShopPanel/CloseButton");
+		Click(Lobby + "/CharacterPanel/CloseButton");
+		Player.Frames(20);
+
+		// too little essence for the ruby box: the cash shop
+		Click(Lobby + "/TreasureBoxButton");
+		Click(Lobby + "/TreasureBoxPanel/ruby_box");
+		Player.Frames(20);
+		Assert.False(Shown("UI Root/YesOrNoPanel"));
+		Assert.True(Shown("UI Root/CashShopPanel"));
+		Click("UI Root/CashShopPanel/CloseButton");
+		Player.Frames(20);
+
+		// no heart left: starting a stage opens the heart panel instead
+		User.UserData.UseHeart(5);
+		Click(Map + "StageMap_theme1/theme1/stage1");
+		Click("UI Root/Game/StageInfo/StartButton");
+		Assert.True(Shown("UI Root/HeartPanel"));
+		Assert.Equal(0, User.UserData.Heart);
+		Assert.Empty(Player.Errors);
+	}
 }

@@ -1,12 +1,13 @@
 // Stands in for the Google Play store behind AndroidInAppPurchaseManager.Client: it connects, lists the products of
 // the game's own shop tables (each row's "AndroidCode" in Resources/MagneticPuzzle/GameData/CashShopData and
-// PackageData, priced from its "Price"), and answers every purchase unpaid (cancelled). Answers come a frame later.
+// PackageData, priced from its "Price"), and answers every purchase unpaid (cancelled) unless a test has set
+// PayNextPurchase. Answers come a frame later.
 using System;
 using System.Globalization;
 using System.Text.Json;
 using UnityEngine;
 
-internal class AN_BillingClient : AN_InAppClient
+public class AN_BillingClient : AN_InAppClient
 {
     private static readonly string[] ShopTables = { "MagneticPuzzle/GameData/CashShopData", "MagneticPuzzle/GameData/PackageData" };
 
@@ -65,10 +66,21 @@ internal class AN_BillingClient : AN_InAppClient
         }
     }
 
+    // Only a test's own call sets this: the next purchase is paid (with a receipt no store signed).
+    public bool PayNextPurchase;
+
     public void Purchase(string SKU)
     {
-        Debug.Log("Google Play billing: purchase of " + SKU + " cancelled (no payment here)");
-        AN_Java.Answer(m_host, () => AndroidInAppPurchaseManager.ProductPurchased(new BillingResult(false, "User cancelled.")));
+        if (!PayNextPurchase)
+        {
+            Debug.Log("Google Play billing: purchase of " + SKU + " cancelled (no payment here)");
+            AN_Java.Answer(m_host, () => AndroidInAppPurchaseManager.ProductPurchased(new BillingResult(false, "User cancelled.")));
+            return;
+        }
+        PayNextPurchase = false;
+        GooglePurchaseTemplate purchase = new GooglePurchaseTemplate(SKU, "{\"productId\":\"" + SKU + "\",\"purchaseState\":0}", string.Empty);
+        Inventory.Purchases.Add(purchase);
+        AN_Java.Answer(m_host, () => AndroidInAppPurchaseManager.ProductPurchased(new BillingResult(true, "Purchased.", purchase)));
     }
 
     public void Consume(string SKU)

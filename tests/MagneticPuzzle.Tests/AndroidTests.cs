@@ -132,6 +132,18 @@ public class AndroidTests : IDisposable
 		Assert.EndsWith("(User cancelled.)", Player.Text("UI Root/SystemPanel/m_description"));
 		Assert.Equal(essence, XCSingleton<UserDataManager>.instance.UserData.Essence);
 		Assert.False(AndroidInAppPurchaseManager.Client.Inventory.IsProductPurchased("essence_100"));
+
+		// paid (by this test's own call): the purchase is consumed and its receipt sent for checking; with no
+		// answer from the receipt server (offline) nothing is granted
+		Player.Click("UI Root/SystemPanel/OKButton");
+		Player.Frames(30);
+		((AN_BillingClient)AndroidInAppPurchaseManager.Client).PayNextPurchase = true;
+		items[0].SendMessage("BuyBtnClicked");
+		for (int i = 0; i < 600 && !Player.Find("UI Root/SystemPanel").activeSelf; i++)
+			Player.Frames(1);
+		Assert.EndsWith("()", Player.Text("UI Root/SystemPanel/m_description"));
+		Assert.False(AndroidInAppPurchaseManager.Client.Inventory.IsProductPurchased("essence_100"));
+		Assert.Equal(essence, XCSingleton<UserDataManager>.instance.UserData.Essence);
 		Assert.Empty(Player.Errors);
 	}
 }

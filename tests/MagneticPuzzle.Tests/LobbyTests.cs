@@ -251,6 +251,29 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
+	public void TheNpcGivesItsFreeBoosterWhenItHasRecharged()
+	{
+		StartGame();
+		ClearUpTo("stage3");
+		Restart();
+		// stage2 cleared opened the NPC's booster; its first one is ready 600 s later
+		BoosterInfo booster = User.Booster.GetBoosterInfo("npc_turn");
+		Click(Map + "StageMap_theme1/theme1/npc_turn");
+		Assert.True(Shown(Lobby + "/NPCBoosterPanel"));
+		Assert.StartsWith("0:09:5", Player.Text(Lobby + "/NPCBoosterPanel/m_timeLabel"));
+		Click(Lobby + "/NPCBoosterPanel/ReceiveButton");
+		Assert.Equal(0, booster.Count);
+
+		booster.LastUpdateTime = DateTime.Now.AddSeconds(-601).Ticks;
+		Player.Frames(1);
+		Click(Lobby + "/NPCBoosterPanel/ReceiveButton");
+		Assert.Equal(1, booster.Count);
+		Player.Frames(90);
+		Assert.False(Shown(Lobby + "/NPCBoosterPanel"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
 	public void ATreasureBoxOpensFreeWhenItsTimeIsUpAndOneIsBought()
 	{
 		StartGame();

@@ -4413,6 +4413,8 @@ namespace MagneticPuzzle
 
 			m_isGameEnd = false;
             m_isGameStarted = false;
+            // A shuffle cut short by leaving the stage must not hold the next board still.
+            s_isShuffling = false;
             m_isPausePanelActive = false;
 
             XCSingleton<GameGUIManager>.instance.UpdateGameOverNumberText();

@@ -108,6 +108,8 @@ namespace MagneticPuzzle.Tests
                     moves++;
                     for (int j = 0; j < 60 && GameManager.instance.gamePhase == GAME_PHASE.INPUTABLE; j++)
                         Player.Frames(1);
+                    if (GameManager.instance.gamePhase == GAME_PHASE.INPUTABLE)
+                        break;
                 }
                 Player.Frames(1);
             }

@@ -403,6 +403,9 @@ public static class Program
 			GameObject item = PrefabChild(themeObject, stage);
 			GUIStageMapListItem listItem = item.AddComponent<GUIStageMapListItem>();
 			listItem.m_stageDataName = stage;
+			listItem.m_starScoreIcon = new List<GameObject>();
+			for (int i = 1; i <= 3; ++i)
+				listItem.m_starScoreIcon.Add(PrefabChild(item, "Star" + i));
 			item.AddComponent<UIButton>().onClick.Add(new EventDelegate(listItem, "OnStartGame"));
 		}
 

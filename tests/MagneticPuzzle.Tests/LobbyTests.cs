@@ -192,6 +192,8 @@ public class LobbyTests : IDisposable
 	{
 		ClearUpTo("stage3");
 		StartGame();
+		Assert.True(Shown(Map + "StageMap_theme1/theme1/stage2/Star3"));
+		Assert.False(Shown(Map + "StageMap_theme1/theme1/stage3/Star1"));
 		Click(Map + "StageMap_theme1/theme1/starbox_theme1");
 		Assert.Equal("6/9", Player.Text(Lobby + "/StarBoxPanel/m_barGaugeLabel"));
 		Assert.False(Player.Find(Lobby + "/StarBoxPanel/ReceiveButton").GetComponent<UIButton>().isEnabled);

@@ -147,6 +147,65 @@ public static class Program
 		BuildLobby();
 		BuildGame();
 		BuildReadyBoosters();
+		BuildInGameBoosters();
+	}
+
+	// 게임 중의 부스터: 준비 부스터 안내 (아이콘 다섯; 'booster_start' 애니메이션이 차례로 AddIndex 를 불러 부스터마다
+	// 순서를 준다), 게임 부스터 버튼 둘과 그 구입 창, 조준 중의 안내와 취소 버튼
+	static void BuildInGameBoosters()
+	{
+		MagneticPuzzle.GameGUIManager gui = Player.Find("UI Root/Game").GetComponent<MagneticPuzzle.GameGUIManager>();
+
+		GUIReadyBoosterInfo ready = Player.Add<GUIReadyBoosterInfo>("UI Root/Game/ReadyBoosters");
+		Animator animator = ready.gameObject.AddComponent<Animator>();
+		ready.m_readyBoosterObjects = Objects("UI Root/Game/ReadyBoosters/Booster", 5);
+		ready.m_readyBoosterTextures = new UISprite[5];
+		for (int i = 0; i < 5; ++i)
+		{
+			ready.m_readyBoosterTextures[i] = ready.m_readyBoosterObjects[i].AddComponent<UISprite>();
+			animator.AddEvent("booster_start", 0.15f * (i + 1), "AddIndex");
+		}
+		gui.m_guiReadyBoosterInfo = ready;
+
+		GameObject boosters = Player.Create("UI Root/Game/Boosters");
+		for (int i = 0; i < 2; ++i)
+		{
+			MagneticPuzzle.GUIUseBoosterButton button = Player.Add<MagneticPuzzle.GUIUseBoosterButton>("UI Root/Game/Boosters/Booster" + i);
+			AddButton("UI Root/Game/Boosters/Booster" + i, button, "UseBooster");
+		}
+		MagneticPuzzle.GUIBoosterCtrl boosterCtrl = boosters.AddComponent<MagneticPuzzle.GUIBoosterCtrl>();
+		GUIBuyBoosterCtrl buyBooster = Player.Add<GUIBuyBoosterCtrl>("UI Root/Game/Boosters/BuyBooster");
+		buyBooster.gameObject.AddComponent<Animator>();
+		buyBooster.gameObject.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/Game/Boosters/BuyBooster/BuyButton", buyBooster, "BoosterBuy");
+		AddButton("UI Root/Game/Boosters/BuyBooster/CloseButton", buyBooster, "OnClosePanel");
+		buyBooster.gameObject.SetActive(false);
+		boosterCtrl.m_guiBuyBoosterCtrl = buyBooster;
+		gui.m_guiBoosterCtrl = boosterCtrl;
+
+		GUIBoosterInfo boosterInfo = Player.Add<GUIBoosterInfo>("UI Root/Game/BoosterInfo");
+		boosterInfo.m_cancelButtons = new GameObject[2];
+		boosterInfo.m_boosterIcons = new UITexture[2];
+		for (int i = 0; i < 2; ++i)
+		{
+			boosterInfo.m_cancelButtons[i] = AddButton("UI Root/Game/BoosterInfo/CancelButton" + i, boosterInfo, "CancelBooster").gameObject;
+			boosterInfo.m_boosterIcons[i] = Player.Add<UITexture>("UI Root/Game/BoosterInfo/Icon" + i);
+		}
+		boosterInfo.gameObject.SetActive(false);
+
+		// 카드의 패시브 스킬 안내: 애니메이션 (Play(0)) 중간에 DoPassiveSkill
+		GUICharacterPassiveSkillInfo passiveSkillInfo = Player.Add<GUICharacterPassiveSkillInfo>("UI Root/Game/PassiveSkillInfo");
+		passiveSkillInfo.gameObject.AddComponent<Animator>().AddEvent("0", 0.5f, "DoPassiveSkill");
+		gui.m_guiCharacterPassiveSkillInfo = passiveSkillInfo;
+
+		// 폭풍 부스터가 맞힌 블록의 효과: 블록 그림을 옮겨 받는 스프라이트 (BlockController.DoInGameBoosterEffect)
+		GameObject booster3Effect = Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "Booster_3_Effect");
+		if (booster3Effect.transform.Find("Sprite") == null)
+		{
+			GameObject sprite = new GameObject("Sprite");
+			sprite.transform.parent = booster3Effect.transform;
+			booster3Effect.AddComponent<XCSpriteProxy>().mainSprite = sprite.AddComponent<SpriteRenderer>();
+		}
 	}
 
 	// 스테이지 정보 (게임 쪽 "UI Root/Game/StageInfo") 의 준비 부스터 칸 다섯과 부스터 구입 창

@@ -31,7 +31,9 @@ namespace MagneticPuzzle.Tests
         }
 
         // the main scene, the stage chosen as on the map, its info panel's Start pressed; returns when the board takes input
-        static void StartStage(string stage, Action beforeStart = null, string stageFile = null)
+        // stage4 from the table, on the boss stage's board by default: its goal (the boss) is out of reach without a
+        // boss, so no test's stage clears midway
+        static void StartStage(string stage, Action beforeStart = null, string stageFile = "bossstage1", Action onStageInfo = null)
         {
             Program.RegisterScenes();
             Player.LoadScene(Program.MainScene);
@@ -41,6 +43,7 @@ namespace MagneticPuzzle.Tests
             GameManager.stageName = stageFile ?? GameManager.gameStageData.StageDataName;
             XCSingleton<GUILoadingGame>.instance.LoadGame();
             Player.Frames(1);
+            if (onStageInfo != null) onStageInfo();
             Player.Click("UI Root/Game/StageInfo/StartButton");
             WaitForInput();
         }
@@ -142,6 +145,19 @@ namespace MagneticPuzzle.Tests
             Swipe(from.x, from.y, to.x, to.y);
             Player.Frames(10);
             WaitForInput();
+        }
+
+        static void Click(string path)
+        {
+            Assert.True(Player.Click(path), path);
+            Player.Frames(20);
+        }
+
+        // the stages up to stage4 cleared (boosters open after stage3) and gold to buy them
+        static void OpenBoostersWithGold()
+        {
+            UserDataManager.instance.StageClearData.AddStageInfoForTest("stage4");
+            UserDataManager.instance.UserData.AddGold(1000);
         }
 
         static DestroyedCells Watch()
@@ -250,8 +266,7 @@ namespace MagneticPuzzle.Tests
         public void AnEquippedCardsSkillFillsFromMatchesAndFiresAtTheTurnStart()
         {
             // bear1: score_up(500) at level 1, gauge 40
-            // (on the boss stage's board, whose goal no match reaches, so the stage lasts)
-            StartStage("stage4", () => UserDataManager.instance.UserData.EquippedCard = 1, "bossstage1");
+            StartStage("stage4", () => UserDataManager.instance.UserData.EquippedCard = 1);
             CharacterBase card = GameManager.instance.characterController;
             Assert.NotNull(card);
             Assert.Equal(40, card.MaxEssense);
@@ -312,6 +327,83 @@ namespace MagneticPuzzle.Tests
                 GameManager.IsCreateSpecialBlock = true;
                 row._BossID = "";
             }
+        }
+
+        [Fact]
+        public void AReadyBoosterChosenOnTheStageInfoAddsItsTurnsAtTheStart()
+        {
+            // boosters open once stage3 is cleared; ready_turn (+3 turns) is bought with gold, then chosen
+            StartStage("stage4", OpenBoostersWithGold, "bossstage1", () =>
+            {
+                Click("UI Root/Game/StageInfo/Boosters/Booster0");
+                Click("UI Root/Game/StageInfo/BuyBooster/BuyButton");
+                Assert.Equal(1, UserDataManager.instance.Booster.GetBoosterInfo("ready_turn").Count);
+                Click("UI Root/Game/StageInfo/Boosters/Booster0");
+            });
+
+            Assert.Equal("ready_turn", GameManager.readyBoosters[0].InternalName);
+            Assert.Equal(0, UserDataManager.instance.Booster.GetBoosterInfo("ready_turn").Count);
+            Assert.Equal(30 + 3, GameManager.instance.gameCondition.GetGameClearRemainTurn());
+            Assert.Equal("33", Player.Text("UI Root/Game/m_gameOverNumberText"));
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void AnInGameBoosterBoughtWithGoldIsAimedAtTheBoardAndUsedUp()
+        {
+            StartStage("stage4", OpenBoostersWithGold);
+            long gold = UserDataManager.instance.UserData.Gold;
+
+            // ingame_tornado (600 gold): none in stock, so its button opens the purchase window
+            Click("UI Root/Game/Boosters/Booster0");
+            Click("UI Root/Game/Boosters/BuyBooster/BuyButton");
+            Assert.Equal(gold - 600, UserDataManager.instance.UserData.Gold);
+            Assert.Equal(1, UserDataManager.instance.Booster.GetBoosterInfo("ingame_tornado").Count);
+
+            Click("UI Root/Game/Boosters/Booster0");
+            Assert.True(GameManager.instance.IsUsingInGameBooster);
+            DestroyedCells watch = Watch();
+            Tap(3, 3);
+            Assert.Equal(0, UserDataManager.instance.Booster.GetBoosterInfo("ingame_tornado").Count);
+            for (int i = 0; i < 300 && GameManager.instance.IsUsingInGameBooster; i++)
+                Player.Frames(1);
+            Player.Frames(10);
+            WaitForInput();
+
+            // the tornado hits the diamond of radius 2 around its target
+            foreach (CellIndex2 d in new[] { new CellIndex2(0, 0), new CellIndex2(0, 2), new CellIndex2(0, -2), new CellIndex2(2, 0), new CellIndex2(-2, 0), new CellIndex2(1, 1), new CellIndex2(-1, -1) })
+                Assert.Contains(new CellIndex2(3, 3) + d, watch.Cells);
+            Assert.False(GameManager.instance.IsUsingInGameBooster);
+            Assert.Equal(1, GameManager.instance.gameCondition.CurrentTurn);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void TheObstaclesAStagePlacesBehaveAsTheirDataSays()
+        {
+            // obstacles1: an infecting block at (0,7), a 2-HP waffle over the block at (7,7)
+            StartStage("stage4", null, "obstacles1");
+            Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock"));
+            BlockController waffle = GameManager.instance.GetBlockByXY(7, 7, BLOCK_LAYER.UPPER);
+            Assert.Equal("Waffle", waffle.GetBlockData().BlockDataName);
+            BlockController underWaffle = GameManager.instance.GetBlockByXY(7, 7);
+            Assert.False(underWaffle.IsMovable);
+
+            // a column bomb down column 7: the waffle takes the hit for the block under it
+            MakeSpecial(7, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
+            DestroyedCells watch = Watch();
+            Tap(7, 3);
+            Player.Frames(10);
+            WaitForInput();
+            Assert.Equal(1, waffle.CurHP);
+            Assert.Same(underWaffle, GameManager.instance.GetBlockByXY(7, 7));
+            Assert.Contains(new CellIndex2(7, 6), watch.Cells);
+
+            // at the turn start the infection took one normal block next to it
+            List<BlockController> infected = GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock");
+            Assert.Equal(2, infected.Count);
+            Assert.Contains(infected, b => Math.Abs(b.XPos - 0) <= 1 && b.YPos >= 6 && !(b.XPos == 0 && b.YPos == 7));
+            Assert.Empty(Player.Errors);
         }
     }
 }

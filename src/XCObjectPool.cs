@@ -53,7 +53,9 @@ public class XCObjectPool : XCSingleton<XCObjectPool>
 
     public GameObject CreateNGUIObject(string prefabName, GameObject parent, string subPath = "")
     {
-        return CreateNGUIObject(GetPrefab(subPath, prefabName), parent, subPath);
+        GameObject obj = CreateNGUIObject(GetPrefab(subPath, prefabName), parent, subPath);
+        if (obj != null) m_madeFrom[obj.GetInstanceID()] = subPath + prefabName;
+        return obj;
     }
 
     public GameObject CreateNGUIObject(GameObject prefab, GameObject parent, string subPath = "")

@@ -4,6 +4,7 @@ namespace MagneticPuzzle{
 	public class BlockAnimationSprite : BlockAnimationBase{
 		
 		public SpriteRenderer m_spriteRenderer;
+		public override SpriteRenderer mainSprite { get { return m_spriteRenderer; } }
 		public Color m_spriteColor;
 		/// <summary>
 		/// Last colour pushed to the shader, so Update writes the property block only when

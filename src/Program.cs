@@ -535,6 +535,9 @@ public static class Program
 		stageInfo.m_bossSprite = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Boss/Sprite");
 		stageInfo.m_normalStageStartBtnObject = Player.Create("UI Root/Game/StageInfo/StartButton");
 		stageInfo.m_normalStageStartBtnObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stageInfo, "GameStart"));
+		stageInfo.gameObject.AddComponent<Animator>();
+		stageInfo.gameObject.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/Game/StageInfo/CloseButton", stageInfo, "ClosePanel");
 		gui.m_guiStageInfoCtrl = stageInfo;
 
 		// 게임 시작 때의 목표 안내

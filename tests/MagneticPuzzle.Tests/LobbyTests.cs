@@ -547,4 +547,35 @@ public class LobbyTests : IDisposable
 		Assert.Equal(0, User.UserData.Heart);
 		Assert.Empty(Player.Errors);
 	}
+
+	[Fact]
+	public void ACouponWithNoNetworkAnswersItsError()
+	{
+		StartGame();
+		Click(Lobby + "/MenuButton");
+		Player.Frames(30);
+		Click(Lobby + "/MenuPanel/CouponButton");
+		Player.Find(Lobby + "/CouponPanel/CouponNumber").GetComponent<UILabel>().text = "WELCOME2026";
+		// the phone is offline: the coupon host is not answered in-process and the request fails
+		var server = WWW.LocalHost;
+		WWW.LocalHost = null;
+		try
+		{
+			Click(Lobby + "/CouponPanel/ApplyButton");
+			DateTime until = DateTime.Now.AddSeconds(20);
+			while (!Shown("UI Root/SystemPanel") && DateTime.Now < until)
+			{
+				Player.Frames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+		}
+		finally
+		{
+			WWW.LocalHost = server;
+		}
+		Assert.Equal(DataManager.instance.String.Get("ui_coupon_err98"), Player.Text("UI Root/SystemPanel/m_description"));
+		Assert.False(Shown(Lobby + "/CouponPanel"));
+		Assert.Equal(0, PlayerPrefs.GetInt("couponwelcome"));
+		Assert.Empty(Player.Errors);
+	}
 }

@@ -25,7 +25,8 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
-		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
+		// the same object (lists of the engine rely on it), or null for a destroyed one
+		public override bool Equals(object other) { return other == null ? IsNull(this) : ReferenceEquals(this, other); }
 		public override int GetHashCode() { return m_id; }
 		public override string ToString() { return m_name + " (" + GetType().FullName + ")"; }
 

@@ -38,6 +38,8 @@ public class GUILoadingGame : XCSingleton<GUILoadingGame>
         m_gameRoot.SetActive(false);
         m_lobbyRoot.SetActive(true);
 
+        // The map is built anew, so it shows what the play has opened.
+        XCSingleton<LobbyGUIManager>.instance.ClearPortalIndex();
         XCSingleton<LobbyGUIManager>.instance.OnLoadingComplete();
 
         if (onLoaded != null)

@@ -31,9 +31,9 @@ public class GUIStageMapCtrl : MonoBehaviour
 		}
 	}
 
-	// Ports to the next and previous portal; found among the children when not set.
-	public GUIStageMapPortCtrl m_guiStageMapPortNext;
-	public GUIStageMapPortCtrl m_guiStageMapPortPrev;
+	// Ports to the next and previous portal, found among the map's children (null when the map has none).
+	[System.NonSerialized] public GUIStageMapPortCtrl m_guiStageMapPortNext;
+	[System.NonSerialized] public GUIStageMapPortCtrl m_guiStageMapPortPrev;
 
 	// Seconds the cleared stage plays before the next stage opens.
 	public float m_openEffectDelay = 1.0f;

@@ -113,6 +113,18 @@ public class LobbyTests : IDisposable
 		Assert.Equal("stage1", GameManager.gameStageData.InternalName);
 		Assert.True(Shown("UI Root/Game/StageInfo"));
 
+		// back from a first clear (as the clear panel records it): the map plays the clear, then opens stage2
+		User.StageClearData.AddStageClearInfo("stage1", 700, 2);
+		GUIStageMapCtrl.PlayOpen = true;
+		XCSingleton<GUILoadingGame>.instance.LoadLobby();
+		Assert.True(GUIStageMapCtrl.instance.IsPlaying);
+		Assert.False(Shown(Map + "StageMap_theme1/theme1/stage2/m_stageOpenObject"));
+		Player.Frames(90);
+		Assert.False(GUIStageMapCtrl.instance.IsPlaying);
+		Assert.True(Shown(Map + "StageMap_theme1/theme1/stage1/Star2"));
+		Assert.False(Shown(Map + "StageMap_theme1/theme1/stage1/Star3"));
+		Assert.True(Shown(Map + "StageMap_theme1/theme1/stage2/m_stageOpenObject"));
+
 		ClearUpTo("stage6");
 		Restart();
 		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));

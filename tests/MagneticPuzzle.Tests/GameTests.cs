@@ -23,7 +23,6 @@ namespace MagneticPuzzle.Tests
             try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
         }
 
-
         // the colour at a cell, -1 for none
         static int Colour(int x, int y)
         {

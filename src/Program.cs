@@ -319,7 +319,7 @@ public static class Program
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
 		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
 		AddButton("UI Root/CashShopPanel/CloseButton", cashShop, "ClosePanel");
-		LobbyPanel<GUISendHeart>("Lobby/SendHeartPanel");
+		LobbyPanel<GUISendHeart>("SendHeartPanel");
 		LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
 		LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
 		LobbyPanel<GUICrossPromotion>("Lobby/CrossPromotionPanel");

@@ -350,6 +350,11 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
 		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
 		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
+		// 필드 탭: 테마마다 한 줄, 누르면 그 테마의 지도로 간다
+		AddButton("UI Root/Lobby/NavigationButton", menu, "NavigationBtnClicked");
+		GUIFieldNavigationCtrl navigation = Player.Add<GUIFieldNavigationCtrl>("UI Root/Lobby/MenuPanel/Navigation");
+		navigation.m_fieldListItemPref = ItemPrefab<GUIFieldListItem>("FieldItem", "OnMoveToThemeBtn");
+		menu.m_navigationObject = navigation.gameObject;
 		// Google Play 저장 게임: 저장과 불러오기
 		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
 		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");

@@ -590,4 +590,25 @@ public class LobbyTests : IDisposable
 		Assert.Equal(0, PlayerPrefs.GetInt("couponwelcome"));
 		Assert.Empty(Player.Errors);
 	}
+
+	[Fact]
+	public void TheMenusFieldListMovesTheMapToAnOpenTheme()
+	{
+		StartGame();
+		Click(Lobby + "/NavigationButton");
+		Player.Frames(15);
+		Assert.Equal("Locked", Player.Text(Lobby + "/MenuPanel/Navigation/m_grid/theme_002/m_buttonLabel"));
+		Click(Lobby + "/MenuPanel/Navigation/m_grid/theme_002");
+		Assert.Null(Player.Find(Map + "StageMap_theme2"));
+
+		// once theme2's first stage is open the row follows at once
+		ClearUpTo("stage6");
+		Player.Frames(1);
+		Assert.Equal("Reward", Player.Text(Lobby + "/MenuPanel/Navigation/m_grid/theme_002/m_buttonLabel"));
+		Click(Lobby + "/MenuPanel/Navigation/m_grid/theme_002");
+		WaitForMap("theme2");
+		Assert.True(Shown(Map + "StageMap_theme2/theme2/stage6/m_stageOpenObject"));
+		Assert.False(Shown(Lobby + "/MenuPanel"));
+		Assert.Empty(Player.Errors);
+	}
 }

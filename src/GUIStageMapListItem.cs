@@ -130,7 +130,7 @@ public class GUIStageMapListItem : MonoBehaviour {
 		// 스테이지 열림 관련 정보 얻어오기
 		if (m_stageDataRow != null)
 		{
-			// Enum.Parse throws if the table text matches neither STAGE_OPEN_EFFECT name exactly.
+			// Enum.Parse throws if the table text matches no STAGE_OPEN_EFFECT name exactly.
 			StageOpenEffectType = (STAGE_OPEN_EFFECT)Enum.Parse(typeof(STAGE_OPEN_EFFECT), m_stageDataRow._StageOpenEffectType);
 			m_stageOpenEffectParam = m_stageDataRow._StageOpenEffectParam.ToArray();
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using MagneticPuzzle;
 using UnityEngine;
 using Xunit;
@@ -19,12 +18,10 @@ public class LobbyTests : IDisposable
 		NewProcess();
 	}
 
-	// what a new start of the app clears: the engine and the game's own statics (the loaded tables with their
-	// language, the stage last played)
+	// what a new start of the app clears: the engine (and with it the loaded tables) and the stage last played
 	static void NewProcess()
 	{
 		Player.Reset();
-		typeof(DataManager).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GameManager.gameStageData = null;
 		GameManager.nextGameStageData = null;
 	}

@@ -48,7 +48,8 @@ namespace MagneticPuzzle
 
         /// <summary>
         /// One frame of input. A press on a cell the tutorial does not allow, or a drag over a
-        /// cell it does not allow to move onto, is not handed on.
+        /// cell it does not allow to move onto, is not handed on; a drag that begins is told to
+        /// the tutorial.
         /// </summary>
         public void UpdateInput()
         {
@@ -61,10 +62,16 @@ namespace MagneticPuzzle
             if (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0) && draggingBlocks.Count > 0 && !IsAllowedCell(m_restrictMovableCells))
                 return;
 
+            int draggingCount = draggingBlocks.Count;
+
             if (Input.touchCount > 0)
                 UpdateTouchInput();
             else
                 UpdateMouseInput();
+
+            // A drag has begun: a tutorial step may be waiting for it.
+            if (draggingCount == 0 && draggingBlocks.Count > 0)
+                XCSingleton<GameTutorial.TutorialManager>.instance.InputStartDrag();
         }
 
         bool IsAllowedCell(List<CellIndex2> cells)

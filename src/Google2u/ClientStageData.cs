@@ -59,7 +59,7 @@ namespace Google2u {
 			// that fill the numeric field ("1.75").
 			Rows.Add(new ClientStageDataRow ("stage6","Background_Field 2","100","","SOE_HAVE_SPECIAL_EFFECT","stage6, Bear_Field_Anim, Bear_NPC_idle, Bear_Field_stageopen, stage7, stage8, stage9","1.75","",""));
 			Rows.Add(new ClientStageDataRow ("stage7","Background_Field 2","100","","SOE_MOVE_STAGE","stage7","","",""));
-			Rows.Add(new ClientStageDataRow ("stage8","Background_Field 2","100","","SOE_MOVE_STAGE","stage8","","",""));
+			Rows.Add(new ClientStageDataRow ("stage8","Background_Field 2","100","boss1","SOE_MOVE_STAGE","stage8","","",""));
 			// Second special-effect row. Its asset list has four entries and its numeric field is
 			// "2", written without a decimal point.
 			Rows.Add(new ClientStageDataRow ("stage9","Background_Field 2","100","","SOE_HAVE_SPECIAL_EFFECT","stage9, BullShark_Field_Anim, BullShark_Field_idle, BullShark_Field_stageopen","2","",""));

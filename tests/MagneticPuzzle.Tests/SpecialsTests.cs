@@ -31,9 +31,9 @@ namespace MagneticPuzzle.Tests
         }
 
         // the main scene, the stage chosen as on the map, its info panel's Start pressed; returns when the board takes input
-        // stage4 from the table, on the boss stage's board by default: its goal (the boss) is out of reach without a
-        // boss, so no test's stage clears midway
-        static void StartStage(string stage, Action beforeStart = null, string stageFile = "bossstage1", Action onStageInfo = null)
+        // stage4 from the table, on the boss stage's board (stage8) by default: its goal (the boss) is out of reach
+        // without a boss, so no test's stage clears midway
+        static void StartStage(string stage, Action beforeStart = null, string stageFile = "stage8", Action onStageInfo = null)
         {
             Program.RegisterScenes();
             Player.LoadScene(Program.MainScene);
@@ -285,12 +285,10 @@ namespace MagneticPuzzle.Tests
         [Fact]
         public void TheBossActsOnItsScheduleAndItsDefeatClearsTheStage()
         {
-            // no row of the stage table names a boss: this test gives stage4 the first boss and its stage file
-            Google2u.ClientStageDataRow row = Google2u.ClientStageData.Instance.GetRow("stage4");
+            // stage8's row of the stage table names the first boss
             try
             {
-                row._BossID = "boss1";
-                StartStage("stage4", null, "bossstage1");
+                StartStage("stage8", null, null);
                 BossBase boss = GameManager.instance.bossController;
                 Assert.NotNull(boss);
                 Assert.Equal(10, boss.hp);
@@ -325,7 +323,6 @@ namespace MagneticPuzzle.Tests
             finally
             {
                 GameManager.IsCreateSpecialBlock = true;
-                row._BossID = "";
             }
         }
 
@@ -333,7 +330,7 @@ namespace MagneticPuzzle.Tests
         public void AReadyBoosterChosenOnTheStageInfoAddsItsTurnsAtTheStart()
         {
             // boosters open once stage3 is cleared; ready_turn (+3 turns) is bought with gold, then chosen
-            StartStage("stage4", OpenBoostersWithGold, "bossstage1", () =>
+            StartStage("stage4", OpenBoostersWithGold, "stage8", () =>
             {
                 Click("UI Root/Game/StageInfo/Boosters/Booster0");
                 Click("UI Root/Game/StageInfo/BuyBooster/BuyButton");

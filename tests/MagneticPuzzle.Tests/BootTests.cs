@@ -19,7 +19,7 @@ public class BootTests : IDisposable
 	{
 		Player.Reset();
 		DropDataManager();
-		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_LOCALE", null);
+		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_LOCALE", "en");
 		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
 	}
 

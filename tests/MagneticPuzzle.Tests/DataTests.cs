@@ -10,10 +10,12 @@ namespace MagneticPuzzle.Tests
     static class FreshData
     {
         // The tables (and the language they were read in) live in DataManager's static instance: a fresh engine
-        // drops it, as a new process would, so each test reads them again in its own language.
+        // drops it, as a new process would, so each test reads them again in its own language (English unless the
+        // test says otherwise, whatever the machine's culture).
         [ModuleInitializer]
         internal static void DropTablesOnReset()
         {
+            Environment.SetEnvironmentVariable("MAGNETICPUZZLE_LOCALE", "en");
             FieldInfo instance = typeof(DataManager).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static);
             Player.ResetStatics += () => instance.SetValue(null, null);
         }

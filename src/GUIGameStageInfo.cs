@@ -1,6 +1,5 @@
 using UnityEngine;
 using MagneticPuzzle;
-using static c2s.StageStart;
 
 /// <summary>
 /// The lobby's stage-info window: opens the normal stage-info panel for a stage and, when that
@@ -18,30 +17,12 @@ public class GUIGameStageInfo : MonoBehaviour, StageInfoInterface
     }
 
     /// <summary>
-    /// Sets the GameManager statics the game reads, then reports the start both to the server path
-    /// and locally (boosters used, gold paid, play counted, heart used).
+    /// Starts the stage of the open panel with the chosen ready boosters and gold, as the panel does
+    /// on its own when no GUIGameStageInfo was given.
     /// </summary>
     public void GameStart(BoosterData[] boosterList, int playGold)
     {
-        GameStageData stageData = m_normalGUIStageInfoCtrl.CurrentStageData;
-
-        GameManager.gameStageData = stageData;
-        GameManager.stageName = stageData.StageDataName;
-        GameManager.readyBoosters = boosterList;
-
-        StageStartInfo stageStartInfo = new StageStartInfo();
-        stageStartInfo.stage_id = stageData.ID;
-        stageStartInfo.start_time = XCSingleton<TimeManager>.instance.CurUnixTime;
-
-        foreach (var item in boosterList)
-        {
-            stageStartInfo.used_booster.Add(item.ID);
-        }
-
-        stageStartInfo.play_gold = playGold;
-
-        XCSingleton<UserDataManager>.instance.OnStageStart(stageStartInfo);
-        XCSingleton<UserDataManager>.instance.OnStageStartLocal(stageStartInfo);
+        m_normalGUIStageInfoCtrl.GameStartInternal(boosterList, playGold);
     }
 
     public void ClosePanel()

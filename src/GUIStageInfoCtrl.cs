@@ -324,10 +324,10 @@ public class GUIStageInfoCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Used when no GUIGameStageInfo was given. It sets the GameManager statics the game scene
+    /// Used when no GUIGameStageInfo was given, and by GUIGameStageInfo.GameStart. It sets the GameManager statics the game scene
     /// reads, then reports the start both to the server path and locally.
     /// </summary>
-    private void GameStartInternal(BoosterData[] boosterList, int playGold)
+    internal void GameStartInternal(BoosterData[] boosterList, int playGold)
     {
         GameManager.gameStageData = m_currentStageData;
         GameManager.stageName = m_currentStageData.StageDataName;

@@ -174,13 +174,7 @@ public static class Program
 			AddButton("UI Root/Game/Boosters/Booster" + i, button, "UseBooster");
 		}
 		MagneticPuzzle.GUIBoosterCtrl boosterCtrl = boosters.AddComponent<MagneticPuzzle.GUIBoosterCtrl>();
-		GUIBuyBoosterCtrl buyBooster = Player.Add<GUIBuyBoosterCtrl>("UI Root/Game/Boosters/BuyBooster");
-		buyBooster.gameObject.AddComponent<Animator>();
-		buyBooster.gameObject.AddComponent<GUICloseWindowAnim>();
-		AddButton("UI Root/Game/Boosters/BuyBooster/BuyButton", buyBooster, "BoosterBuy");
-		AddButton("UI Root/Game/Boosters/BuyBooster/CloseButton", buyBooster, "OnClosePanel");
-		buyBooster.gameObject.SetActive(false);
-		boosterCtrl.m_guiBuyBoosterCtrl = buyBooster;
+		boosterCtrl.m_guiBuyBoosterCtrl = AddBuyBoosterWindow("UI Root/Game/Boosters/BuyBooster");
 		gui.m_guiBoosterCtrl = boosterCtrl;
 
 		GUIBoosterInfo boosterInfo = Player.Add<GUIBoosterInfo>("UI Root/Game/BoosterInfo");
@@ -218,13 +212,19 @@ public static class Program
 			stageInfo.m_guiStageReadyItemCtrl[i] = Player.Add<GUIStageReadyItemCtrl>("UI Root/Game/StageInfo/Boosters/Booster" + i);
 		stageInfo.m_grid = Player.Add<UIGrid>("UI Root/Game/StageInfo/Boosters");
 
-		GUIBuyBoosterCtrl buyBooster = Player.Add<GUIBuyBoosterCtrl>("UI Root/Game/StageInfo/BuyBooster");
+		stageInfo.m_buyBoosterCtrl = AddBuyBoosterWindow("UI Root/Game/StageInfo/BuyBooster");
+	}
+
+	// 부스터 구입 창 (닫혀 있다가 스크립트가 연다): 사기, 닫기 버튼
+	static GUIBuyBoosterCtrl AddBuyBoosterWindow(string path)
+	{
+		GUIBuyBoosterCtrl buyBooster = Player.Add<GUIBuyBoosterCtrl>(path);
 		buyBooster.gameObject.AddComponent<Animator>();
 		buyBooster.gameObject.AddComponent<GUICloseWindowAnim>();
-		AddButton("UI Root/Game/StageInfo/BuyBooster/BuyButton", buyBooster, "BoosterBuy");
-		AddButton("UI Root/Game/StageInfo/BuyBooster/CloseButton", buyBooster, "OnClosePanel");
+		AddButton(path + "/BuyButton", buyBooster, "BoosterBuy");
+		AddButton(path + "/CloseButton", buyBooster, "OnClosePanel");
 		buyBooster.gameObject.SetActive(false);
-		stageInfo.m_buyBoosterCtrl = buyBooster;
+		return buyBooster;
 	}
 
 	// 로비: LobbyGUIManager 와 그 창들 (닫혀 있다가 스크립트가 연다), 윗줄, 테마마다 스테이지 지도 프리팹

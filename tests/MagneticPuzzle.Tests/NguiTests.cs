@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // The game's windows and buttons on the NGUI stand-in: a shared panel opens with its animation and closes when its
-// close animation ends; the sound buttons turn music and effects off and on, and the choice outlives a restart.
+// close animation ends; the sound buttons turn music and effects off and on, and the choice outlives a restart; the
+// typed taps reach only what is shown, and each of several rows of one name.
 public class NguiTests : IDisposable
 {
 	readonly string m_data = Path.Combine(Path.GetTempPath(), "mp-ngui-" + Guid.NewGuid().ToString("N"));
@@ -115,6 +116,38 @@ public class NguiTests : IDisposable
 		Player.Frames(1);
 		Player.Click("UI Root/Lobby/MenuButton");
 		Assert.True(menu.IsOpen);
+		Assert.Empty(Player.Errors);
+	}
+
+	// what the typed commands print
+	static string Typed(params string[] lines)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { foreach (string line in lines) Player.Command(line); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	[Fact]
+	public void AHiddenWindowsButtonTakesNoTap()
+	{
+		StartLobby();
+		string said = Typed("click UI Root/GameQuitPanel/YesButton", "frames 5");
+		Assert.Contains("hidden: UI Root/GameQuitPanel/YesButton", said);
+		Assert.False(Player.QuitRequested);
+	}
+
+	[Fact]
+	public void EachRowOfOneNameIsTappedByItsPlace()
+	{
+		StartLobby();
+		string said = Typed("click UI Root/Lobby/TopBar/CashButton", "frames 30",
+			"click UI Root/CashShopPanel/m_grid/CashShopItem(Clone)#2", "frames 5", "click UI Root/SystemPanel/OKButton", "frames 30",
+			"click UI Root/CashShopPanel/m_grid/CashShopItem(Clone)#1", "frames 5");
+		Assert.Contains("purchase of essence_550 cancelled", said);
+		Assert.True(said.IndexOf("essence_550 cancelled") < said.IndexOf("purchase of essence_100 cancelled"));
 		Assert.Empty(Player.Errors);
 	}
 

@@ -71,13 +71,13 @@ public static class Program
 		systemPanel.AddComponent<UIPanel>();
 		systemPanel.AddComponent<Animator>();
 		systemPanel.AddComponent<GUICloseWindowAnim>();
-		AddButton("UI Root/SystemPanel/OKButton", system, "OnClose");
+		AddCloseButton("UI Root/SystemPanel/OKButton", system, "OnClose");
 		systemPanel.SetActive(false);
 
 		GameObject yesOrNoPanel = Player.Create("UI Root/YesOrNoPanel");
 		GUIYesOrNoPanel yesOrNo = yesOrNoPanel.AddComponent<GUIYesOrNoPanel>();
 		yesOrNoPanel.AddComponent<UIPanel>();
-		AddButton("UI Root/YesOrNoPanel/NoButton", yesOrNo, "NoBtnClicked");
+		AddCloseButton("UI Root/YesOrNoPanel/NoButton", yesOrNo, "NoBtnClicked");
 		AddButton("UI Root/YesOrNoPanel/YesButton", yesOrNo, "YesBtnClicked");
 		yesOrNo.m_noBtnLabel = Player.Add<UILabel>("UI Root/YesOrNoPanel/NoButton/Label");
 		yesOrNo.m_yesBtnLabel = Player.Add<UILabel>("UI Root/YesOrNoPanel/YesButton/Label");
@@ -101,6 +101,16 @@ public static class Program
 	{
 		UIButton button = Player.Add<UIButton>(path);
 		button.onClick.Add(new EventDelegate(target, method));
+		return button;
+	}
+
+	// 창을 닫는 버튼: 창 (버튼의 부모) 이 열려 있는 동안 뒤로 가기 키도 같은 메서드를 부른다 (GUIBackbuttonCtrl)
+	static UIButton AddCloseButton(string path, MonoBehaviour target, string method)
+	{
+		UIButton button = AddButton(path, target, method);
+		GUIBackbuttonCtrl back = button.transform.parent.gameObject.AddComponent<GUIBackbuttonCtrl>();
+		back.m_targetObject = target.gameObject;
+		back.m_targetFunction = method;
 		return button;
 	}
 
@@ -222,7 +232,7 @@ public static class Program
 		buyBooster.gameObject.AddComponent<Animator>();
 		buyBooster.gameObject.AddComponent<GUICloseWindowAnim>();
 		AddButton(path + "/BuyButton", buyBooster, "BoosterBuy");
-		AddButton(path + "/CloseButton", buyBooster, "OnClosePanel");
+		AddCloseButton(path + "/CloseButton", buyBooster, "OnClosePanel");
 		buyBooster.gameObject.SetActive(false);
 		return buyBooster;
 	}
@@ -248,38 +258,38 @@ public static class Program
 
 		GUIHeartPanel heart = LobbyPanel<GUIHeartPanel>("HeartPanel");
 		AddButton("UI Root/HeartPanel/RequestButton", heart, "RequestHeartBtnClicked");
-		AddButton("UI Root/HeartPanel/CloseButton", heart, "ClosePanel");
+		AddCloseButton("UI Root/HeartPanel/CloseButton", heart, "ClosePanel");
 
 		GUIGoldShopPanel goldShop = LobbyPanel<GUIGoldShopPanel>("GoldShopPanel");
 		goldShop.m_listItemPrefab = ItemPrefab<GUIGoldShopListItem>("GoldShopItem", "BuyBtnClicked");
-		AddButton("UI Root/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
+		AddCloseButton("UI Root/GoldShopPanel/CloseButton", goldShop, "ClosePanel");
 
 		GUIDailyRewardPanel daily = LobbyPanel<GUIDailyRewardPanel>("Lobby/DailyRewardPanel");
 		daily.m_guiDailyRewardListItem = new GUIDailyRewardListItem[7];
 		for (int i = 0; i < 7; ++i)
 			daily.m_guiDailyRewardListItem[i] = Player.Add<GUIDailyRewardListItem>("UI Root/Lobby/DailyRewardPanel/Day" + (i + 1));
-		AddButton("UI Root/Lobby/DailyRewardPanel/CloseButton", daily, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/DailyRewardPanel/CloseButton", daily, "ClosePanel");
 
 		GUIStarBoxPanel starBox = LobbyPanel<GUIStarBoxPanel>("Lobby/StarBoxPanel");
 		starBox.m_gaugeTextures = new Texture2D[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
 		starBox.m_rewardBtn = AddButton("UI Root/Lobby/StarBoxPanel/ReceiveButton", starBox, "ReceiveBtnClicked");
-		AddButton("UI Root/Lobby/StarBoxPanel/CloseButton", starBox, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/StarBoxPanel/CloseButton", starBox, "ClosePanel");
 
 		GUIPortPanel port = LobbyPanel<GUIPortPanel>("Lobby/PortPanel");
 		AddButton("UI Root/Lobby/PortPanel/GoldButton", port, "GoldBtnClicked");
 		AddButton("UI Root/Lobby/PortPanel/CashButton", port, "CashBtnClicked");
-		AddButton("UI Root/Lobby/PortPanel/CloseButton", port, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/PortPanel/CloseButton", port, "ClosePanel");
 
 		GUINPCBoosterPanel npcBooster = LobbyPanel<GUINPCBoosterPanel>("Lobby/NPCBoosterPanel");
 		npcBooster.m_receiveBtn = AddButton("UI Root/Lobby/NPCBoosterPanel/ReceiveButton", npcBooster, "ReceiveBtnClicked");
-		AddButton("UI Root/Lobby/NPCBoosterPanel/CloseButton", npcBooster, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/NPCBoosterPanel/CloseButton", npcBooster, "ClosePanel");
 
 		GUITreasureOpenPanel treasureOpen = LobbyPanel<GUITreasureOpenPanel>("Lobby/TreasureOpenPanel");
 		AddButton("UI Root/Lobby/TreasureOpenPanel/SkipButton", treasureOpen, "SkipBtnClicked");
 		GUITreasureBoxPanel treasureBox = LobbyPanel<GUITreasureBoxPanel>("Lobby/TreasureBoxPanel");
 		treasureBox.m_freeOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/FreeOpenButton", treasureBox, "FreeOpenBtnClicked");
 		treasureBox.m_adOpenBtn = AddButton("UI Root/Lobby/TreasureBoxPanel/AdOpenButton", treasureBox, "AdOpenBtnClicked");
-		AddButton("UI Root/Lobby/TreasureBoxPanel/CloseButton", treasureBox, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/TreasureBoxPanel/CloseButton", treasureBox, "ClosePanel");
 		int boxIndex = 0;
 		foreach (TreasureBoxData box in DataManager.instance.TreasureBox.GetTreasureBoxList())
 		{
@@ -300,11 +310,11 @@ public static class Program
 		mileage.m_convertBtn = AddButton("UI Root/Lobby/MileageConvertPanel/ConvertButton", mileage, "ConvertMileageBtnClicked");
 		AddButton("UI Root/Lobby/MileageConvertPanel/PlusButton", mileage, "PlusBtnClicked");
 		AddButton("UI Root/Lobby/MileageConvertPanel/MinusButton", mileage, "MinusBtnClicked");
-		AddButton("UI Root/Lobby/MileageConvertPanel/CloseButton", mileage, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/MileageConvertPanel/CloseButton", mileage, "ClosePanel");
 		GUICharacterLevelUpPanel levelUp = LobbyPanel<GUICharacterLevelUpPanel>("Lobby/CharacterLevelUpPanel");
 		levelUp.m_levelupBtn = AddButton("UI Root/Lobby/CharacterLevelUpPanel/LevelUpButton", levelUp, "LevelUpBtnClicked");
 		AddButton("UI Root/Lobby/CharacterLevelUpPanel/EffectButton", levelUp, "EffectBtnClicked");
-		AddButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/CharacterLevelUpPanel/CloseButton", levelUp, "ClosePanel");
 		GUICharacterPanel character = LobbyPanel<GUICharacterPanel>("Lobby/CharacterPanel");
 		character.m_listItemPrefab = ItemPrefab<GUICharacterListItem>("CharacterItem", "BtnClicked");
 		character.m_equipBtn = AddButton("UI Root/Lobby/CharacterPanel/EquipButton", character, "EquipBtnClicked");
@@ -312,13 +322,13 @@ public static class Program
 		character.m_levelupBtn = AddButton("UI Root/Lobby/CharacterPanel/LevelUpButton", character, "LevelupBtnClicked");
 		character.m_mileageConvertBtn = AddButton("UI Root/Lobby/CharacterPanel/ConvertMileageButton", character, "ConvertMileageBtnClicked");
 		AddButton("UI Root/Lobby/CharacterPanel/MileageButton", character, "MileageBtnClicked");
-		AddButton("UI Root/Lobby/CharacterPanel/CloseButton", character, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/CharacterPanel/CloseButton", character, "ClosePanel");
 		GUICharacterBtnCtrl characterButton = Player.Add<GUICharacterBtnCtrl>("UI Root/Lobby/CharacterButton");
 		characterButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(characterButton, "BtnClicked"));
 
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
 		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
-		AddButton("UI Root/CashShopPanel/CloseButton", cashShop, "ClosePanel");
+		AddCloseButton("UI Root/CashShopPanel/CloseButton", cashShop, "ClosePanel");
 		LobbyPanel<GUISendHeart>("SendHeartPanel");
 		LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
 		LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
@@ -329,7 +339,7 @@ public static class Program
 		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("Lobby/CouponPanel");
 		coupon.m_couponNumberLabel = Player.Add<UILabel>("UI Root/Lobby/CouponPanel/CouponNumber");
 		AddButton("UI Root/Lobby/CouponPanel/ApplyButton", coupon, "OnApply");
-		AddButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
+		AddCloseButton("UI Root/Lobby/CouponPanel/CloseButton", coupon, "OnClose");
 		GUISupportPanel support = LobbyPanel<GUISupportPanel>("Lobby/SupportPanel");
 		GUIMenuPanel menu = Player.Add<GUIMenuPanel>("UI Root/Lobby/MenuPanel");
 		AddButton("UI Root/Lobby/MenuButton", menu, "SettingBtnClicked");
@@ -338,7 +348,7 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
 		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
 		AddButton("UI Root/Lobby/SupportPanel/RequestButton", support, "RequestSupport");
-		AddButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
+		AddCloseButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
 		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
 		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
 		menuSlide.from = new Vector3(-720f, 0f, 0f);
@@ -367,7 +377,7 @@ public static class Program
 		back.m_gameQuitPanel.AddComponent<GUICloseWindowAnim>();
 		Player.Add<UILabel>("UI Root/GameQuitPanel/Label").text = "Quit the game?";
 		AddButton("UI Root/GameQuitPanel/YesButton", back, "OnYes");
-		AddButton("UI Root/GameQuitPanel/NoButton", back, "OnNo");
+		AddCloseButton("UI Root/GameQuitPanel/NoButton", back, "OnNo");
 		back.m_gameQuitPanel.SetActive(false);
 	}
 
@@ -604,7 +614,7 @@ public static class Program
 		stageInfo.m_normalStageStartBtnObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stageInfo, "GameStart"));
 		stageInfo.gameObject.AddComponent<Animator>();
 		stageInfo.gameObject.AddComponent<GUICloseWindowAnim>();
-		AddButton("UI Root/Game/StageInfo/CloseButton", stageInfo, "ClosePanel");
+		AddCloseButton("UI Root/Game/StageInfo/CloseButton", stageInfo, "ClosePanel");
 		gui.m_guiStageInfoCtrl = stageInfo;
 
 		// 게임 시작 때의 목표 안내
@@ -618,12 +628,12 @@ public static class Program
 		GameObject pause = Player.Create("UI Root/Game/Pause");
 		pause.SetActive(false);
 		MagneticPuzzle.GUIPauseCtrl pauseCtrl = pause.AddComponent<MagneticPuzzle.GUIPauseCtrl>();
-		AddButton("UI Root/Game/Pause/ResumeButton", pauseCtrl, "Unpause");
+		AddCloseButton("UI Root/Game/Pause/ResumeButton", pauseCtrl, "Unpause");
 		AddButton("UI Root/Game/Pause/RetryButton", pauseCtrl, "Retry");
 		AddButton("UI Root/Game/Pause/ExitButton", pauseCtrl, "ExitGame");
 		pauseCtrl.m_guiGameQuitPopup = Player.Add<MagneticPuzzle.GUIGameQuitPopup>("UI Root/Game/QuitPopup");
 		AddButton("UI Root/Game/QuitPopup/YesButton", pauseCtrl.m_guiGameQuitPopup, "OnYes");
-		AddButton("UI Root/Game/QuitPopup/NoButton", pauseCtrl.m_guiGameQuitPopup, "OnNo");
+		AddCloseButton("UI Root/Game/QuitPopup/NoButton", pauseCtrl.m_guiGameQuitPopup, "OnNo");
 		pauseCtrl.m_guiGameQuitPopup.gameObject.SetActive(false);
 		gameManager.m_pausePanel = pause;
 		gameManager.m_pauseButton = AddButton("UI Root/Game/PauseButton", gameManager, "Pause").gameObject;

@@ -329,12 +329,23 @@ public static class Program
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
 		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
 		AddCloseButton("UI Root/CashShopPanel/CloseButton", cashShop, "ClosePanel");
+		AddButton("UI Root/CashShopPanel/PackageButton", cashShop, "OnPackageShop");
+		cashShop.m_shopRuleRoot = Player.Create("UI Root/CashShopPanel/ShopRule");
+		cashShop.m_shopRuleDescRoot = ShopTerms("CashShopPanel", cashShop);
 		LobbyPanel<GUISendHeart>("SendHeartPanel");
 		LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
 		LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
 		LobbyPanel<GUICrossPromotion>("Lobby/CrossPromotionPanel");
 		LobbyPanel<GUIPanelFriendRanking>("Lobby/FriendRankingPanel");
-		LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
+		// 꾸러미 창: 로비와 캐시 상점의 PackageButton 이 연다. 꾸러미마다 한 줄 (보상 칸 넷), 누르면 산다
+		GUIBuyPackagePanel package = LobbyPanel<GUIBuyPackagePanel>("BuyPackagePanel");
+		package.m_listItemPrefab = ItemPrefab<GUIBuyPackageListItem>("PackageItem", "OnBuy");
+		package.m_listItemPrefab.GetComponent<GUIBuyPackageListItem>().m_buyPackageItems = PackageItems(package.m_listItemPrefab);
+		AddButton("UI Root/BuyPackagePanel/CashButton", package, "OnCashShop");
+		AddCloseButton("UI Root/BuyPackagePanel/CloseButton", package, "ClosePanel");
+		package.m_shopRuleRoot = Player.Create("UI Root/BuyPackagePanel/ShopRule");
+		package.m_shopRuleDescRoot = ShopTerms("BuyPackagePanel", package);
+		AddButton("UI Root/Lobby/PackageButton", lobby, "OnPackagePanel");
 
 		GUICouponPanel coupon = LobbyPanel<GUICouponPanel>("Lobby/CouponPanel");
 		coupon.m_couponNumberLabel = Player.Add<UILabel>("UI Root/Lobby/CouponPanel/CouponNumber");
@@ -446,6 +457,28 @@ public static class Program
 		panel.gameObject.AddComponent<GUICloseWindowAnim>();
 		panel.gameObject.SetActive(false);
 		return panel;
+	}
+
+	// 상점 약관 창 (상점 아래, 닫혀 있다가 연다): 한국어일 때 보이는 ShopRule 의 TermsButton 이 shop 의 OpenShopTerm 으로 연다
+	static GameObject ShopTerms(string shopPath, MonoBehaviour shop)
+	{
+		AddButton("UI Root/" + shopPath + "/ShopRule/TermsButton", shop, "OpenShopTerm");
+		GUIShopTermsCtrl terms = LobbyPanel<GUIShopTermsCtrl>(shopPath + "/ShopTerms");
+		AddCloseButton("UI Root/" + shopPath + "/ShopTerms/CloseButton", terms, "OnClose");
+		return terms.gameObject;
+	}
+
+	// 꾸러미의 보상 칸 넷 (parent 아래 Item0..3): 그림과 "X수"
+	static GUIBuyPackageItem[] PackageItems(GameObject parent)
+	{
+		GUIBuyPackageItem[] items = new GUIBuyPackageItem[4];
+		for (int i = 0; i < 4; ++i)
+		{
+			items[i] = PrefabChild(parent, "Item" + i).AddComponent<GUIBuyPackageItem>();
+			items[i].m_itemSprite = PrefabChild(items[i].gameObject, "Sprite").AddComponent<UISprite>();
+			items[i].m_itemLabel = PrefabChild(items[i].gameObject, "Label").AddComponent<UILabel>();
+		}
+		return items;
 	}
 
 	// 목록 항목 프리팹: T 와, 누르면 T 의 method 를 부르는 버튼

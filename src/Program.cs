@@ -334,7 +334,10 @@ public static class Program
 		cashShop.m_shopRuleDescRoot = ShopTerms("CashShopPanel", cashShop);
 		LobbyPanel<GUISendHeart>("SendHeartPanel");
 		LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
-		LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
+		GUIPackageNewsCtrl packageNews = LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
+		packageNews.m_buyPackageItems = PackageItems(packageNews.gameObject);
+		AddButton("UI Root/Lobby/PackageNewsPanel/BuyButton", packageNews, "OnClick");
+		AddCloseButton("UI Root/Lobby/PackageNewsPanel/CloseButton", packageNews, "ClosePanel");
 		LobbyPanel<GUICrossPromotion>("Lobby/CrossPromotionPanel");
 		LobbyPanel<GUIPanelFriendRanking>("Lobby/FriendRankingPanel");
 		// 꾸러미 창: 로비와 캐시 상점의 PackageButton 이 연다. 꾸러미마다 한 줄 (보상 칸 넷), 누르면 산다
@@ -359,6 +362,7 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
 		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
 		AddButton("UI Root/Lobby/SupportPanel/RequestButton", support, "RequestSupport");
+		AddButton("UI Root/Lobby/SupportPanel/SupportPageButton", support, "ConnectToSupportPage");
 		AddCloseButton("UI Root/Lobby/SupportPanel/CloseButton", support, "OnClose");
 		// 메뉴는 열 때 옆에서 밀려 들어오고 닫을 때 되돌아 나간 뒤 꺼진다 (트윈은 꺼진 채로 기다린다)
 		TweenPosition menuSlide = menu.gameObject.AddComponent<TweenPosition>();
@@ -371,10 +375,13 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
 		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
 		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
-		// 필드 탭: 테마마다 한 줄, 누르면 그 테마의 지도로 간다
+		// 필드 탭: 테마마다 한 줄, 누르면 그 테마의 지도로 간다. 줄의 RewardButton 은 그 테마의 별 상자를 연다
 		AddButton("UI Root/Lobby/NavigationButton", menu, "NavigationBtnClicked");
 		GUIFieldNavigationCtrl navigation = Player.Add<GUIFieldNavigationCtrl>("UI Root/Lobby/MenuPanel/Navigation");
 		navigation.m_fieldListItemPref = ItemPrefab<GUIFieldListItem>("FieldItem", "OnMoveToThemeBtn");
+		GUIFieldListItem fieldItem = navigation.m_fieldListItemPref.GetComponent<GUIFieldListItem>();
+		fieldItem.m_rewardButton = PrefabChild(fieldItem.gameObject, "RewardButton").AddComponent<UIButton>();
+		fieldItem.m_rewardButton.onClick.Add(new EventDelegate(fieldItem, "OnGetRewardBtn"));
 		menu.m_navigationObject = navigation.gameObject;
 		// Google Play 저장 게임: 저장과 불러오기
 		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");

@@ -5,7 +5,7 @@ using MagneticPuzzle;
 /// <summary>
 /// Switches the "MagneticPuzzle" scene between its two halves without loading a scene: the
 /// lobby (the stage map) and the game (the board). LoadGame shows the game and builds the board
-/// of the stage chosen (GameManager.stageName); LoadLobby shows the lobby again and refreshes it.
+/// of the stage chosen (GameManager.stageName); LoadLobby shows the lobby again and wakes it.
 /// </summary>
 public class GUILoadingGame : XCSingleton<GUILoadingGame>
 {
@@ -38,9 +38,11 @@ public class GUILoadingGame : XCSingleton<GUILoadingGame>
         m_gameRoot.SetActive(false);
         m_lobbyRoot.SetActive(true);
 
-        // The map is built anew, so it shows what the play has opened.
+        // The lobby wakes as when it is loaded: the map is built anew, so it shows what the play
+        // has opened, a new day's reward shows, and the tutorial checks for one that is due.
         XCSingleton<LobbyGUIManager>.instance.ClearPortalIndex();
-        XCSingleton<LobbyGUIManager>.instance.OnLoadingComplete();
+        XCSingleton<LobbyGUIManager>.instance.OnAwake();
+        XCSingleton<MagneticPuzzle.GUITutorial.GUITutorialManager>.instance.OnAwake();
 
         if (onLoaded != null)
             onLoaded();

@@ -15,6 +15,9 @@ namespace MagneticPuzzle.Tests
             m_dataDir = Path.Combine(Path.GetTempPath(), "mp-game-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_dataDir);
             Player.Reset();
+            // the stage last played is a static the app's start clears
+            GameManager.gameStageData = null;
+            GameManager.nextGameStageData = null;
         }
 
         public void Dispose()
@@ -141,6 +144,27 @@ namespace MagneticPuzzle.Tests
             Player.Frames(5);
             Assert.Equal("stage2", GameManager.gameStageData.InternalName);
             Assert.Equal("15", Player.Text("UI Root/Game/StageInfo/Goal0/Count"));
+            Assert.Empty(Player.Errors);
+        }
+
+        static bool Shown(string path)
+        {
+            GameObject go = Player.Find(path);
+            return go != null && go.activeInHierarchy;
+        }
+
+        // stage1 played to its first clear, then the clear panel's Exit: the lobby wakes again and its tutorial starts
+        [Fact]
+        public void BackFromStageOnesFirstClearTheLobbyTutorialStarts()
+        {
+            StartStage("stage1");
+            PlayToTheEnd();
+            Player.Frames(600);
+            Player.Click("UI Root/Game/GameClear/ExitButton");
+            for (int i = 0; i < 300 && !Shown("UI Root/Lobby/Tutorial/WellDone"); i++)
+                Player.Frames(1);
+            Assert.Equal("Well done! A new stage is open.", Player.Text("UI Root/Lobby/Tutorial/WellDone/Label"));
+            Assert.True(Shown("UI Root/Lobby/Tutorial/WellDone"));
             Assert.Empty(Player.Errors);
         }
 

@@ -110,6 +110,7 @@ public class LobbyGUIManager : XCSingleton<LobbyGUIManager>
             for(int j=0; j<m_stagePortalInfos[i].themeNames.Length; ++j)
                 if(m_stagePortalInfos[i].themeNames[j] == themeName)
                 {
+                    RefreshEventStageButton(DataManager.instance.GameTheme.GetThemeData(themeName).IsEventTheme);
                     if(m_currentPortalIndex == i)
                     {
                         CenterOnTheme(themeName, isPlayingShip);

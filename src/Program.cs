@@ -251,6 +251,10 @@ public static class Program
 		lobby.m_loadingAnimator = Player.Add<Animator>("UI Root/Lobby/Loading");
 		lobby.m_loadingAnimator.AddTransition("LoadingComplete", "field_loading_end");
 
+		// 이벤트 스테이지: 지도를 이벤트 테마로 옮기는 버튼과 되돌아오는 버튼 (지도의 테마에 따라 하나만 보인다)
+		lobby.m_enterEventStageButton = AddButton("UI Root/Lobby/EventStageButton", lobby, "OnEventStageOpen").gameObject;
+		lobby.m_exitEventStageButton = AddButton("UI Root/Lobby/EventExitButton", lobby, "OnEventPanelExit").gameObject;
+
 		GUIUserInfoPanel userInfo = Player.Add<GUIUserInfoPanel>("UI Root/Lobby/TopBar");
 		AddButton("UI Root/Lobby/TopBar/HeartButton", userInfo, "OpenHeartPanel");
 		AddButton("UI Root/Lobby/TopBar/GoldButton", userInfo, "OpenGoldBuyPanel");

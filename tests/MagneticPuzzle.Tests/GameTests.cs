@@ -168,6 +168,39 @@ namespace MagneticPuzzle.Tests
             Assert.Empty(Player.Errors);
         }
 
+        // the event button moves the map to the event theme, whose stage plays and is cleared; the exit button goes back
+        [Fact]
+        public void TheEventStagePlaysOnItsOwnThemeAndTheExitButtonGoesBack()
+        {
+            const string Map = "UI Root/Lobby/m_stageMapRoot/";
+            Program.RegisterScenes();
+            Player.LoadScene(Program.MainScene);
+            Player.Frames(2);
+            Assert.False(Shown("UI Root/Lobby/EventExitButton"));
+            Player.Click("UI Root/Lobby/EventStageButton");
+            Player.Frames(200);
+            Assert.False(Shown("UI Root/Lobby/EventStageButton"));
+            Player.Click(Map + "StageMap_theme16/theme16/eventstage1");
+            Player.Frames(1);
+            StartButton();
+            PlayToTheEnd();
+            Player.Frames(600);
+
+            // an event stage's first-clear item is shown apart on the clear panel
+            Assert.True(Shown("UI Root/Game/GameClear/m_totalItemObject"));
+            Assert.Equal(1, UserDataManager.instance.Booster.GetBoosterInfo("ready_bomb").Count);
+            Player.Click("UI Root/Game/GameClear/ExitButton");
+            Player.Frames(60);
+            Assert.True(Shown(Map + "StageMap_theme16/theme16/eventstage1/Star1"));
+
+            Player.Click("UI Root/Lobby/EventExitButton");
+            Player.Frames(200);
+            Assert.True(Shown(Map + "StageMap_theme1/theme1/stage1/m_stageOpenObject"));
+            Assert.True(Shown("UI Root/Lobby/EventStageButton"));
+            Assert.False(Shown("UI Root/Lobby/EventExitButton"));
+            Assert.Empty(Player.Errors);
+        }
+
         [Fact]
         public void RunningOutOfTurnsOpensTheGameOverPopupAndQuitGoesBackToTheLobby()
         {

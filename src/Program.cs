@@ -259,6 +259,14 @@ public static class Program
 		AddButton("UI Root/Lobby/TopBar/HeartButton", userInfo, "OpenHeartPanel");
 		AddButton("UI Root/Lobby/TopBar/GoldButton", userInfo, "OpenGoldBuyPanel");
 		AddButton("UI Root/Lobby/TopBar/CashButton", userInfo, "OpenCashBuyPanel");
+		// 받은 보상이 윗줄의 제 칸으로 날아가는 아이콘: 트윈이 끝나면 TweenFinished 가 그 칸의 수를 풀어 준다
+		GameObject rewardMove = Player.Prefab("RewardMoveItem");
+		GUIRewardMoveItem rewardMoveItem = rewardMove.AddComponent<GUIRewardMoveItem>();
+		rewardMoveItem.m_tweenPosition = rewardMove.AddComponent<TweenPosition>();
+		rewardMoveItem.m_tweenPosition.onFinished.Add(new EventDelegate(rewardMoveItem, "TweenFinished"));
+		rewardMoveItem.m_sprite = PrefabChild(rewardMove, "Sprite").AddComponent<UISprite>();
+		rewardMoveItem.m_label = PrefabChild(rewardMove, "Label").AddComponent<UILabel>();
+		lobby.m_rewardMoveItemPrefab = rewardMove;
 
 		GUIHeartPanel heart = LobbyPanel<GUIHeartPanel>("HeartPanel");
 		AddButton("UI Root/HeartPanel/RequestButton", heart, "RequestHeartBtnClicked");

@@ -107,6 +107,10 @@ public class GUICouponPanel : MonoBehaviour
                     XCSingleton<UserDataManager>.instance.ConvertRewardParam1(couponData.Rewards[count].Type, couponData.Rewards[count].Param1),
                     XCSingleton<UserDataManager>.instance.ConvertRewardParam2(couponData.Rewards[count].Type, couponData.Rewards[count].Param2));
             }
+
+            XCSingleton<UserDataManager>.instance.SaveUserData();
+            XCSingleton<UserDataManager>.instance.SaveBoosterData();
+            XCSingleton<UserDataManager>.instance.SaveCharacterCardData();
         }
         else
         {

@@ -589,6 +589,29 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
+	public void ACouponsRewardsAreStillThereAfterTheGameIsStartedAgain()
+	{
+		StartGame();
+		long gold = User.UserData.Gold;
+		Click(Lobby + "/MenuButton");
+		Player.Frames(30);
+		Click(Lobby + "/MenuPanel/CouponButton");
+		Player.Send(Lobby + "/CouponPanel/CouponNumber", "set_text", "WELCOME2026");
+		Click(Lobby + "/CouponPanel/ApplyButton");
+		for (int i = 0; i < 300 && PlayerPrefs.GetInt("couponwelcome") == 0; i++)
+			Player.Frames(1);
+		Assert.Equal(gold + 500, User.UserData.Gold);
+
+		// the app is killed without a save of its own: what the coupon gave was saved with it
+		NewProcess();
+		StartGame();
+		Assert.Equal(1, PlayerPrefs.GetInt("couponwelcome"));
+		Assert.Equal(gold + 500, User.UserData.Gold);
+		Assert.Equal(2, User.Booster.GetBoosterInfo("ready_turn").Count);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
 	public void TheMenusFieldListMovesTheMapToAnOpenTheme()
 	{
 		StartGame();

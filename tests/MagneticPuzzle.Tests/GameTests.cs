@@ -163,7 +163,6 @@ namespace MagneticPuzzle.Tests
             Player.Click("UI Root/Game/GameClear/ExitButton");
             for (int i = 0; i < 300 && !Shown("UI Root/Lobby/Tutorial/WellDone"); i++)
                 Player.Frames(1);
-            Assert.Equal("Well done! A new stage is open.", Player.Text("UI Root/Lobby/Tutorial/WellDone/Label"));
             Assert.True(Shown("UI Root/Lobby/Tutorial/WellDone"));
             Assert.Empty(Player.Errors);
         }

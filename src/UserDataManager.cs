@@ -222,6 +222,7 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
         }
         else
         {
+            GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ActionGameSaveLoaded;
             StopCoroutine("OnLoadGameFromCloud");
             GUIServerLoadingPanel.instance.ClosePanel();
             GUISystemPanel.instance.OpenWithString(DataManager.instance.String.Get("ui_system_message_title"), DataManager.instance.String.Get("cloud_load_fail_discription") + "(" + result.Message + ")", null);

@@ -625,6 +625,7 @@ public class NetworkManager : XCSingletonSeamless<NetworkManager>
     {
         if (XCSingleton<SocialManager>.instance.FriendList.Count == 0)
         {
+            LoadAllFinished(true);
         }
         else
         {

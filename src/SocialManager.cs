@@ -413,6 +413,9 @@ public class SocialManager : XCSingletonSeamless<SocialManager>
 
     private void LoadFriendList(int offset)
     {
+        // With Facebook off there are no friends to page through: the load ends here, empty.
+        if (loadFriendSuccessEvent != null)
+            loadFriendSuccessEvent();
     }
 
     public void InviteFriends()

@@ -71,6 +71,9 @@ public class GUILogoScene : MonoBehaviour
 				yield return null;
 		}
 
+        // A player who was signed in to Google is signed in again, silently.
+        XCSingleton<SocialManager>.instance.AutoLoginGoogle();
+
         yield return null;
 
         WWW cw = new WWW("https://crosspromo.example/ExtNotify/ExtNotify.aspx?os=aos&id=com.example.magneticpuzzle&country=" + WWW.EscapeURL(localeString) + "&screen=col");

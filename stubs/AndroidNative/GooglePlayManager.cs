@@ -1,5 +1,5 @@
 // Stands in for GooglePlayManager of the Android plug-in: unlocked achievements are recorded in a file under
-// persistentDataPath; the achievements and leaderboard screens show nothing.
+// persistentDataPath; the achievements screen prints the achievements recorded, the leaderboard screen the board's id.
 using System;
 using System.IO;
 using UnityEngine;
@@ -21,9 +21,11 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 
     public void ShowAchievementsUI()
     {
+        Debug.Log("Google Play achievements: " + (File.Exists(AchievementsPath) ? string.Join(", ", File.ReadAllLines(AchievementsPath)) : "none"));
     }
 
     public void ShowLeaderBoard(string leaderboardName)
     {
+        Debug.Log("Google Play leaderboard: " + leaderboardName);
     }
 }

@@ -10,10 +10,10 @@ namespace MagneticPuzzle
     public class ThreeMatchInput : InputDelegate
     {
         /// <summary>
-        /// Half a cell: the pointer must travel farther than this from the press point before a
-        /// swipe counts. With a cell distance of 1.0, that is 0.5 world units.
+        /// CellDistance over GameManager.MinBlockPickUp (the menu's drag toggle: 2 on, 1 off): the
+        /// pointer must travel farther than this from the press point before a swipe counts.
         /// </summary>
-        public float m_inputDistance = XCSingleton<GameManager>.instance.CellDistance / 2f;
+        public float m_inputDistance { get { return XCSingleton<GameManager>.instance.CellDistance / GameManager.MinBlockPickUp; } }
 
         private Vector3 m_startPosition;
 		private BlockController mixedBlock;

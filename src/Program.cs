@@ -130,22 +130,32 @@ public static class Program
 		terms.m_agreement1 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement1").gameObject;
 		terms.m_agreement2 = Player.Add<UIToggle>("UI Root/TermsOfService/Agreement2").gameObject;
 		terms.m_pushAlarmToggle = Player.Add<UIToggle>("UI Root/TermsOfService/PushAlarm");
+		AddButton("UI Root/TermsOfService/PushAlarm", terms, "OnClickPushAlarm");
+		// 뒤로 가기 키는 약관이 스스로 받는다 (Update): 종료를 묻는 창을 열고 닫는다
 		terms.m_gameQuitPanel = Player.Add<GUICloseWindowAnim>("UI Root/TermsOfService/GameQuitPanel").gameObject;
+		AddButton("UI Root/TermsOfService/GameQuitPanel/YesButton", terms, "OnYes");
+		AddButton("UI Root/TermsOfService/GameQuitPanel/NoButton", terms, "OnNo");
 		terms.m_gameQuitPanel.SetActive(false);
+		// 푸시 알림 토글의 안내 (동의, 거부): 닫기 버튼
 		terms.m_pushAlarmAgreement = Player.Create("UI Root/TermsOfService/PushAlarmAgreement");
+		AddButton("UI Root/TermsOfService/PushAlarmAgreement/CloseButton", terms, "OnClose");
 		terms.m_pushAlarmAgreement.SetActive(false);
 		terms.m_pushAlarmDisagreement = Player.Create("UI Root/TermsOfService/PushAlarmDisagreement");
+		AddButton("UI Root/TermsOfService/PushAlarmDisagreement/CloseButton", terms, "OnClose");
 		terms.m_pushAlarmDisagreement.SetActive(false);
 		terms.gameObject.SetActive(false);
 		return terms;
 	}
 
-	// 예전 시작 씬: 애니메이터의 로고 뒤 약관 (애니메이션 이벤트 OpenTermsOfService), 시작 버튼 StartGame 이 LobbyScene 을 부른다
+	// 예전 시작 씬: 애니메이터의 로고 뒤 약관 ('Scene_Title' 이 끝날 때의 이벤트 OpenTermsOfService), 시작 버튼 StartGame 이
+	// Google Play 에 연결하고 서버에서 불러온 뒤 LobbyScene 을 부른다. Google 로그인 버튼
 	static void BuildStartScene()
 	{
 		BuildUIRoot();
 		GUIStartScene start = Player.Add<GUIStartScene>("UI Root/StartScene");
-		start.gameObject.AddComponent<Animator>();
+		start.gameObject.AddComponent<Animator>().AddEvent("Scene_Title", 1f, "OpenTermsOfService");
+		start.m_startGameButton = AddButton("UI Root/StartScene/m_startGameButton", start, "StartGame").gameObject;
+		start.m_googleLogInButton = AddButton("UI Root/StartScene/m_googleLogInButton", start, "GoogleLogInOut").gameObject;
 		start.m_versionLabel = Player.Add<UILabel>("UI Root/StartScene/Version");
 		start.m_termsOfService = BuildTermsOfService().gameObject;
 	}
@@ -329,8 +339,14 @@ public static class Program
 		GUICashShopPanel cashShop = LobbyPanel<GUICashShopPanel>("CashShopPanel");
 		cashShop.m_listItemPrefab = ItemPrefab<GUICashShopListItem>("CashShopItem", "BuyBtnClicked");
 		AddCloseButton("UI Root/CashShopPanel/CloseButton", cashShop, "ClosePanel");
-		LobbyPanel<GUISendHeart>("SendHeartPanel");
-		LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
+		GUISendHeart sendHeart = LobbyPanel<GUISendHeart>("SendHeartPanel");
+		AddCloseButton("UI Root/SendHeartPanel/CloseButton", sendHeart, "ClosePanel");
+		// 로그인 중 / 성공 / 실패 안내: OK 버튼, 뒤로 가기 키는 연결 중이 아닐 때만 닫는다 (BackButtonClosePanel)
+		GUISocialConnectPanel socialConnect = LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
+		AddButton("UI Root/Lobby/SocialConnectPanel/OKButton", socialConnect, "OKBtnClicked");
+		GUIBackbuttonCtrl socialConnectBack = socialConnect.gameObject.AddComponent<GUIBackbuttonCtrl>();
+		socialConnectBack.m_targetObject = socialConnect.gameObject;
+		socialConnectBack.m_targetFunction = "BackButtonClosePanel";
 		LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
 		LobbyPanel<GUICrossPromotion>("Lobby/CrossPromotionPanel");
 		LobbyPanel<GUIPanelFriendRanking>("Lobby/FriendRankingPanel");
@@ -343,7 +359,7 @@ public static class Program
 		GUISupportPanel support = LobbyPanel<GUISupportPanel>("Lobby/SupportPanel");
 		GUIMenuPanel menu = Player.Add<GUIMenuPanel>("UI Root/Lobby/MenuPanel");
 		AddButton("UI Root/Lobby/MenuButton", menu, "SettingBtnClicked");
-		AddButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
+		AddCloseButton("UI Root/Lobby/MenuPanel/CloseButton", menu, "ClosePanel");
 		AddButton("UI Root/Lobby/MenuPanel/CouponButton", menu, "OnCouponPanel");
 		AddButton("UI Root/Lobby/MenuPanel/SupportButton", menu, "OnSupportPanel");
 		AddButton("UI Root/Lobby/MenuPanel/GoogleButton", menu, "SocialGoogleBtnClicked");
@@ -360,6 +376,24 @@ public static class Program
 		AddButton("UI Root/Lobby/MenuPanel/Setting/BGMButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/BGMButton"), "OnButtonDown").GetComponent<GUISoundButton>().m_isBGM = true;
 		Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/Setting/VFXButton");
 		AddButton("UI Root/Lobby/MenuPanel/Setting/VFXButton", Player.Add<GUISoundButton>("UI Root/Lobby/MenuPanel/Setting/VFXButton"), "OnButtonDown");
+		// 끌기 토글: 켜면 (2) CellDistance 의 반, 끄면 (1) 전부를 끌어야 블록이 움직인다 (GameManager.MinBlockPickUp). 값은 토글의 value
+		ToggleInitializer drag = Player.Add<ToggleInitializer>("UI Root/Lobby/MenuPanel/Setting/DragToggle");
+		UIToggle dragToggle = drag.gameObject.AddComponent<UIToggle>();
+		dragToggle.onChange.Add(new EventDelegate(() => drag.ChangeState(dragToggle.value)));
+		// 언어 설정 창 (처음엔 닫혀 있다)
+		AddButton("UI Root/Lobby/MenuPanel/Setting/LanguageButton", menu, "OpenLanguageSetting");
+		menu.m_languageObject = Player.Create("UI Root/Lobby/MenuPanel/m_languageObject");
+		AddCloseButton("UI Root/Lobby/MenuPanel/m_languageObject/CloseButton", menu, "CloseLanguageSetting");
+		menu.m_languageObject.SetActive(false);
+		// 푸시 알림 토글: 바꾸면 저장하고 안내한다
+		menu.m_pushNotificationToggle = Player.Add<UIToggle>("UI Root/Lobby/MenuPanel/m_pushNotificationToggle");
+		menu.m_pushNotificationToggle.onChange.Add(new EventDelegate(menu, "OnChangeNotificationToggle"));
+		// Google Play 로그인, 업적, 순위표; 다른 게임과 퍼블리셔 페이지 (주소를 연다)
+		menu.m_googlePlayLoginButton = AddButton("UI Root/Lobby/MenuPanel/m_googlePlayLoginButton", menu, "GooglePlayLoginBtnClicked").gameObject;
+		menu.m_googlePlayAchievementButton = AddButton("UI Root/Lobby/MenuPanel/m_googlePlayAchievementButton", menu, "GooglePlayAchievementBtnClicked").gameObject;
+		menu.m_googlePlayLeaderboardButton = AddButton("UI Root/Lobby/MenuPanel/m_googlePlayLeaderboardButton", menu, "GoogleLeaderboardBtnClicked").gameObject;
+		AddButton("UI Root/Lobby/MenuPanel/MoreGamesButton", menu, "VelrovoMoreBtnClicked");
+		AddButton("UI Root/Lobby/MenuPanel/PublisherPageButton", menu, "VelrovoFacebookBtnClicked");
 		// 필드 탭: 테마마다 한 줄, 누르면 그 테마의 지도로 간다
 		AddButton("UI Root/Lobby/NavigationButton", menu, "NavigationBtnClicked");
 		GUIFieldNavigationCtrl navigation = Player.Add<GUIFieldNavigationCtrl>("UI Root/Lobby/MenuPanel/Navigation");
@@ -368,6 +402,8 @@ public static class Program
 		// Google Play 저장 게임: 저장과 불러오기
 		menu.m_saveUIButton = AddButton("UI Root/Lobby/MenuPanel/SaveButton", menu, "SaveButtonClicked");
 		menu.m_loadUIButton = AddButton("UI Root/Lobby/MenuPanel/LoadButton", menu, "LoadButtonClicked");
+		// 메뉴는 닫힌 채로 시작한다 (MenuButton, NavigationButton 이 연다)
+		menu.gameObject.SetActive(false);
 
 		BuildTutorials();
 
@@ -377,6 +413,7 @@ public static class Program
 		back.m_gameQuitPanel.AddComponent<GUICloseWindowAnim>();
 		Player.Add<UILabel>("UI Root/GameQuitPanel/Label").text = "Quit the game?";
 		AddButton("UI Root/GameQuitPanel/YesButton", back, "OnYes");
+		AddButton("UI Root/GameQuitPanel/MoreGamesButton", back, "OnMoreGames");
 		AddCloseButton("UI Root/GameQuitPanel/NoButton", back, "OnNo");
 		back.m_gameQuitPanel.SetActive(false);
 	}

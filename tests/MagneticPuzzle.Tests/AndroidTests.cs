@@ -62,9 +62,11 @@ public class AndroidTests : IDisposable
 		Player.Frames(2);
 	}
 
-	// a menu button; the first tap only connects Google Play (a local player), the next asks, and yes goes on
+	// a menu button (the menu opened first); the first tap only connects Google Play (a local player), the next asks,
+	// and yes goes on
 	static void CloudButton(string button, bool connect)
 	{
+		Player.Click("UI Root/Lobby/MenuButton");
 		if (connect)
 		{
 			Player.Click("UI Root/Lobby/MenuPanel/" + button);

@@ -88,9 +88,9 @@ public class NguiTests : IDisposable
 		StartLobby();
 		Assert.False(SoundManager.instance.IsBGMOn);
 		Assert.False(SoundManager.instance.IsVFXOn);
-		Assert.True(Player.Find(Menu + "/Setting/VFXButton").GetComponent<UIToggle>().value);
 		Player.Click("UI Root/Lobby/MenuButton");
 		Player.Frames(12);
+		Assert.True(Player.Find(Menu + "/Setting/VFXButton").GetComponent<UIToggle>().value);
 		Player.Click(Menu + "/Setting/BGMButton");
 		Assert.True(SoundManager.instance.IsBGMOn);
 

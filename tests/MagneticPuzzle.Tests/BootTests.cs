@@ -79,4 +79,31 @@ public class BootTests : IDisposable
 		RunUntilLoaded();
 		Assert.Equal(Program.MainScene, Player.SceneName);
 	}
+
+	[Fact]
+	public void TheOlderStartOpensTheTermsAfterItsTitleAndItsStartButtonReachesTheLobby()
+	{
+		Player.Reset();
+		DropDataManager();
+		Program.RegisterScenes();
+		Player.LoadScene(Program.StartScene);
+		Player.Frames(10);
+		// a tap past the logo plays the title; at its end the terms open (in Korean, the first time)
+		Player.Command("press 300 300");
+		Player.Frames(1);
+		Player.Command("release");
+		Player.Frames(40);
+		Assert.True(Player.Find("UI Root/TermsOfService").activeSelf);
+		Player.Click("UI Root/TermsOfService/Agreement1");
+		Player.Click("UI Root/TermsOfService/Agreement2");
+		Player.Frames(2);
+
+		// start: Google Play connects, the load from the server ends, the lobby loads with its top bar
+		Player.Click("UI Root/StartScene/m_startGameButton");
+		for (int i = 0; i < 300 && Player.SceneName == Program.StartScene; i++) Player.Frames(1);
+		Assert.Equal(Program.LobbyScene, Player.SceneName);
+		Player.Frames(30);
+		Assert.Equal(XCSingleton<UserDataManager>.instance.UserData.Heart.ToString(), Player.Text("UI Root/Lobby/TopBar/m_heartNumber"));
+		Assert.Empty(Player.Errors);
+	}
 }

@@ -20,6 +20,7 @@ namespace MagneticPuzzle.Tests
         public void Dispose()
         {
             Player.Reset();
+            GameManager.MinBlockPickUp = 2; // the drag toggle's value is a static: as a new process starts
             try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
         }
 
@@ -61,12 +62,12 @@ namespace MagneticPuzzle.Tests
             return false;
         }
 
-        // press on one cell, drag to the other, release: as the player does
-        static void Swipe(CellIndex2 from, CellIndex2 to)
+        // press on one cell, drag to the other (or reach times as far), release: as the player does
+        static void Swipe(CellIndex2 from, CellIndex2 to, float reach = 1f)
         {
             Camera cam = GameManager.instance.GameCamera;
             Vector3 a = cam.WorldToScreenPoint(GameManager.instance.GetBlockPosition(from.x, from.y));
-            Vector3 b = cam.WorldToScreenPoint(GameManager.instance.GetBlockPosition(to.x, to.y));
+            Vector3 b = a + (cam.WorldToScreenPoint(GameManager.instance.GetBlockPosition(to.x, to.y)) - a) * reach;
             Player.Command("press " + (int)a.x + " " + (int)a.y);
             Player.Frames(1);
             Player.Command("move " + (int)b.x + " " + (int)b.y);
@@ -207,6 +208,36 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(0, GameManager.instance.Score);
             Assert.Equal(0, GameManager.instance.gameCondition.CurrentTurn);
             Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void WithTheMenusDragToggleOffASwipeMustGoTwiceAsFar()
+        {
+            Program.RegisterScenes();
+            Player.LoadScene(Program.MainScene);
+            Player.Frames(2);
+            Player.Click("UI Root/Lobby/MenuButton");
+            Player.Frames(12);
+            Player.Click("UI Root/Lobby/MenuPanel/Setting/DragToggle");
+            Player.Click("UI Root/Lobby/MenuPanel/CloseButton");
+            Player.Frames(12);
+            Player.Click("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/stage1");
+            Player.Frames(1);
+            StartButton();
+            CellIndex2 from, to;
+            Assert.True(FindSwap(true, out from, out to));
+
+            // on, a swipe must pass half of GameManager.CellDistance (the cell's diagonal), off the whole of it:
+            // 0.85 of the way to the neighbour is enough on, not off
+            Swipe(from, to, 0.85f);
+            Player.Frames(30);
+            Assert.Equal(0, GameManager.instance.gameCondition.CurrentTurn);
+            Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Swipe(from, to, 1.6f);
+            for (int i = 0; i < 900 && GameManager.instance.gameCondition.CurrentTurn == 0; i++)
+                Player.Frames(1);
+            Assert.Equal(1, GameManager.instance.gameCondition.CurrentTurn);
             Assert.Empty(Player.Errors);
         }
 

@@ -141,6 +141,26 @@ public class ProtocolTests : IDisposable
 	}
 
 	[Fact]
+	public void ARestartSignsThePlayerInAgainSoProgressStillReachesTheDatabase()
+	{
+		StartGame();
+		Assert.Equal(1, SignInWithGoogle());
+
+		// the game is closed and started again, from the boot scene
+		Player.Reset();
+		XCSingleton<UserDataManager>.instance.StageClearData.AddStageInfoForTest("stage4");
+		Program.RegisterScenes();
+		Player.LoadScene(Program.LogoScene);
+		for (int i = 0; i < 300 && Player.SceneName != Program.MainScene; i++) Player.Frames(1);
+		Player.Frames(5);
+		Assert.True(XCSingleton<FirebaseManager>.instance.IsLoggedIn);
+		ReceiveStarBox();
+		Assert.True(StarBoxReceived);
+		Assert.Contains("starbox_theme1", File.ReadAllText(Path.Combine(m_data, "firebase_database.json")));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
 	public void ASessionKeyWrittenByAnotherPhoneEndsThisSession()
 	{
 		XCSingleton<UserDataManager>.instance.StageClearData.AddStageInfoForTest("stage4");

@@ -402,5 +402,70 @@ namespace MagneticPuzzle.Tests
             Assert.Contains(infected, b => Math.Abs(b.XPos - 0) <= 1 && b.YPos >= 6 && !(b.XPos == 0 && b.YPos == 7));
             Assert.Empty(Player.Errors);
         }
+
+        // a line of three at the top row's left end, away from the blocks a case watches: a turn ends and the next starts
+        static void Turn()
+        {
+            int top = GameManager.MaxHeight - 1, k = 2 * top % 5;
+            Paint(0, top, k); Paint(1, top, k); Paint(2, top - 1, k);
+            Swipe(2, top - 1, 2, top);
+            Player.Frames(10);
+            WaitForInput();
+        }
+
+        static BlockController At(int x, int y) { return GameManager.instance.GetBlockByXY(x, y); }
+
+        // theme3's stages, each block behaviour on its own stage's board (see the README's obstacle stages)
+        [Theory]
+        [InlineData("stage9", "Warp")]
+        [InlineData("stage9", "RotFloor")]
+        [InlineData("stage9", "CureFloor")]
+        [InlineData("stage9", "PaintFloor")]
+        [InlineData("stage9", "ChangeFloor")]
+        [InlineData("stage9", "FormFloor")]
+        public void EachObstacleActsOnItsStageAsItsFlagSays(string stage, string block)
+        {
+            StartStage(stage, null, null);
+            PaintNoLines();
+            switch (block)
+            {
+                case "Warp":
+                    BlockController a = At(1, 0), b = At(5, 0);
+                    Turn();
+                    Assert.Same(b, At(1, 0));
+                    Assert.Same(a, At(5, 0));
+                    break;
+                case "RotFloor":
+                    Assert.True(At(3, 4).IsRotten);
+                    Assert.False(At(3, 4).IsPickable);
+                    break;
+                case "CureFloor":
+                    // the line through (3,3) breaks and the rotten block falls onto the floor that cures it
+                    BlockController rotten = At(3, 4);
+                    Paint(2, 3, 0); Paint(4, 3, 0); Paint(3, 2, 0);
+                    Swipe(3, 2, 3, 3);
+                    Player.Frames(10);
+                    WaitForInput();
+                    Assert.Same(rotten, At(3, 3));
+                    Assert.False(rotten.IsRotten);
+                    Assert.True(At(3, 4).IsRotten);
+                    break;
+                case "PaintFloor":
+                    Turn();
+                    Assert.Equal(BLOCK_TYPE.BLOCK_1, At(1, 3).BlockType);
+                    break;
+                case "ChangeFloor":
+                    Paint(5, 3, 0);
+                    Turn();
+                    Assert.Equal("Blue", At(5, 3).GetBlockData().BlockDataName);
+                    break;
+                case "FormFloor":
+                    Assert.Equal(1, GameManager.instance.gameCondition.MakedFormNumber);
+                    Turn();
+                    Assert.Equal(2, GameManager.instance.gameCondition.MakedFormNumber);
+                    break;
+            }
+            Assert.Empty(Player.Errors);
+        }
     }
 }

@@ -55,12 +55,15 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
         }
 
-        // every block a colour that makes no line: (x + 2y) mod 5
+        // every normal block a colour that makes no line: (x + 2y) mod 5
         static void PaintNoLines()
         {
             for (int x = 0; x < GameManager.MaxWidth; x++)
                 for (int y = 0; y < GameManager.MaxHeight; y++)
-                    Paint(x, y, (x + 2 * y) % 5);
+                    if (GameManager.instance.GetBlockByXY(x, y).IsNormalBlock)
+                        Paint(x, y, (x + 2 * y) % 5);
+            // as at each input phase: a block whose data changed can fall again
+            GameManager.instance.RefreshAllBlockMiddlePreview();
         }
 
         static void Paint(int x, int y, int colour)
@@ -375,43 +378,18 @@ namespace MagneticPuzzle.Tests
             Assert.Empty(Player.Errors);
         }
 
-        [Fact]
-        public void TheObstaclesAStagePlacesBehaveAsTheirDataSays()
+        // a row of three centred on (x, y), made by swapping up the block under it: a turn ends and the next starts
+        static void Line(int x, int y)
         {
-            // obstacles1: an infecting block at (0,7), a 2-HP waffle over the block at (7,7)
-            StartStage("stage4", null, "obstacles1");
-            Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock"));
-            BlockController waffle = GameManager.instance.GetBlockByXY(7, 7, BLOCK_LAYER.UPPER);
-            Assert.Equal("Waffle", waffle.GetBlockData().BlockDataName);
-            BlockController underWaffle = GameManager.instance.GetBlockByXY(7, 7);
-            Assert.False(underWaffle.IsMovable);
-
-            // a column bomb down column 7: the waffle takes the hit for the block under it
-            MakeSpecial(7, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
-            DestroyedCells watch = Watch();
-            Tap(7, 3);
-            Player.Frames(10);
-            WaitForInput();
-            Assert.Equal(1, waffle.CurHP);
-            Assert.Same(underWaffle, GameManager.instance.GetBlockByXY(7, 7));
-            Assert.Contains(new CellIndex2(7, 6), watch.Cells);
-
-            // at the turn start the infection took one normal block next to it
-            List<BlockController> infected = GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock");
-            Assert.Equal(2, infected.Count);
-            Assert.Contains(infected, b => Math.Abs(b.XPos - 0) <= 1 && b.YPos >= 6 && !(b.XPos == 0 && b.YPos == 7));
-            Assert.Empty(Player.Errors);
-        }
-
-        // a line of three at the top row's left end, away from the blocks a case watches: a turn ends and the next starts
-        static void Turn()
-        {
-            int top = GameManager.MaxHeight - 1, k = 2 * top % 5;
-            Paint(0, top, k); Paint(1, top, k); Paint(2, top - 1, k);
-            Swipe(2, top - 1, 2, top);
+            int k = (x + 2 * y + 1) % 5;
+            Paint(x - 1, y, k); Paint(x + 1, y, k); Paint(x, y - 1, k);
+            Swipe(x, y - 1, x, y);
             Player.Frames(10);
             WaitForInput();
         }
+
+        // a turn at the top row's left end, where no stage of theme3 places a block that a case watches
+        static void Turn() { Line(1, GameManager.MaxHeight - 1); }
 
         static BlockController At(int x, int y) { return GameManager.instance.GetBlockByXY(x, y); }
 
@@ -423,6 +401,11 @@ namespace MagneticPuzzle.Tests
         [InlineData("stage9", "PaintFloor")]
         [InlineData("stage9", "ChangeFloor")]
         [InlineData("stage9", "FormFloor")]
+        [InlineData("stage10", "InfectBlock")]
+        [InlineData("stage10", "Waffle")]
+        [InlineData("stage10", "Shell")]
+        [InlineData("stage10", "Coral")]
+        [InlineData("stage10", "Companion")]
         public void EachObstacleActsOnItsStageAsItsFlagSays(string stage, string block)
         {
             StartStage(stage, null, null);
@@ -442,10 +425,7 @@ namespace MagneticPuzzle.Tests
                 case "CureFloor":
                     // the line through (3,3) breaks and the rotten block falls onto the floor that cures it
                     BlockController rotten = At(3, 4);
-                    Paint(2, 3, 0); Paint(4, 3, 0); Paint(3, 2, 0);
-                    Swipe(3, 2, 3, 3);
-                    Player.Frames(10);
-                    WaitForInput();
+                    Line(3, 3);
                     Assert.Same(rotten, At(3, 3));
                     Assert.False(rotten.IsRotten);
                     Assert.True(At(3, 4).IsRotten);
@@ -463,6 +443,48 @@ namespace MagneticPuzzle.Tests
                     Assert.Equal(1, GameManager.instance.gameCondition.MakedFormNumber);
                     Turn();
                     Assert.Equal(2, GameManager.instance.gameCondition.MakedFormNumber);
+                    break;
+                case "InfectBlock":
+                    // at a turn start but the first the infection takes one normal block next to it
+                    Turn();
+                    List<BlockController> infected = GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock");
+                    Assert.Equal(2, infected.Count);
+                    Assert.Contains(infected, i => i.XPos + i.YPos == 1);
+                    break;
+                case "Waffle":
+                    // a column bomb down column 7: the 2-HP waffle takes the hit for the block under it
+                    BlockController waffle = GameManager.instance.GetBlockByXY(7, 7, BLOCK_LAYER.UPPER);
+                    BlockController underWaffle = At(7, 7);
+                    Assert.False(underWaffle.IsMovable);
+                    MakeSpecial(7, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
+                    DestroyedCells watch = Watch();
+                    Tap(7, 3);
+                    Player.Frames(10);
+                    WaitForInput();
+                    Assert.Equal(1, waffle.CurHP);
+                    Assert.Same(underWaffle, At(7, 7));
+                    Assert.Contains(new CellIndex2(7, 6), watch.Cells);
+                    break;
+                case "Shell":
+                    // hit by the row under it, it heals a point after two turn starts without a hit
+                    Line(2, 1);
+                    Assert.Equal(1, At(2, 2).CurHP);
+                    Turn();
+                    Assert.Equal(2, At(2, 2).CurHP);
+                    break;
+                case "Coral":
+                    // broken by the row under it, it stays and is whole again at the next turn start
+                    BlockController coral = At(5, 2);
+                    Line(5, 1);
+                    Assert.Same(coral, At(5, 2));
+                    Assert.Equal(1, coral.CurHP);
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetBreakedBlockCount("Coral"));
+                    break;
+                case "Companion":
+                    // the row under the lower one hits it, and it hands the hit on to the one above
+                    Line(3, 4);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Companion"));
+                    Assert.Equal(2, GameManager.instance.gameCondition.GetBreakedBlockCount("Companion"));
                     break;
             }
             Assert.Empty(Player.Errors);

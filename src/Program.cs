@@ -568,6 +568,9 @@ public static class Program
 			animation.m_tempAnimator = blockAnimation.AddComponent<Animator>();
 			block.m_blockAnimation = animation;
 		}
+		// 시한폭탄 (GameOverBombFunction) 이 터지는 효과 "eff_StoneBall": 게임은 그것이 꺼지기를 기다려 끝난다.
+		// 그림 없는 효과라 움직임 없는 BlockEffectController 로 다음 프레임에 풀로 돌아간다
+		Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "eff_StoneBall").GetComponent<BlockEffectController>();
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
 		Player.Add<MagneticPuzzle.ClientDataManager>("Game");

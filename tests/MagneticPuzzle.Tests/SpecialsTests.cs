@@ -379,13 +379,14 @@ namespace MagneticPuzzle.Tests
         }
 
         // a row of three centred on (x, y), made by swapping up the block under it: a turn ends and the next starts
-        static void Line(int x, int y)
+        static void Line(int x, int y, bool wait = true)
         {
             int k = (x + 2 * y + 1) % 5;
             Paint(x - 1, y, k); Paint(x + 1, y, k); Paint(x, y - 1, k);
             Swipe(x, y - 1, x, y);
             Player.Frames(10);
-            WaitForInput();
+            if (wait)
+                WaitForInput();
         }
 
         // a turn at the top row's left end, where no stage of theme3 places a block that a case watches
@@ -406,10 +407,16 @@ namespace MagneticPuzzle.Tests
         [InlineData("stage10", "Shell")]
         [InlineData("stage10", "Coral")]
         [InlineData("stage10", "Companion")]
+        [InlineData("stage11", "SwitchBomb")]
+        [InlineData("stage11", "Urchin")]
+        [InlineData("stage11", "DropBomb")]
+        [InlineData("stage11", "TimeBomb")]
+        [InlineData("stage11", "Bubble")]
         public void EachObstacleActsOnItsStageAsItsFlagSays(string stage, string block)
         {
             StartStage(stage, null, null);
             PaintNoLines();
+            DestroyedCells watch;
             switch (block)
             {
                 case "Warp":
@@ -457,7 +464,7 @@ namespace MagneticPuzzle.Tests
                     BlockController underWaffle = At(7, 7);
                     Assert.False(underWaffle.IsMovable);
                     MakeSpecial(7, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
-                    DestroyedCells watch = Watch();
+                    watch = Watch();
                     Tap(7, 3);
                     Player.Frames(10);
                     WaitForInput();
@@ -485,6 +492,46 @@ namespace MagneticPuzzle.Tests
                     Line(3, 4);
                     Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Companion"));
                     Assert.Equal(2, GameManager.instance.gameCondition.GetBreakedBlockCount("Companion"));
+                    break;
+                case "SwitchBomb":
+                    // the row under the switch hits it, the switch wears its bomb down, and the bomb blows up the cells around it
+                    watch = Watch();
+                    Line(1, 1);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("SwitchBomb"));
+                    Assert.Contains(new CellIndex2(0, 4), watch.Cells);
+                    Assert.Contains(new CellIndex2(2, 6), watch.Cells);
+                    break;
+                case "Urchin":
+                    // hit by the row under it, it breaks two cells each way
+                    watch = Watch();
+                    Line(5, 4);
+                    Assert.Contains(new CellIndex2(5, 7), watch.Cells);
+                    Assert.Contains(new CellIndex2(3, 5), watch.Cells);
+                    Assert.Contains(new CellIndex2(7, 5), watch.Cells);
+                    break;
+                case "DropBomb":
+                    // once the blocks have dropped it blows up itself and the cells around it
+                    watch = Watch();
+                    Turn();
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("DropBomb"));
+                    Assert.Contains(new CellIndex2(5, 0), watch.Cells);
+                    Assert.Contains(new CellIndex2(7, 2), watch.Cells);
+                    break;
+                case "TimeBomb":
+                    // it counts the turns down from the stage's BombMinTurnNumber; at none left the game is over
+                    Assert.Equal("3", At(4, 2).m_textMesh.text);
+                    Turn();
+                    Turn();
+                    Assert.Equal("1", At(4, 2).m_textMesh.text);
+                    Line(1, GameManager.MaxHeight - 1, false);
+                    for (int i = 0; i < 300 && !GameManager.instance.IsGameEnd; i++)
+                        Player.Frames(1);
+                    Assert.Equal(GAME_PHASE.GAMEEND, GameManager.instance.gamePhase);
+                    break;
+                case "Bubble":
+                    // it breaks by itself in the turn after the first turn start
+                    Turn();
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetDestroyedBlockCount("Bubble"));
                     break;
             }
             Assert.Empty(Player.Errors);

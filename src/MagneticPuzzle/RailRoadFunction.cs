@@ -117,7 +117,8 @@ namespace MagneticPuzzle
 				this.m_targetBlock.SelfTransform.position = nextPosition;
 				if(XCSingleton<GameManager>.instance.IsValidTileXY(this.m_nextIndex))
 					this.m_targetBlock.SetBlockIndex(this.m_nextIndex.x, this.m_nextIndex.y);
-				else
+				else if(this.m_targetBlock.SelfGameObject.activeSelf)
+					// Once only: a removed block goes back to the pool, inactive, while this waits on the others.
 					this.m_targetBlock.RemoveBlockWithExplosion(false);
 
 				// Done only when both the moved block and any refill block have arrived.

@@ -412,6 +412,11 @@ namespace MagneticPuzzle.Tests
         [InlineData("stage11", "DropBomb")]
         [InlineData("stage11", "TimeBomb")]
         [InlineData("stage11", "Bubble")]
+        [InlineData("stage12", "Exit")]
+        [InlineData("stage12", "Pearl")]
+        [InlineData("stage12", "Sand")]
+        [InlineData("stage12", "Balloon")]
+        [InlineData("stage12", "Rail")]
         public void EachObstacleActsOnItsStageAsItsFlagSays(string stage, string block)
         {
             StartStage(stage, null, null);
@@ -532,6 +537,37 @@ namespace MagneticPuzzle.Tests
                     // it breaks by itself in the turn after the first turn start
                     Turn();
                     Assert.Equal(1, GameManager.instance.gameCondition.GetDestroyedBlockCount("Bubble"));
+                    break;
+                case "Exit":
+                    // the row under the acorn breaks, it falls onto the exit under it and leaves the board
+                    Line(2, 1);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Acorn"));
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetExitedBlockCount("Acorn"));
+                    break;
+                case "Pearl":
+                    // the row under it breaks the ice over it, and with nothing over it the pearl leaves the board
+                    Line(4, 4);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Ice"));
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetExitedBlockCount("Pearl"));
+                    break;
+                case "Sand":
+                    // broken by the row under it, it lets out the stage's hidden block, a pearl, which leaves the board
+                    Line(6, 4);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Sand"));
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetExitedBlockCount("Pearl"));
+                    break;
+                case "Balloon":
+                    // after the drop it rises a cell, trading places with the block over it
+                    BlockController balloon = At(0, 2);
+                    Turn();
+                    Assert.Same(balloon, At(0, 3));
+                    break;
+                case "Rail":
+                    // after the drop the rails move their blocks a cell right; the last one leaves the board
+                    BlockController first = At(6, 1), last = At(7, 1);
+                    Turn();
+                    Assert.Same(first, At(7, 1));
+                    Assert.False(last.SelfGameObject.activeSelf);
                     break;
             }
             Assert.Empty(Player.Errors);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Sends an attack effect to the boss when this block is damaged; damage is gathered during the
-/// turn and played when deletion effects run.
+/// turn and played when deletion effects run, or at the turn's end for a hit the block survives.
 /// </summary>
 public class AttackingBossFunction : MagneticPuzzle.BlockFunctionDelegate
 {
@@ -25,6 +25,15 @@ public class AttackingBossFunction : MagneticPuzzle.BlockFunctionDelegate
     public override void OnTurnStart()
     {
         m_cachedDamageToBlock.Clear();
+    }
+
+    /// <summary>
+    /// A hit the block survives has no explosion to play it: its attack goes at the turn's end.
+    /// </summary>
+    public override void OnStartPhase(MagneticPuzzle.GAME_PHASE phase)
+    {
+        if (phase == MagneticPuzzle.GAME_PHASE.TURNEND)
+            PlayingDeletingEffect();
     }
 
     public override void OnDamageToBlock(MagneticPuzzle.BlockController block, MagneticPuzzle.DamageToBlockInfo dmg)

@@ -66,7 +66,7 @@ namespace Google2u {
 			Rows.Add(new ClientStageDataRow ("stage10","Background_Field 2","100","","SOE_MOVE_STAGE","stage10","","",""));
 			Rows.Add(new ClientStageDataRow ("stage11","Background_Field 2","100","","SOE_MOVE_STAGE","stage11","","",""));
 			Rows.Add(new ClientStageDataRow ("stage12","Background_Field 2","100","","SOE_MOVE_STAGE","stage12","","",""));
-			Rows.Add(new ClientStageDataRow ("stage13","Background_Field 2","100","","SOE_MOVE_STAGE","stage13","","",""));
+			Rows.Add(new ClientStageDataRow ("stage13","Background_Field 2","100","boss1","SOE_MOVE_STAGE","stage13","","",""));
 			Rows.Add(new ClientStageDataRow ("stage14","Background_Field 2","100","","SOE_MOVE_STAGE","stage14","","",""));
 			Rows.Add(new ClientStageDataRow ("stage15","Background_Field 2","100","","SOE_MOVE_THEME","stage15","","ACHIEVEMENT_ID_3","ACHIEVEMENT_ID_3"));
 			Rows.Add(new ClientStageDataRow ("stage16","Background_Field 3","100","","SOE_MOVE_STAGE","stage16","","",""));

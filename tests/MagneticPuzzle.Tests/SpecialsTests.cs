@@ -417,6 +417,11 @@ namespace MagneticPuzzle.Tests
         [InlineData("stage12", "Sand")]
         [InlineData("stage12", "Balloon")]
         [InlineData("stage12", "Rail")]
+        [InlineData("stage13", "Cannon")]
+        [InlineData("stage13", "Eater")]
+        [InlineData("stage13", "Egg")]
+        [InlineData("stage13", "Crab")]
+        [InlineData("stage13", "Clam")]
         public void EachObstacleActsOnItsStageAsItsFlagSays(string stage, string block)
         {
             StartStage(stage, null, null);
@@ -568,6 +573,38 @@ namespace MagneticPuzzle.Tests
                     Turn();
                     Assert.Same(first, At(7, 1));
                     Assert.False(last.SelfGameObject.activeSelf);
+                    break;
+                case "Cannon":
+                    // hit by the row under it, it attacks the boss
+                    Line(5, 3);
+                    Assert.Equal(1, At(5, 4).CurHP);
+                    Assert.Equal(9, GameManager.instance.bossController.hp);
+                    break;
+                case "Eater":
+                    // at a turn start but the first it devours a block next to it and leaves a bubble there
+                    Turn();
+                    BlockController bubble = Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("Bubble"));
+                    Assert.Equal(1, Math.Abs(bubble.XPos - 6) + Math.Abs(bubble.YPos - 6));
+                    break;
+                case "Egg":
+                    // after a turn start it turns into a red block
+                    BlockController egg = At(1, 3);
+                    Turn();
+                    Assert.Equal("Red", egg.GetBlockData().BlockDataName);
+                    break;
+                case "Crab":
+                    // every second turn start it trades places with a random block
+                    BlockController crab = At(3, 5);
+                    Turn();
+                    Turn();
+                    Assert.NotEqual(new CellIndex2(3, 5), crab.CellIndex);
+                    break;
+                case "Clam":
+                    // broken by the row under it, a new one takes a block's place after a turn
+                    Line(2, 1);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Clam"));
+                    Turn();
+                    Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("Clam"));
                     break;
             }
             Assert.Empty(Player.Errors);

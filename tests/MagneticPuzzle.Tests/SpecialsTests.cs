@@ -55,12 +55,15 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
         }
 
-        // every block a colour that makes no line: (x + 2y) mod 5
+        // every normal block a colour that makes no line: (x + 2y) mod 5
         static void PaintNoLines()
         {
             for (int x = 0; x < GameManager.MaxWidth; x++)
                 for (int y = 0; y < GameManager.MaxHeight; y++)
-                    Paint(x, y, (x + 2 * y) % 5);
+                    if (GameManager.instance.GetBlockByXY(x, y).IsNormalBlock)
+                        Paint(x, y, (x + 2 * y) % 5);
+            // as at each input phase: a block whose data changed can fall again
+            GameManager.instance.RefreshAllBlockMiddlePreview();
         }
 
         static void Paint(int x, int y, int colour)
@@ -375,31 +378,235 @@ namespace MagneticPuzzle.Tests
             Assert.Empty(Player.Errors);
         }
 
-        [Fact]
-        public void TheObstaclesAStagePlacesBehaveAsTheirDataSays()
+        // a row of three centred on (x, y), made by swapping up the block under it: a turn ends and the next starts
+        static void Line(int x, int y, bool wait = true)
         {
-            // obstacles1: an infecting block at (0,7), a 2-HP waffle over the block at (7,7)
-            StartStage("stage4", null, "obstacles1");
-            Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock"));
-            BlockController waffle = GameManager.instance.GetBlockByXY(7, 7, BLOCK_LAYER.UPPER);
-            Assert.Equal("Waffle", waffle.GetBlockData().BlockDataName);
-            BlockController underWaffle = GameManager.instance.GetBlockByXY(7, 7);
-            Assert.False(underWaffle.IsMovable);
-
-            // a column bomb down column 7: the waffle takes the hit for the block under it
-            MakeSpecial(7, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
-            DestroyedCells watch = Watch();
-            Tap(7, 3);
+            int k = (x + 2 * y + 1) % 5;
+            Paint(x - 1, y, k); Paint(x + 1, y, k); Paint(x, y - 1, k);
+            Swipe(x, y - 1, x, y);
             Player.Frames(10);
-            WaitForInput();
-            Assert.Equal(1, waffle.CurHP);
-            Assert.Same(underWaffle, GameManager.instance.GetBlockByXY(7, 7));
-            Assert.Contains(new CellIndex2(7, 6), watch.Cells);
+            if (wait)
+                WaitForInput();
+        }
 
-            // at the turn start the infection took one normal block next to it
-            List<BlockController> infected = GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock");
-            Assert.Equal(2, infected.Count);
-            Assert.Contains(infected, b => Math.Abs(b.XPos - 0) <= 1 && b.YPos >= 6 && !(b.XPos == 0 && b.YPos == 7));
+        // a turn at the top row's left end, where no stage of theme3 places a block that a case watches
+        static void Turn() { Line(1, GameManager.MaxHeight - 1); }
+
+        static BlockController At(int x, int y) { return GameManager.instance.GetBlockByXY(x, y); }
+
+        // theme3's stages, each block behaviour on its own stage's board (see the README's obstacle stages)
+        [Theory]
+        [InlineData("stage9", "Warp")]
+        [InlineData("stage9", "RotFloor")]
+        [InlineData("stage9", "CureFloor")]
+        [InlineData("stage9", "PaintFloor")]
+        [InlineData("stage9", "ChangeFloor")]
+        [InlineData("stage9", "FormFloor")]
+        [InlineData("stage10", "InfectBlock")]
+        [InlineData("stage10", "Waffle")]
+        [InlineData("stage10", "Shell")]
+        [InlineData("stage10", "Coral")]
+        [InlineData("stage10", "Companion")]
+        [InlineData("stage11", "SwitchBomb")]
+        [InlineData("stage11", "Urchin")]
+        [InlineData("stage11", "DropBomb")]
+        [InlineData("stage11", "TimeBomb")]
+        [InlineData("stage11", "Bubble")]
+        [InlineData("stage12", "Exit")]
+        [InlineData("stage12", "Pearl")]
+        [InlineData("stage12", "Sand")]
+        [InlineData("stage12", "Balloon")]
+        [InlineData("stage12", "Rail")]
+        [InlineData("stage13", "Cannon")]
+        [InlineData("stage13", "Eater")]
+        [InlineData("stage13", "Egg")]
+        [InlineData("stage13", "Crab")]
+        [InlineData("stage13", "Clam")]
+        public void EachObstacleActsOnItsStageAsItsFlagSays(string stage, string block)
+        {
+            StartStage(stage, null, null);
+            PaintNoLines();
+            DestroyedCells watch;
+            switch (block)
+            {
+                case "Warp":
+                    BlockController a = At(1, 0), b = At(5, 0);
+                    Turn();
+                    Assert.Same(b, At(1, 0));
+                    Assert.Same(a, At(5, 0));
+                    break;
+                case "RotFloor":
+                    Assert.True(At(3, 4).IsRotten);
+                    Assert.False(At(3, 4).IsPickable);
+                    break;
+                case "CureFloor":
+                    // the line through (3,3) breaks and the rotten block falls onto the floor that cures it
+                    BlockController rotten = At(3, 4);
+                    Line(3, 3);
+                    Assert.Same(rotten, At(3, 3));
+                    Assert.False(rotten.IsRotten);
+                    Assert.True(At(3, 4).IsRotten);
+                    break;
+                case "PaintFloor":
+                    Turn();
+                    Assert.Equal(BLOCK_TYPE.BLOCK_1, At(1, 3).BlockType);
+                    break;
+                case "ChangeFloor":
+                    Paint(5, 3, 0);
+                    Turn();
+                    Assert.Equal("Blue", At(5, 3).GetBlockData().BlockDataName);
+                    break;
+                case "FormFloor":
+                    Assert.Equal(1, GameManager.instance.gameCondition.MakedFormNumber);
+                    Turn();
+                    Assert.Equal(2, GameManager.instance.gameCondition.MakedFormNumber);
+                    break;
+                case "InfectBlock":
+                    // at a turn start but the first the infection takes one normal block next to it
+                    Turn();
+                    List<BlockController> infected = GameManager.instance.FindAllBlocksByBlockDataName("InfectBlock");
+                    Assert.Equal(2, infected.Count);
+                    Assert.Contains(infected, i => i.XPos + i.YPos == 1);
+                    break;
+                case "Waffle":
+                    // a column bomb down column 7: the 2-HP waffle takes the hit for the block under it
+                    BlockController waffle = GameManager.instance.GetBlockByXY(7, 7, BLOCK_LAYER.UPPER);
+                    BlockController underWaffle = At(7, 7);
+                    Assert.False(underWaffle.IsMovable);
+                    MakeSpecial(7, 3, SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB);
+                    watch = Watch();
+                    Tap(7, 3);
+                    Player.Frames(10);
+                    WaitForInput();
+                    Assert.Equal(1, waffle.CurHP);
+                    Assert.Same(underWaffle, At(7, 7));
+                    Assert.Contains(new CellIndex2(7, 6), watch.Cells);
+                    break;
+                case "Shell":
+                    // hit by the row under it, it heals a point after two turn starts without a hit
+                    Line(2, 1);
+                    Assert.Equal(1, At(2, 2).CurHP);
+                    Turn();
+                    Assert.Equal(2, At(2, 2).CurHP);
+                    break;
+                case "Coral":
+                    // broken by the row under it, it stays and is whole again at the next turn start
+                    BlockController coral = At(5, 2);
+                    Line(5, 1);
+                    Assert.Same(coral, At(5, 2));
+                    Assert.Equal(1, coral.CurHP);
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetBreakedBlockCount("Coral"));
+                    break;
+                case "Companion":
+                    // the row under the lower one hits it, and it hands the hit on to the one above
+                    Line(3, 4);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Companion"));
+                    Assert.Equal(2, GameManager.instance.gameCondition.GetBreakedBlockCount("Companion"));
+                    break;
+                case "SwitchBomb":
+                    // the row under the switch hits it, the switch wears its bomb down, and the bomb blows up the cells around it
+                    watch = Watch();
+                    Line(1, 1);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("SwitchBomb"));
+                    Assert.Contains(new CellIndex2(0, 4), watch.Cells);
+                    Assert.Contains(new CellIndex2(2, 6), watch.Cells);
+                    break;
+                case "Urchin":
+                    // hit by the row under it, it breaks two cells each way
+                    watch = Watch();
+                    Line(5, 4);
+                    Assert.Contains(new CellIndex2(5, 7), watch.Cells);
+                    Assert.Contains(new CellIndex2(3, 5), watch.Cells);
+                    Assert.Contains(new CellIndex2(7, 5), watch.Cells);
+                    break;
+                case "DropBomb":
+                    // once the blocks have dropped it blows up itself and the cells around it
+                    watch = Watch();
+                    Turn();
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("DropBomb"));
+                    Assert.Contains(new CellIndex2(5, 0), watch.Cells);
+                    Assert.Contains(new CellIndex2(7, 2), watch.Cells);
+                    break;
+                case "TimeBomb":
+                    // it counts the turns down from the stage's BombMinTurnNumber; at none left the game is over
+                    Assert.Equal("3", At(4, 2).m_textMesh.text);
+                    Turn();
+                    Turn();
+                    Assert.Equal("1", At(4, 2).m_textMesh.text);
+                    Line(1, GameManager.MaxHeight - 1, false);
+                    for (int i = 0; i < 300 && !GameManager.instance.IsGameEnd; i++)
+                        Player.Frames(1);
+                    Assert.Equal(GAME_PHASE.GAMEEND, GameManager.instance.gamePhase);
+                    break;
+                case "Bubble":
+                    // it breaks by itself in the turn after the first turn start
+                    Turn();
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetDestroyedBlockCount("Bubble"));
+                    break;
+                case "Exit":
+                    // the row under the acorn breaks, it falls onto the exit under it and leaves the board
+                    Line(2, 1);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Acorn"));
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetExitedBlockCount("Acorn"));
+                    break;
+                case "Pearl":
+                    // the row under it breaks the ice over it, and with nothing over it the pearl leaves the board
+                    Line(4, 4);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Ice"));
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetExitedBlockCount("Pearl"));
+                    break;
+                case "Sand":
+                    // broken by the row under it, it lets out the stage's hidden block, a pearl, which leaves the board
+                    Line(6, 4);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Sand"));
+                    Assert.Equal(1, GameManager.instance.gameCondition.GetExitedBlockCount("Pearl"));
+                    break;
+                case "Balloon":
+                    // after the drop it rises a cell, trading places with the block over it
+                    BlockController balloon = At(0, 2);
+                    Turn();
+                    Assert.Same(balloon, At(0, 3));
+                    break;
+                case "Rail":
+                    // after the drop the rails move their blocks a cell right; the last one leaves the board
+                    BlockController first = At(6, 1), last = At(7, 1);
+                    Turn();
+                    Assert.Same(first, At(7, 1));
+                    Assert.False(last.SelfGameObject.activeSelf);
+                    break;
+                case "Cannon":
+                    // hit by the row under it, it attacks the boss
+                    Line(5, 3);
+                    Assert.Equal(1, At(5, 4).CurHP);
+                    Assert.Equal(9, GameManager.instance.bossController.hp);
+                    break;
+                case "Eater":
+                    // at a turn start but the first it devours a block next to it and leaves a bubble there
+                    Turn();
+                    BlockController bubble = Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("Bubble"));
+                    Assert.Equal(1, Math.Abs(bubble.XPos - 6) + Math.Abs(bubble.YPos - 6));
+                    break;
+                case "Egg":
+                    // after a turn start it turns into a red block
+                    BlockController egg = At(1, 3);
+                    Turn();
+                    Assert.Equal("Red", egg.GetBlockData().BlockDataName);
+                    break;
+                case "Crab":
+                    // every second turn start it trades places with a random block
+                    BlockController crab = At(3, 5);
+                    Turn();
+                    Turn();
+                    Assert.NotEqual(new CellIndex2(3, 5), crab.CellIndex);
+                    break;
+                case "Clam":
+                    // broken by the row under it, a new one takes a block's place after a turn
+                    Line(2, 1);
+                    Assert.Empty(GameManager.instance.FindAllBlocksByBlockDataName("Clam"));
+                    Turn();
+                    Assert.Single(GameManager.instance.FindAllBlocksByBlockDataName("Clam"));
+                    break;
+            }
             Assert.Empty(Player.Errors);
         }
     }

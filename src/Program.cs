@@ -646,6 +646,16 @@ public static class Program
 		AddButton("UI Root/Game/GameClear/ExitButton", gameClearCtrl, "ExitGame");
 		gameManager.m_gameClearPanel = gameClear;
 
+		// 스테이지 5 를 깬 뒤의 앱 리뷰: 리뷰 (상점 주소) 와 닫기 모두 기다리던 일로 간다
+		GUIAppReview review = Player.Add<GUIAppReview>("UI Root/AppReview");
+		review.m_appReviewPanel = Player.Create("UI Root/AppReview/Panel");
+		review.m_appReviewPanel.AddComponent<UIPanel>();
+		review.m_appReviewPanel.AddComponent<Animator>();
+		review.m_appReviewPanel.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/AppReview/Panel/ReviewButton", review, "OnOpen");
+		AddCloseButton("UI Root/AppReview/Panel/CloseButton", review, "OnClose");
+		review.m_appReviewPanel.SetActive(false);
+
 		// 턴이 다 되었을 때: 광고로 이어 하기 또는 포기, 포기하면 다시 하기 또는 나가기
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
 		gameOver.SetActive(false);

@@ -5151,22 +5151,21 @@ namespace MagneticPuzzle
         public static PortData nextPortData = null;
 
         /// <summary>
-        /// If the next stage is not open, nextGameStageData becomes null and the port that unlocks
-        /// it is recorded.
+        /// If the next stage is not open, nextGameStageData becomes null, the port that unlocks it
+        /// is recorded and the game goes back to the lobby, whose map then shows that port.
         /// </summary>
         public void NextStage()
         {
             if (gameStageData == null)
                 return;
 
+            nextGameStageData = null;
             if (XCSingleton<UserDataManager>.instance.IsStageOpen(gameStageData.NextStage))
             {
                 nextGameStageData = gameStageData.NextStage;
             }
             else if (gameStageData.NextStage != null)              
             {
-                nextGameStageData = null;
-
                 GameStageData.OpenCondition[] openConditions = gameStageData.NextStage.OpenConditions;
 
 				foreach (GameStageData.OpenCondition condition in openConditions)
@@ -5184,6 +5183,12 @@ namespace MagneticPuzzle
             }
 
             GameStageData prevStageData = gameStageData;
+            if (nextGameStageData == null)
+            {
+                ShowFullScreenAd(prevStageData, OnLoadLobby, true);
+                return;
+            }
+
             gameStageData = nextGameStageData;
             stageName = gameStageData.StageDataName;
             ShowFullScreenAd(prevStageData, OnLoadGame, true);

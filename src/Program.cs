@@ -612,6 +612,11 @@ public static class Program
 		stageInfo.m_bossSprite = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Boss/Sprite");
 		stageInfo.m_normalStageStartBtnObject = Player.Create("UI Root/Game/StageInfo/StartButton");
 		stageInfo.m_normalStageStartBtnObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stageInfo, "GameStart"));
+		// 보너스 스테이지의 시작 버튼: PlayableNum 번은 무료, 그 뒤에는 PlayGold (그 값의 라벨과 골드 그림)
+		stageInfo.m_specialStageStartBtnObject = AddButton("UI Root/Game/StageInfo/SpecialStartButton", stageInfo, "GameStart").gameObject;
+		stageInfo.m_specialStagePriceLabel = Player.Add<UILabel>("UI Root/Game/StageInfo/SpecialStartButton/Price");
+		stageInfo.m_specialStagePriceSprite = Player.Add<UISprite>("UI Root/Game/StageInfo/SpecialStartButton/Gold");
+		stageInfo.m_clearStars = Objects("UI Root/Game/StageInfo/Star", 3);
 		stageInfo.gameObject.AddComponent<Animator>();
 		stageInfo.gameObject.AddComponent<GUICloseWindowAnim>();
 		AddCloseButton("UI Root/Game/StageInfo/CloseButton", stageInfo, "ClosePanel");

@@ -646,6 +646,13 @@ public static class Program
 		GameObject gameClear = Player.Create("UI Root/Game/GameClear");
 		gameClear.SetActive(false);
 		MagneticPuzzle.GUIGameClearCtrl gameClearCtrl = gameClear.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+		// 이번 별과 그 뒤의 빈 별, 별 보상 셋 (Awake 가 자식에서 찾는다), 에센스 보상 (없으면 라벨째 숨는다)
+		gameClearCtrl.m_clearStar = Objects("UI Root/Game/GameClear/Star", 3);
+		gameClearCtrl.m_clearStarBack = Objects("UI Root/Game/GameClear/StarBack", 3);
+		for (int i = 0; i < 3; ++i)
+			Player.Add<MagneticPuzzle.GUIRewardItemCtrl>("UI Root/Game/GameClear/StarReward" + i);
+		gameClearCtrl.m_totalCashObject = Player.Create("UI Root/Game/GameClear/Cash");
+		gameClearCtrl.m_totalCashLabel = Player.Add<UILabel>("UI Root/Game/GameClear/Cash/Label");
 		AddButton("UI Root/Game/GameClear/NextButton", gameClearCtrl, "NextStage");
 		AddButton("UI Root/Game/GameClear/RetryButton", gameClearCtrl, "Retry");
 		AddButton("UI Root/Game/GameClear/ExitButton", gameClearCtrl, "ExitGame");

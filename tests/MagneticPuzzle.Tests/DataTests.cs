@@ -47,7 +47,7 @@ namespace MagneticPuzzle.Tests
             Assert.Equal("stage6", stage.NextStage.InternalName);
             Assert.Equal(GameStageData.OpenCondition.TYPE.SOC_PORT_OPEN, stage.NextStage.OpenConditions[1].Type);
             Assert.Equal(stage.NextStage.OpenConditions[1].Param, data.Port.GetPortData(1).InternalName);
-            Assert.Equal(2, stage.GetStar(650));
+            Assert.Equal(2, stage.GetStar(6500));
             Assert.Equal(GameStageData.STAGE_TYPE.ST_BONUS, data.GameStage.GetStageData(data.GameTheme.GetThemeData("theme1").BonusStage).Type);
             Assert.Equal(new[] { "stage6", "stage7", "stage8" }, data.GameTheme.GetThemeData(stage.NextStage.Theme).StageDatas);
 

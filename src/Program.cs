@@ -668,6 +668,17 @@ public static class Program
 		AddCloseButton("UI Root/AppReview/Panel/CloseButton", review, "OnClose");
 		review.m_appReviewPanel.SetActive(false);
 
+		// 피버: 게이지와, 게이지가 차면 켜지는 시작 안내 (켜질 때마다 기본 상태를 처음부터 돌고 끝에서 닫힌다)
+		Player.Add<SpriteRenderer>("UI Root/Game/FeverGauge");
+		Player.Add<MagneticPuzzle.GUIFeverGaugeCtrl>("UI Root/Game/FeverGauge");
+		GameObject hugTimeStart = Player.Create("UI Root/Game/HugTimeStart");
+		Animator hugTimeAnimator = hugTimeStart.AddComponent<Animator>();
+		hugTimeAnimator.AddEvent("", 1f, "CloseAnimation");
+		hugTimeStart.AddComponent<MagneticPuzzle.XCAutoAnimatorEnabler>().animator = hugTimeAnimator;
+		hugTimeStart.AddComponent<GUICloseWindowAnim>();
+		hugTimeStart.SetActive(false);
+		gameManager.m_hugTimeStartPanel = hugTimeStart;
+
 		// 턴이 다 되었을 때: 광고로 이어 하기 또는 포기, 포기하면 다시 하기 또는 나가기
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
 		gameOver.SetActive(false);

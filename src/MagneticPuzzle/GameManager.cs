@@ -4406,6 +4406,10 @@ namespace MagneticPuzzle
             XCSingleton<GameGUIManager>.instance.Init();
 
             m_score = 0;
+            // The end-of-stage bonus fills the gauge; the next stage starts out of fever.
+            m_feverGauge = 0;
+            m_feverPhase = FEVER_PHASE.FEVER_WAIT;
+            m_feverModeTurn = 0;
             m_combo = 0;
             m_blockNumber = 0;
             m_continueNumber = 0;

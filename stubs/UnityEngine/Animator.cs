@@ -79,7 +79,8 @@ namespace UnityEngine
 			foreach (var b in m_behaviours.ToArray()) b.OnStateEnter(this, info, 0);
 		}
 		public void CrossFade(string stateName, float duration) { Play(stateName); }
-		public void Rebind() { m_parameters.Clear(); m_state = ""; }
+		/// <summary>Back to the default state (named ""), from its start: its clip events fire again.</summary>
+		public void Rebind() { m_parameters.Clear(); m_state = ""; m_fired.Clear(); m_stateStart = Time.time; m_startNormalized = 0f; }
 		public void Update(float deltaTime) { }
 
 		/// <summary>Host side: a clip event: when the state's normalized time reaches normalizedTime (once each time the

@@ -231,10 +231,13 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(FEVER_PHASE.FEVER_WAIT, GameManager.instance.feverPhase);
 
             Tap(0, 0);
+            // the fever's start shows until its animation ends
+            for (int i = 0; i < 300 && !GameManager.instance.m_hugTimeStartPanel.activeSelf; i++)
+                Player.Frames(1);
+            Assert.True(GameManager.instance.m_hugTimeStartPanel.activeSelf);
             Player.Frames(10);
             WaitForInput();
             Assert.Equal(FEVER_PHASE.FEVER_PLAYING, GameManager.instance.feverPhase);
-            Assert.True(GameManager.instance.m_hugTimeStartPanel.activeSelf);
 
             // fever runs s_feverModeTurn turns, then the gauge starts again from empty
             for (int turn = 1; turn <= GameManager.s_feverModeTurn; turn++)

@@ -13,6 +13,17 @@ namespace MagneticPuzzle
 
         Action m_callback;
 
+        // Like the pause window it follows, it holds the board while it is open.
+        void OnEnable()
+        {
+            GameManager.guiBlockGameLoop = true;
+        }
+
+        void OnDisable()
+        {
+            GameManager.guiBlockGameLoop = false;
+        }
+
         public void OpenGameQuitPopup(Action callback, bool isRetry)
         {
             m_callback = callback;

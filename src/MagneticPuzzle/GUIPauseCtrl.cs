@@ -20,12 +20,15 @@ namespace MagneticPuzzle
 
         }
 
+        // While the pause window covers the board, the board takes no input.
         public void OnEnable()
         {
+            GameManager.guiBlockGameLoop = true;
         }
 
         public void OnDisable()
         {
+            GameManager.guiBlockGameLoop = false;
         }
 
         public void Unpause()

@@ -1199,12 +1199,17 @@ namespace MagneticPuzzle
             }
         }
 
+        /// <summary>
+        /// Called on each frame of a drag: the idle time starts again, so the hint cannot start on
+        /// a block while the swap this drag begins is still moving it.
+        /// </summary>
         private void StopHintEffect()
         {
-            if (m_boredTime == -1)
+            bool isHintShown = m_boredTime == -1;
+            m_boredTime = 0.0f;
+
+            if (isHintShown)
             {
-                m_boredTime = 0.0f;
-                
                 for (int i = 0; i < m_hintToCells.Count; ++i)
                     m_grid[m_hintToCells[i].Index].HintGridOff();
 

@@ -568,6 +568,16 @@ public static class Program
 			animation.m_tempAnimator = blockAnimation.AddComponent<Animator>();
 			block.m_blockAnimation = animation;
 		}
+		// 장착한 카드의 프리팹 (Card_Game/<이름>): CharacterBase 의 에센스를 보여 주는 스킬 게이지를 가진다
+		foreach (CharacterData character in DataManager.instance.Character.GetCharacterDataList())
+		{
+			GameObject card = Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "Card_Game/" + Google2u.ClientCharacterData.Instance.GetRow(character.InternalName)._CharacterPrefabName);
+			if (card.transform.Find("SkillGauge") != null)
+				continue;
+			GUICardSkillGauge gauge = PrefabChild(card, "SkillGauge").AddComponent<GUICardSkillGauge>();
+			gauge.m_gauge = PrefabChild(gauge.gameObject, "Gauge").AddComponent<UISprite>();
+			gauge.m_maxEffect = PrefabChild(gauge.gameObject, "MaxEffect");
+		}
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
 		Player.Add<MagneticPuzzle.ClientDataManager>("Game");
@@ -692,7 +702,8 @@ public static class Program
 		gameManager.m_gameOverPanel = gameOver;
 		GameObject adMovie = Player.Create("UI Root/Game/AdMovie");
 		adMovie.SetActive(false);
-		adMovie.AddComponent<Animator>();
+		// 닫는 애니메이션의 끝 (클립 이벤트): 턴 둘을 돌려주고 닫힌다
+		adMovie.AddComponent<Animator>().AddEvent("game_start_quest_close", 1f, "OnClose");
 		guiGameOver.m_adMoviePanel = adMovie.AddComponent<GUIAdMoviePanel>();
 		gameManager.m_gameOverPanel = gameOver;
 	}

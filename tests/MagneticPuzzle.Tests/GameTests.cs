@@ -137,10 +137,37 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(GameManager.gameStageData.GetStar(GameManager.instance.Score), clear.Star);
             Assert.True(user.UserData.Gold > gold);
             Assert.Empty(Player.Errors);
+            // the end-of-stage bonus fills the fever gauge; the next stage starts out of fever
+            Assert.Equal(FEVER_PHASE.FEVER_PLAYING, GameManager.instance.feverPhase);
             Player.Click("UI Root/Game/GameClear/NextButton");
             Player.Frames(5);
             Assert.Equal("stage2", GameManager.gameStageData.InternalName);
             Assert.Equal("15", Player.Text("UI Root/Game/StageInfo/Goal0/Count"));
+            Assert.Equal(FEVER_PHASE.FEVER_WAIT, GameManager.instance.feverPhase);
+            Assert.Equal(0, GameManager.instance.feverGauge);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void NextAfterStageFiveWithItsPortClosedGoesToTheMapThroughTheReviewAndThePortShows()
+        {
+            UserDataManager.instance.StageClearData.AddStageInfoForTest("stage5");
+            StartStage("stage5");
+            // the same board with a goal of one match
+            Hashtable table = JsonManager.ReadJsonString(Resources.Load<TextAsset>("MagneticPuzzle/StageData/stage5").text);
+            ((Hashtable)((ArrayList)table["GameClearConditions"])[0])["Count"] = 30;
+            GameManager.instance.InitGame(new StageData(table));
+            StartButton();
+            PlayToTheEnd();
+            Player.Frames(600);
+
+            Player.Click("UI Root/Game/GameClear/NextButton");
+            Player.Frames(2);
+            Assert.True(Player.Find("UI Root/AppReview/Panel").activeSelf);
+            Player.Click("UI Root/AppReview/Panel/CloseButton");
+            Player.Frames(30);
+            Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.LOBBY, GUILoadingGame.instance.currentSceneName);
+            Assert.True(Player.Find("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/port1").activeInHierarchy);
             Assert.Empty(Player.Errors);
         }
 
@@ -207,6 +234,29 @@ namespace MagneticPuzzle.Tests
             Assert.Equal(0, GameManager.instance.Score);
             Assert.Equal(0, GameManager.instance.gameCondition.CurrentTurn);
             Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void ASwipeUnderThePauseWindowOrItsQuestionDoesNothing()
+        {
+            StartStage("stage1");
+            CellIndex2 from, to;
+            Assert.True(FindSwap(true, out from, out to));
+
+            Player.Click("UI Root/Game/PauseButton");
+            Swipe(from, to);
+            Player.Frames(60);
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Swipe(from, to);
+            Player.Frames(60);
+            Assert.Equal(0, GameManager.instance.Score);
+            Assert.Equal("20", Player.Text("UI Root/Game/m_gameOverNumberText"));
+
+            Player.Click("UI Root/Game/QuitPopup/NoButton");
+            Swipe(from, to);
+            Player.Frames(60);
+            Assert.True(GameManager.instance.Score > 0);
             Assert.Empty(Player.Errors);
         }
 

@@ -660,6 +660,16 @@ public static class Program
 		// 시한폭탄 (GameOverBombFunction) 이 터지는 효과 "eff_StoneBall": 게임은 그것이 꺼지기를 기다려 끝난다.
 		// 그림 없는 효과라 움직임 없는 BlockEffectController 로 다음 프레임에 풀로 돌아간다
 		Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "eff_StoneBall").GetComponent<BlockEffectController>();
+		// 장착한 카드의 프리팹 (Card_Game/<이름>): CharacterBase 의 에센스를 보여 주는 스킬 게이지를 가진다
+		foreach (CharacterData character in DataManager.instance.Character.GetCharacterDataList())
+		{
+			GameObject card = Resources.Load<GameObject>(MagneticPuzzle.ResourceManager.resourcePath + "Card_Game/" + Google2u.ClientCharacterData.Instance.GetRow(character.InternalName)._CharacterPrefabName);
+			if (card.transform.Find("SkillGauge") != null)
+				continue;
+			GUICardSkillGauge gauge = PrefabChild(card, "SkillGauge").AddComponent<GUICardSkillGauge>();
+			gauge.m_gauge = PrefabChild(gauge.gameObject, "Gauge").AddComponent<UISprite>();
+			gauge.m_maxEffect = PrefabChild(gauge.gameObject, "MaxEffect");
+		}
 		Player.Add<MagneticPuzzle.ObserverManager>("Game");
 		Player.Add<SpriteManager>("Game");
 		Player.Add<MagneticPuzzle.ClientDataManager>("Game");
@@ -704,6 +714,11 @@ public static class Program
 		stageInfo.m_bossSprite = Player.Add<UI2DSprite>("UI Root/Game/StageInfo/Boss/Sprite");
 		stageInfo.m_normalStageStartBtnObject = Player.Create("UI Root/Game/StageInfo/StartButton");
 		stageInfo.m_normalStageStartBtnObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stageInfo, "GameStart"));
+		// 보너스 스테이지의 시작 버튼: PlayableNum 번은 무료, 그 뒤에는 PlayGold (그 값의 라벨과 골드 그림)
+		stageInfo.m_specialStageStartBtnObject = AddButton("UI Root/Game/StageInfo/SpecialStartButton", stageInfo, "GameStart").gameObject;
+		stageInfo.m_specialStagePriceLabel = Player.Add<UILabel>("UI Root/Game/StageInfo/SpecialStartButton/Price");
+		stageInfo.m_specialStagePriceSprite = Player.Add<UISprite>("UI Root/Game/StageInfo/SpecialStartButton/Gold");
+		stageInfo.m_clearStars = Objects("UI Root/Game/StageInfo/Star", 3);
 		stageInfo.gameObject.AddComponent<Animator>();
 		stageInfo.gameObject.AddComponent<GUICloseWindowAnim>();
 		AddCloseButton("UI Root/Game/StageInfo/CloseButton", stageInfo, "ClosePanel");
@@ -733,10 +748,38 @@ public static class Program
 		GameObject gameClear = Player.Create("UI Root/Game/GameClear");
 		gameClear.SetActive(false);
 		MagneticPuzzle.GUIGameClearCtrl gameClearCtrl = gameClear.AddComponent<MagneticPuzzle.GUIGameClearCtrl>();
+		// 이번 별과 그 뒤의 빈 별, 별 보상 셋 (Awake 가 자식에서 찾는다), 에센스 보상 (없으면 라벨째 숨는다)
+		gameClearCtrl.m_clearStar = Objects("UI Root/Game/GameClear/Star", 3);
+		gameClearCtrl.m_clearStarBack = Objects("UI Root/Game/GameClear/StarBack", 3);
+		for (int i = 0; i < 3; ++i)
+			Player.Add<MagneticPuzzle.GUIRewardItemCtrl>("UI Root/Game/GameClear/StarReward" + i);
+		gameClearCtrl.m_totalCashObject = Player.Create("UI Root/Game/GameClear/Cash");
+		gameClearCtrl.m_totalCashLabel = Player.Add<UILabel>("UI Root/Game/GameClear/Cash/Label");
 		AddButton("UI Root/Game/GameClear/NextButton", gameClearCtrl, "NextStage");
 		AddButton("UI Root/Game/GameClear/RetryButton", gameClearCtrl, "Retry");
 		AddButton("UI Root/Game/GameClear/ExitButton", gameClearCtrl, "ExitGame");
 		gameManager.m_gameClearPanel = gameClear;
+
+		// 스테이지 5 를 깬 뒤의 앱 리뷰: 리뷰 (상점 주소) 와 닫기 모두 기다리던 일로 간다
+		GUIAppReview review = Player.Add<GUIAppReview>("UI Root/AppReview");
+		review.m_appReviewPanel = Player.Create("UI Root/AppReview/Panel");
+		review.m_appReviewPanel.AddComponent<UIPanel>();
+		review.m_appReviewPanel.AddComponent<Animator>();
+		review.m_appReviewPanel.AddComponent<GUICloseWindowAnim>();
+		AddButton("UI Root/AppReview/Panel/ReviewButton", review, "OnOpen");
+		AddCloseButton("UI Root/AppReview/Panel/CloseButton", review, "OnClose");
+		review.m_appReviewPanel.SetActive(false);
+
+		// 피버: 게이지와, 게이지가 차면 켜지는 시작 안내 (켜질 때마다 기본 상태를 처음부터 돌고 끝에서 닫힌다)
+		Player.Add<SpriteRenderer>("UI Root/Game/FeverGauge");
+		Player.Add<MagneticPuzzle.GUIFeverGaugeCtrl>("UI Root/Game/FeverGauge");
+		GameObject hugTimeStart = Player.Create("UI Root/Game/HugTimeStart");
+		Animator hugTimeAnimator = hugTimeStart.AddComponent<Animator>();
+		hugTimeAnimator.AddEvent("", 1f, "CloseAnimation");
+		hugTimeStart.AddComponent<MagneticPuzzle.XCAutoAnimatorEnabler>().animator = hugTimeAnimator;
+		hugTimeStart.AddComponent<GUICloseWindowAnim>();
+		hugTimeStart.SetActive(false);
+		gameManager.m_hugTimeStartPanel = hugTimeStart;
 
 		// 턴이 다 되었을 때: 광고로 이어 하기 또는 포기, 포기하면 다시 하기 또는 나가기
 		GameObject gameOver = Player.Create("UI Root/Game/GameOver");
@@ -751,7 +794,8 @@ public static class Program
 		gameManager.m_gameOverPanel = gameOver;
 		GameObject adMovie = Player.Create("UI Root/Game/AdMovie");
 		adMovie.SetActive(false);
-		adMovie.AddComponent<Animator>();
+		// 닫는 애니메이션의 끝 (클립 이벤트): 턴 둘을 돌려주고 닫힌다
+		adMovie.AddComponent<Animator>().AddEvent("game_start_quest_close", 1f, "OnClose");
 		guiGameOver.m_adMoviePanel = adMovie.AddComponent<GUIAdMoviePanel>();
 		gameManager.m_gameOverPanel = gameOver;
 	}

@@ -1199,12 +1199,17 @@ namespace MagneticPuzzle
             }
         }
 
+        /// <summary>
+        /// Called on each frame of a drag: the idle time starts again, so the hint cannot start on
+        /// a block while the swap this drag begins is still moving it.
+        /// </summary>
         private void StopHintEffect()
         {
-            if (m_boredTime == -1)
+            bool isHintShown = m_boredTime == -1;
+            m_boredTime = 0.0f;
+
+            if (isHintShown)
             {
-                m_boredTime = 0.0f;
-                
                 for (int i = 0; i < m_hintToCells.Count; ++i)
                     m_grid[m_hintToCells[i].Index].HintGridOff();
 
@@ -4406,6 +4411,10 @@ namespace MagneticPuzzle
             XCSingleton<GameGUIManager>.instance.Init();
 
             m_score = 0;
+            // The end-of-stage bonus fills the gauge; the next stage starts out of fever.
+            m_feverGauge = 0;
+            m_feverPhase = FEVER_PHASE.FEVER_WAIT;
+            m_feverModeTurn = 0;
             m_combo = 0;
             m_blockNumber = 0;
             m_continueNumber = 0;
@@ -5151,22 +5160,21 @@ namespace MagneticPuzzle
         public static PortData nextPortData = null;
 
         /// <summary>
-        /// If the next stage is not open, nextGameStageData becomes null and the port that unlocks
-        /// it is recorded.
+        /// If the next stage is not open, nextGameStageData becomes null, the port that unlocks it
+        /// is recorded and the game goes back to the lobby, whose map then shows that port.
         /// </summary>
         public void NextStage()
         {
             if (gameStageData == null)
                 return;
 
+            nextGameStageData = null;
             if (XCSingleton<UserDataManager>.instance.IsStageOpen(gameStageData.NextStage))
             {
                 nextGameStageData = gameStageData.NextStage;
             }
             else if (gameStageData.NextStage != null)              
             {
-                nextGameStageData = null;
-
                 GameStageData.OpenCondition[] openConditions = gameStageData.NextStage.OpenConditions;
 
 				foreach (GameStageData.OpenCondition condition in openConditions)
@@ -5184,6 +5192,12 @@ namespace MagneticPuzzle
             }
 
             GameStageData prevStageData = gameStageData;
+            if (nextGameStageData == null)
+            {
+                ShowFullScreenAd(prevStageData, OnLoadLobby, true);
+                return;
+            }
+
             gameStageData = nextGameStageData;
             stageName = gameStageData.StageDataName;
             ShowFullScreenAd(prevStageData, OnLoadGame, true);

@@ -656,6 +656,8 @@ public static class Program
 			animation.m_spriteRenderer = blockSprite.AddComponent<SpriteRenderer>();
 			animation.m_tempAnimator = blockAnimation.AddComponent<Animator>();
 			block.m_blockAnimation = animation;
+			// 특수 블록을 만드는 머지: 모이는 블록이 새 특수 블록으로 날아가는 시간 (GameManager 가 넘기는 0.5 초)
+			block.m_makingSpecialBlockDuration = 0.5f;
 		}
 		// 시한폭탄 (GameOverBombFunction) 이 터지는 효과 "eff_StoneBall": 게임은 그것이 꺼지기를 기다려 끝난다.
 		// 그림 없는 효과라 움직임 없는 BlockEffectController 로 다음 프레임에 풀로 돌아간다
@@ -684,6 +686,9 @@ public static class Program
 
 		MagneticPuzzle.GameGUIManager gui = loadingGame.m_gameRoot.AddComponent<MagneticPuzzle.GameGUIManager>();
 		gui.m_guiCamera = Player.Find("UI Root/Camera").GetComponent<Camera>();
+		// 보스 HP 바: 숨어 있다가 보스 스테이지의 목표가 날아가 닿으면 보인다 (GUIClearConditionCtrl.OnFinished)
+		gui.m_guiBossHpBar = Player.Add<GUIBossHPBar>("UI Root/Game/BossHpBar");
+		gui.m_guiBossHpBar.gameObject.SetActive(false);
 
 		// 목표 항목 셋: 시작 패널의 목표가 날아가 자리를 잡는다
 		for (int i = 0; i < 3; ++i)

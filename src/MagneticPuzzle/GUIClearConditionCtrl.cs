@@ -64,6 +64,7 @@ namespace MagneticPuzzle
         public void InitBossCondition()
         {
             m_isBossClearCondition = true;
+            m_clearCondition = null;
 
             if (m_sprite != null)
             {

@@ -4380,6 +4380,12 @@ namespace MagneticPuzzle
                 FriendList = XCSingleton<UserDataManager>.instance.Friend.GetFriendsStageData(gameStageData);
             }
 
+            if (m_bossController != null)
+            {
+                XCSingleton<XCObjectPool>.instance.Destroy(m_bossController.gameObject);
+                m_bossController = null;
+            }
+
             Google2u.ClientStageDataRow clientStageData = Google2u.ClientStageData.Instance.GetRow(gameStageData.InternalName);
             if (clientStageData != null && string.IsNullOrEmpty(clientStageData._BossID) == false)
             {

@@ -348,6 +348,43 @@ namespace MagneticPuzzle.Tests
         }
 
         [Fact]
+        public void ABossStageAfterAStageShowsOnlyTheBossAndTheStageAfterItHasNoBossAndOnlyItsOwnGoals()
+        {
+            UserDataManager.instance.StageClearData.AddStageInfoForTest("stage8");
+            Program.RegisterScenes();
+            Player.LoadScene(Program.MainScene);
+            Player.Frames(2);
+            const string Map = "UI Root/Lobby/m_stageMapRoot/StageMap_theme2/theme2/";
+            Player.Click(Map + "stage7");
+            Player.Frames(1);
+            StartButton();
+            Assert.True(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Player.Click("UI Root/Game/QuitPopup/YesButton");
+            Player.Frames(2);
+
+            Player.Click(Map + "stage8");
+            Player.Frames(1);
+            StartButton();
+            Assert.True(Player.Find("UI Root/Game/BossHpBar").activeSelf);
+            Assert.False(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);
+            GameManager.instance.bossController.DamageToBoss(10, false);
+            PlayToTheEnd();
+            Player.Frames(600);
+
+            Player.Click("UI Root/Game/GameClear/NextButton");
+            Player.Frames(5);
+            StartButton();
+            Assert.Equal("stage9", GameManager.gameStageData.InternalName);
+            Assert.False(GameManager.instance.isBossStage);
+            Assert.False(Player.Find("UI Root/Game/BossHpBar").activeSelf);
+            Assert.True(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);
+            Assert.False(Player.Find("UI Root/Game/Goals/Goal1").activeSelf);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
         public void PauseRetryAndQuitAskFirst()
         {
             StartStage("stage1");

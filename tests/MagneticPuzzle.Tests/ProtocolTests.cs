@@ -15,6 +15,9 @@ public class ProtocolTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_DATA", m_data);
 		Player.Reset();
+		// the stage last played is a static the app's start clears
+		MagneticPuzzle.GameManager.gameStageData = null;
+		MagneticPuzzle.GameManager.nextGameStageData = null;
 	}
 
 	public void Dispose()

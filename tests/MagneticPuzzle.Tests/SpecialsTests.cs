@@ -179,8 +179,9 @@ namespace MagneticPuzzle.Tests
             Paint(0, 3, 1); Paint(1, 3, 1); Paint(3, 3, 1); Paint(2, 4, 1);
 
             Swipe(2, 4, 2, 3);
-            Player.Frames(10);
-            WaitForInput();
+            // the merge into the bomb takes half a second: two seconds on, the board takes the next swipe
+            Player.Frames(60);
+            Assert.Equal(GAME_PHASE.INPUTABLE, GameManager.instance.gamePhase);
 
             BlockController bomb = GameManager.instance.GetBlockByXY(2, 3);
             Assert.Equal(SPECIAL_BLOCK_TYPE.BLOCK_COLUMN_BOMB, bomb.SpecialBlockType);

@@ -104,14 +104,20 @@ public static class Program
 		return button;
 	}
 
-	// 창을 닫는 버튼: 창 (버튼의 부모) 이 열려 있는 동안 뒤로 가기 키도 같은 메서드를 부른다 (GUIBackbuttonCtrl)
+	// 창을 닫는 버튼: 창 (버튼의 부모) 이 열려 있는 동안 뒤로 가기 키도 같은 메서드를 부른다
 	static UIButton AddCloseButton(string path, MonoBehaviour target, string method)
 	{
 		UIButton button = AddButton(path, target, method);
-		GUIBackbuttonCtrl back = button.transform.parent.gameObject.AddComponent<GUIBackbuttonCtrl>();
+		AddBackKey(button.transform.parent.gameObject, target, method);
+		return button;
+	}
+
+	// 창이 열려 있는 동안 뒤로 가기 키가 target 의 method 를 부른다 (GUIBackbuttonCtrl)
+	static void AddBackKey(GameObject window, MonoBehaviour target, string method)
+	{
+		GUIBackbuttonCtrl back = window.AddComponent<GUIBackbuttonCtrl>();
 		back.m_targetObject = target.gameObject;
 		back.m_targetFunction = method;
-		return button;
 	}
 
 	// 시작 씬: 로고, 약관, 크로스 프로모션 뒤 MagneticPuzzle 을 부른다
@@ -359,9 +365,7 @@ public static class Program
 		// 로그인 중 / 성공 / 실패 안내: OK 버튼, 뒤로 가기 키는 연결 중이 아닐 때만 닫는다 (BackButtonClosePanel)
 		GUISocialConnectPanel socialConnect = LobbyPanel<GUISocialConnectPanel>("Lobby/SocialConnectPanel");
 		AddButton("UI Root/Lobby/SocialConnectPanel/OKButton", socialConnect, "OKBtnClicked");
-		GUIBackbuttonCtrl socialConnectBack = socialConnect.gameObject.AddComponent<GUIBackbuttonCtrl>();
-		socialConnectBack.m_targetObject = socialConnect.gameObject;
-		socialConnectBack.m_targetFunction = "BackButtonClosePanel";
+		AddBackKey(socialConnect.gameObject, socialConnect, "BackButtonClosePanel");
 		GUIPackageNewsCtrl packageNews = LobbyPanel<GUIPackageNewsCtrl>("Lobby/PackageNewsPanel");
 		packageNews.m_buyPackageItems = PackageItems(packageNews.gameObject);
 		AddButton("UI Root/Lobby/PackageNewsPanel/BuyButton", packageNews, "OnClick");

@@ -86,7 +86,13 @@ namespace MagneticPuzzle.Tests
             Program.RegisterScenes();
             Player.LoadScene(Program.MainScene);
             Player.Frames(2);
-            Player.Click("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/" + stage);
+            StartFromMap("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/" + stage);
+        }
+
+        // the stage at PATH tapped on the lobby's map, then its Start
+        static void StartFromMap(string path)
+        {
+            Player.Click(path);
             Player.Frames(1);
             StartButton();
         }
@@ -207,9 +213,7 @@ namespace MagneticPuzzle.Tests
             Player.Click("UI Root/Lobby/EventStageButton");
             Player.Frames(200);
             Assert.False(Shown("UI Root/Lobby/EventStageButton"));
-            Player.Click(Map + "StageMap_theme16/theme16/eventstage1");
-            Player.Frames(1);
-            StartButton();
+            StartFromMap(Map + "StageMap_theme16/theme16/eventstage1");
             PlayToTheEnd();
             Player.Frames(600);
 
@@ -305,9 +309,7 @@ namespace MagneticPuzzle.Tests
             Player.Click("UI Root/Lobby/MenuPanel/Setting/DragToggle");
             Player.Click("UI Root/Lobby/MenuPanel/CloseButton");
             Player.Frames(12);
-            Player.Click("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/stage1");
-            Player.Frames(1);
-            StartButton();
+            StartFromMap("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/stage1");
             CellIndex2 from, to;
             Assert.True(FindSwap(true, out from, out to));
 
@@ -355,18 +357,14 @@ namespace MagneticPuzzle.Tests
             Player.LoadScene(Program.MainScene);
             Player.Frames(2);
             const string Map = "UI Root/Lobby/m_stageMapRoot/StageMap_theme2/theme2/";
-            Player.Click(Map + "stage7");
-            Player.Frames(1);
-            StartButton();
+            StartFromMap(Map + "stage7");
             Assert.True(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);
             Player.Click("UI Root/Game/PauseButton");
             Player.Click("UI Root/Game/Pause/ExitButton");
             Player.Click("UI Root/Game/QuitPopup/YesButton");
             Player.Frames(2);
 
-            Player.Click(Map + "stage8");
-            Player.Frames(1);
-            StartButton();
+            StartFromMap(Map + "stage8");
             Assert.True(Player.Find("UI Root/Game/BossHpBar").activeSelf);
             Assert.False(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);
             GameManager.instance.bossController.DamageToBoss(10, false);

@@ -4383,6 +4383,7 @@ namespace MagneticPuzzle
             if (m_bossController != null)
             {
                 XCSingleton<XCObjectPool>.instance.Destroy(m_bossController.gameObject);
+                XCSingleton<GameGUIManager>.instance.guiBossHpBar.HideHpBar();
                 m_bossController = null;
             }
 

@@ -97,6 +97,14 @@ namespace MagneticPuzzle.Tests
             StartButton();
         }
 
+        static void QuitToMap()
+        {
+            Player.Click("UI Root/Game/PauseButton");
+            Player.Click("UI Root/Game/Pause/ExitButton");
+            Player.Click("UI Root/Game/QuitPopup/YesButton");
+            Player.Frames(2);
+        }
+
         static void StartButton()
         {
             Player.Click("UI Root/Game/StageInfo/StartButton");
@@ -359,10 +367,14 @@ namespace MagneticPuzzle.Tests
             const string Map = "UI Root/Lobby/m_stageMapRoot/StageMap_theme2/theme2/";
             StartFromMap(Map + "stage7");
             Assert.True(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);
-            Player.Click("UI Root/Game/PauseButton");
-            Player.Click("UI Root/Game/Pause/ExitButton");
-            Player.Click("UI Root/Game/QuitPopup/YesButton");
-            Player.Frames(2);
+            QuitToMap();
+
+            StartFromMap(Map + "stage8");
+            Assert.True(Player.Find("UI Root/Game/BossHpBar").activeSelf);
+            QuitToMap();
+            StartFromMap(Map + "stage6");
+            Assert.False(Player.Find("UI Root/Game/BossHpBar").activeSelf);
+            QuitToMap();
 
             StartFromMap(Map + "stage8");
             Assert.True(Player.Find("UI Root/Game/BossHpBar").activeSelf);
@@ -406,10 +418,7 @@ namespace MagneticPuzzle.Tests
             Player.Click("UI Root/Game/QuitPopup/NoButton");
             Player.Frames(2);
             Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.GAME, GUILoadingGame.instance.currentSceneName);
-            Player.Click("UI Root/Game/PauseButton");
-            Player.Click("UI Root/Game/Pause/ExitButton");
-            Player.Click("UI Root/Game/QuitPopup/YesButton");
-            Player.Frames(2);
+            QuitToMap();
             Assert.Equal(GUILoadingGame.ENUM_SCENE_NAME.LOBBY, GUILoadingGame.instance.currentSceneName);
             Assert.True(Player.Find("UI Root/Lobby").activeSelf);
             Assert.Empty(Player.Errors);

@@ -83,10 +83,16 @@ namespace MagneticPuzzle.Tests
         // shown; returns when the board takes input
         static void StartStage(string stage)
         {
+            LoadLobby();
+            StartFromMap("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/" + stage);
+        }
+
+        // the main scene loaded: the lobby with its map
+        static void LoadLobby()
+        {
             Program.RegisterScenes();
             Player.LoadScene(Program.MainScene);
             Player.Frames(2);
-            StartFromMap("UI Root/Lobby/m_stageMapRoot/StageMap_theme1/theme1/" + stage);
         }
 
         // the stage at PATH tapped on the lobby's map, then its Start
@@ -214,9 +220,7 @@ namespace MagneticPuzzle.Tests
         public void TheEventStagePlaysOnItsOwnThemeAndTheExitButtonGoesBack()
         {
             const string Map = "UI Root/Lobby/m_stageMapRoot/";
-            Program.RegisterScenes();
-            Player.LoadScene(Program.MainScene);
-            Player.Frames(2);
+            LoadLobby();
             Assert.False(Shown("UI Root/Lobby/EventExitButton"));
             Player.Click("UI Root/Lobby/EventStageButton");
             Player.Frames(200);
@@ -309,9 +313,7 @@ namespace MagneticPuzzle.Tests
         [Fact]
         public void WithTheMenusDragToggleOffASwipeMustGoTwiceAsFar()
         {
-            Program.RegisterScenes();
-            Player.LoadScene(Program.MainScene);
-            Player.Frames(2);
+            LoadLobby();
             Player.Click("UI Root/Lobby/MenuButton");
             Player.Frames(12);
             Player.Click("UI Root/Lobby/MenuPanel/Setting/DragToggle");
@@ -361,9 +363,7 @@ namespace MagneticPuzzle.Tests
         public void ABossStageAfterAStageShowsOnlyTheBossAndTheStageAfterItHasNoBossAndOnlyItsOwnGoals()
         {
             UserDataManager.instance.StageClearData.AddStageInfoForTest("stage8");
-            Program.RegisterScenes();
-            Player.LoadScene(Program.MainScene);
-            Player.Frames(2);
+            LoadLobby();
             const string Map = "UI Root/Lobby/m_stageMapRoot/StageMap_theme2/theme2/";
             StartFromMap(Map + "stage7");
             Assert.True(Player.Find("UI Root/Game/Goals/Goal0").activeSelf);

@@ -108,6 +108,10 @@ public class AndroidPermissionManager : MonoBehaviour {
             {
                 OpenWindow();
             }
+            else
+            {
+                IsPermissionManagerActive = false;
+            }
         }
     }
 

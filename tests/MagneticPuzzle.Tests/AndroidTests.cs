@@ -54,6 +54,17 @@ public class AndroidTests : IDisposable
 		Player.Frames(1);
 		Assert.True(start.GetComponent<Animator>().enabled);
 		Assert.Empty(Player.Errors);
+
+		// both granted in the phone's settings while the explanation is open: nothing is left to ask, the title plays
+		Player.Reset();
+		Program.RegisterScenes();
+		string grants = Path.Combine(m_data, "AndroidPermissions.txt");
+		File.Delete(grants);
+		start = StartOlderScene();
+		Assert.NotNull(Player.Find("AndroidMessage"));
+		File.WriteAllLines(grants, new[] { "ACCESS_COARSE_LOCATION", "WRITE_EXTERNAL_STORAGE" });
+		Player.Frames(5);
+		Assert.True(start.GetComponent<Animator>().enabled);
 	}
 
 	static void StartLobby()

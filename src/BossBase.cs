@@ -82,6 +82,9 @@ public class BossBase : MagneticPuzzle.GameObserverMonobehaviourClass
     {
         m_blockEffects.Remove(effectController);
 
+        if (!m_isStun)
+            return;
+
         m_animator.SetInteger("idle_type", (int)Define.E_BossIdleType.STUN);
         m_animator.SetBool("is_stun", true);
         m_animator.SetTrigger("on_stun");
@@ -290,11 +293,11 @@ public class BossBase : MagneticPuzzle.GameObserverMonobehaviourClass
                             canPlaySkill = false;
                     }
                     break;
-                // This case blocks the skill when the turn equals the parameter, so it plays on
-                // every other turn.
+                // This case blocks the skill unless the turn equals the parameter, so it plays only
+                // on that turn.
                 case "is_turn_number_equal":
                     {
-                        if ((int)condParam.functionParam[0] == XCSingleton<MagneticPuzzle.GameManager>.instance.gameCondition.CurrentTurn)
+                        if ((int)condParam.functionParam[0] != XCSingleton<MagneticPuzzle.GameManager>.instance.gameCondition.CurrentTurn)
                             canPlaySkill = false;
                     }
                     break;
@@ -314,9 +317,9 @@ public class BossBase : MagneticPuzzle.GameObserverMonobehaviourClass
                     break;
                 case "is_block_number_equal":
                     {
-                        // As with the turn check, equality blocks the skill rather than allowing
-                        // it.
-                        if ((int)condParam.functionParam[1] == XCSingleton<MagneticPuzzle.GameManager>.instance.GetCurrentBlockCount(condParam.functionParam[0].ToString()))
+                        // As with the turn check, equality allows the skill and any other count
+                        // blocks it.
+                        if ((int)condParam.functionParam[1] != XCSingleton<MagneticPuzzle.GameManager>.instance.GetCurrentBlockCount(condParam.functionParam[0].ToString()))
                             canPlaySkill = false;
                     }
                     break;

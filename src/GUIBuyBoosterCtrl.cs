@@ -119,8 +119,8 @@ public class GUIBuyBoosterCtrl : MonoBehaviour
         switch (m_boosterData.PriceType)
         {
             case BoosterData.PRICE_TYPE.BPT_GOLD:
-                // When funds are short, the matching shop opens instead. The handler is added on
-                // each attempt, so repeated attempts stack handlers.
+                // When funds are short, the matching shop opens instead. The shop clears its
+                // handlers when it closes, so the handler runs once.
                 if (m_boosterData.PriceParam > XCSingleton<UserDataManager>.instance.UserData.Gold)
                 {
                     OnClosePanel();

@@ -132,7 +132,8 @@ public class GUICashShopPanel : MonoBehaviour , IGUISingleton
 				itemCtrl.ShopPanel = this;
 				m_itemList.Add(itemCtrl);
 			}
-			// Reused items that were hidden by an earlier, shorter list are not re-activated here.
+			// Reused items that were hidden by an earlier, shorter list are re-activated here.
+			m_itemList[i].gameObject.SetActive(true);
 			m_itemList[i].SetShopData(data);
 			i++;
 		}

@@ -38,6 +38,13 @@ public class GUIFriendRankCtrl : MonoBehaviour {
     public GUIFriendRankCtrl() {
     }
 
+    void OnDestroy() {
+        if (!XCSingleton<NetworkManager>.isNull) {
+            XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadAllFinishedEvent;
+            XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadSocialFriendsFinishedEvent;
+        }
+    }
+
     void Refresh() {
         // Rebuilds from the last stage shown; does nothing before SetStageData has been called.
         if (m_stageData != null) {
@@ -142,12 +149,13 @@ public class GUIFriendRankCtrl : MonoBehaviour {
             // A new account reloads all data and then the lobby; a known account only reloads
             // friends.
             if (state == (int)c2s.Login.LoginState.NEW_USER) {
-                // These handlers are added and never removed here, so each connect attempt adds
-                // one more.
+                // These handlers remove themselves when they run or when this object is destroyed.
+                XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadAllFinishedEvent;
                 XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += LoadAllFinishedEvent;
                 XCSingleton<NetworkManager>.instance.LoadAllFromServer();
             }
             else {
+                XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadSocialFriendsFinishedEvent;
                 XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += LoadSocialFriendsFinishedEvent;
                 XCSingleton<NetworkManager>.instance.LoadSocialFriends();
             }
@@ -160,6 +168,12 @@ public class GUIFriendRankCtrl : MonoBehaviour {
     }
 
     private void LoadAllFinishedEvent(bool success) {
+        XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadAllFinishedEvent;
+        if (!success) {
+            GUISocialConnectPanel.instance.SetSocialState(GUISocialConnectPanel.SocialState.Facebook);
+            GUISocialConnectPanel.instance.OpenPanel(GUISocialConnectPanel.ConnectState.Fail);
+            return;
+        }
         GUISocialConnectPanel.instance.okBtnEvent += this.ReloadScene;
         GUISocialConnectPanel.instance.SetSocialState(GUISocialConnectPanel.SocialState.Facebook);
         GUISocialConnectPanel.instance.OpenPanel(GUISocialConnectPanel.ConnectState.Success);
@@ -172,6 +186,12 @@ public class GUIFriendRankCtrl : MonoBehaviour {
     }
 
     private void LoadSocialFriendsFinishedEvent(bool success) {
+        XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadSocialFriendsFinishedEvent;
+        if (!success) {
+            GUISocialConnectPanel.instance.SetSocialState(GUISocialConnectPanel.SocialState.Facebook);
+            GUISocialConnectPanel.instance.OpenPanel(GUISocialConnectPanel.ConnectState.Fail);
+            return;
+        }
         GUISocialConnectPanel.instance.SetSocialState(GUISocialConnectPanel.SocialState.Facebook);
         GUISocialConnectPanel.instance.OpenPanel(GUISocialConnectPanel.ConnectState.Success);
         Refresh();

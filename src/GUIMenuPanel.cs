@@ -239,6 +239,15 @@ public class GUIMenuPanel : MonoBehaviour
 		m_loadInfoLabel.text = XCSingleton<UserDataManager>.instance.gameSaveModifiedTimestamp;
 	}
 
+	void OnDestroy()
+	{
+		if(!XCSingleton<NetworkManager>.isNull)
+		{
+			XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadAllFinishedEvent;
+			XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadSocialFriendsFinishedEvent;
+		}
+	}
+
 	public void SetInfo()
 	{
 		SetMessageInfo();
@@ -491,11 +500,13 @@ public class GUIMenuPanel : MonoBehaviour
 			// loads friends.
 			if(state == 2)
 			{
+				(XCSingleton<NetworkManager>.instance).loadAllFinishedEvent -= LoadAllFinishedEvent;
 				(XCSingleton<NetworkManager>.instance).loadAllFinishedEvent += LoadAllFinishedEvent;
 				(XCSingleton<NetworkManager>.instance).LoadAllFromServer();
 			}
 			else
 			{
+				(XCSingleton<NetworkManager>.instance).loadAllFinishedEvent -= LoadSocialFriendsFinishedEvent;
 				(XCSingleton<NetworkManager>.instance).loadAllFinishedEvent += LoadSocialFriendsFinishedEvent;
 				(XCSingleton<NetworkManager>.instance).LoadSocialFriends();
 			}
@@ -508,6 +519,11 @@ public class GUIMenuPanel : MonoBehaviour
 
 	void LoadAllFinishedEvent (bool success)
 	{
+		if(!success)
+		{
+			XCSingleton<LobbyGUIManager>.instance.OpenSocialConnectPanel(GUISocialConnectPanel.ConnectState.Fail, string.Empty);
+			return;
+		}
 		XCSingleton<LobbyGUIManager>.instance.m_socialConnectPanel.okBtnEvent += ReloadScene;
 		XCSingleton<LobbyGUIManager>.instance.OpenSocialConnectPanel(GUISocialConnectPanel.ConnectState.Success);
 	}
@@ -519,6 +535,11 @@ public class GUIMenuPanel : MonoBehaviour
 
 	void LoadSocialFriendsFinishedEvent (bool success)
 	{
+		if(!success)
+		{
+			XCSingleton<LobbyGUIManager>.instance.OpenSocialConnectPanel(GUISocialConnectPanel.ConnectState.Fail, string.Empty);
+			return;
+		}
 		XCSingleton<LobbyGUIManager>.instance.m_socialConnectPanel.okBtnEvent += ReloadScene;
 		XCSingleton<LobbyGUIManager>.instance.OpenSocialConnectPanel(GUISocialConnectPanel.ConnectState.Success);
 

@@ -121,7 +121,7 @@ public class GUIReadyBoosterInfo : GameObserverMonobehaviourClass
         {
             if (GameManager.readyBoosters[i].ID == boosterData.ID)
             {
-                return m_readyBoosterObjects[i].transform;
+                return i < m_readyBoosterObjects.Length ? m_readyBoosterObjects[i].transform : null;
             }
         }
 

@@ -8,7 +8,7 @@ public class GUIRootInitializer : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        IGUISingleton[] initializers = transform.GetComponentsInChildren<IGUISingleton>();
+        IGUISingleton[] initializers = transform.GetComponentsInChildren<IGUISingleton>(true);
         for (int i = 0; i < initializers.Length; i++)
         {
             initializers[i].OnInitialize();

@@ -25,6 +25,7 @@ public class GUIScoreEffectCtrl : MonoBehaviour
     public void PlayScoreEffect(int plusScore)
     {
         m_uiTweener.enabled = true;
+        m_uiTweener.ResetToBeginning();
         m_uiTweener.PlayForward();
         m_plusScore.SetActive(true);
         m_plusScoretext.text = "+" + plusScore.ToString();

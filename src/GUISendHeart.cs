@@ -55,6 +55,7 @@ public class GUISendHeart : MonoBehaviour
                 m_itemList.Add(item);
             }
 
+            m_itemList[index].gameObject.SetActive(true);
             m_itemList[index].SetSendHeart(this);
             m_itemList[index].SetFriendInfo(friend);
             m_itemList[index].m_toggle.value = true;
@@ -83,13 +84,13 @@ public class GUISendHeart : MonoBehaviour
     }
 
     /// <summary>
-    /// True when every pooled row, hidden ones too, is checked.
+    /// True when every shown row is checked.
     /// </summary>
     private bool isAllSelected()
     {
         foreach (GUISendHeartListItem item in m_itemList)
         {
-            if (!item.m_toggle.value)
+            if (item.gameObject.activeSelf && !item.m_toggle.value)
             {
                 return false;
             }
@@ -111,7 +112,7 @@ public class GUISendHeart : MonoBehaviour
 
         foreach (GUISendHeartListItem item in m_itemList)
         {
-            if (item.m_toggle.value)
+            if (item.gameObject.activeSelf && item.m_toggle.value)
             {
                 socialFriends.Add(item.FriendData.SocialID);
             }

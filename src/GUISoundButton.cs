@@ -56,8 +56,8 @@ public class GUISoundButton : MonoBehaviour
             {
                 SoundManager.instance.OnBGM();
             }
-            // After a press the toggle matches the new sound state.
-            m_toggle.Set(SoundManager.instance.IsBGMOn);
+            // After a press the toggle is set to the opposite of the new sound state.
+            m_toggle.Set(!SoundManager.instance.IsBGMOn);
         }
         else
         {
@@ -69,7 +69,7 @@ public class GUISoundButton : MonoBehaviour
             {
                 SoundManager.instance.OnVFX();
             }
-            m_toggle.Set(SoundManager.instance.IsVFXOn);
+            m_toggle.Set(!SoundManager.instance.IsVFXOn);
         }
 
     }

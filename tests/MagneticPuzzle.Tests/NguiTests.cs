@@ -69,13 +69,13 @@ public class NguiTests : IDisposable
 		Assert.Equal(Vector3.zero, Player.Find(Menu).transform.localPosition);
 		Assert.Contains("Setting", Player.Tree(Menu));
 
-		// At start each toggle is set to the opposite of its sound's state; after a press it shows the new state.
+		// Each toggle is set to the opposite of its sound's state, at start and after a press.
 		Assert.False(Player.Find(Menu + "/Setting/BGMButton").GetComponent<UIToggle>().value);
 		Player.Click(Menu + "/Setting/BGMButton");
 		Player.Click(Menu + "/Setting/VFXButton");
 		Assert.False(SoundManager.instance.IsBGMOn);
 		Assert.False(SoundManager.instance.IsVFXOn);
-		Assert.False(Player.Find(Menu + "/Setting/BGMButton").GetComponent<UIToggle>().value);
+		Assert.True(Player.Find(Menu + "/Setting/BGMButton").GetComponent<UIToggle>().value);
 
 		Player.Click(Menu + "/CloseButton");
 		Player.Frames(5);

@@ -241,6 +241,11 @@ public class GUIStartScene : MonoBehaviour
             GooglePlayConnection.ActionConnectionStateChanged += ActionConnectionStageChanged;
             SA.Common.Pattern.Singleton<GooglePlayConnection>.Instance.Connect();
         }
+        else
+        {
+            XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += LoadAllFromServerFinished;
+            XCSingleton<NetworkManager>.instance.LoadAllFromServer();
+        }
 
         m_animator.enabled = false;
         m_startBtnClicked = true;

@@ -79,6 +79,7 @@ public class GUITreasureBoxPanel : MonoBehaviour
                     XCSingleton<UserDataManager>.instance.SaveUserData();
                 }
                 m_freeBoxSprite.spriteName = tbData.OpenImage;
+                m_freeBoxSprite.gameObject.SetActive(true);
                 m_freeBoxLight.SetActive(true);
                 m_freeShadowBtn.SetActive(false);
             }

@@ -305,6 +305,7 @@ public class LobbyTests : IDisposable
 		Player.Frames(2);
 		Assert.Equal("Please...", Player.Text(Lobby + "/TreasureBoxPanel/m_timeLabel"));
 		Assert.True(Player.Find(Lobby + "/TreasureBoxPanel/FreeOpenButton").GetComponent<UIButton>().isEnabled);
+		Assert.True(Shown(Lobby + "/TreasureBoxPanel/m_freeBoxSprite"));
 
 		// bought: the gold box for 500 gold, after the yes/no question; it holds 100..300 gold
 		User.UserData.AddGold(500);

@@ -63,7 +63,7 @@ namespace Google2u {
 			case 0: ret = _BlockData.ToString(); break;
 			case 1: ret = _AnimationStateName.ToString(); break;
 			case 2: ret = _BlockHPState.ToString(); break;
-			case 3: ret = _SpriteNames.ToString(); break;
+			case 3: ret = string.Join(",", _SpriteNames.ToArray()); break;
 			}
 			return ret;
 		}
@@ -79,7 +79,7 @@ namespace Google2u {
 			case "BlockData": ret = _BlockData.ToString(); break;
 			case "AnimationStateName": ret = _AnimationStateName.ToString(); break;
 			case "BlockHPState": ret = _BlockHPState.ToString(); break;
-			case "SpriteNames": ret = _SpriteNames.ToString(); break;
+			case "SpriteNames": ret = string.Join(",", _SpriteNames.ToArray()); break;
 			}
 			return ret;
 		}
@@ -89,7 +89,7 @@ namespace Google2u {
 			ret += "{BlockData : " + _BlockData.ToString() + "} ";
 			ret += "{AnimationStateName : " + _AnimationStateName.ToString() + "} ";
 			ret += "{BlockHPState : " + _BlockHPState.ToString() + "} ";
-			ret += "{SpriteNames : " + _SpriteNames.ToString() + "} ";
+			ret += "{SpriteNames : " + string.Join(",", _SpriteNames.ToArray()) + "} ";
 			return ret;
 		}
 

@@ -94,11 +94,11 @@ public class ClientCharacterDataRow : IGoogle2uRow {
 					// The float is rendered with the current culture. Under a comma-decimal
 					// culture it may not round-trip through the invariant parse above.
 					case 3: ret = _CharacterSkillDelay.ToString(); break;
-					case 4: ret = _CharacterActiveSkillConditions.ToString(); break;
-					case 5: ret = _CharacterActiveSkills.ToString(); break;
-					case 6: ret = _CharacterActiveSkillParams.ToString(); break;
-					case 7: ret = _CharacterPassiveSkills.ToString(); break;
-					case 8: ret = _CharacterPassiveSkillParams.ToString(); break;
+					case 4: ret = string.Join(",", _CharacterActiveSkillConditions.ToArray()); break;
+					case 5: ret = string.Join(",", _CharacterActiveSkills.ToArray()); break;
+					case 6: ret = string.Join(",", _CharacterActiveSkillParams.ToArray()); break;
+					case 7: ret = string.Join(",", _CharacterPassiveSkills.ToArray()); break;
+					case 8: ret = string.Join(",", _CharacterPassiveSkillParams.ToArray()); break;
 					case 9: ret = _Description.ToString(); break;
 				}
         		return ret;
@@ -114,11 +114,11 @@ public class ClientCharacterDataRow : IGoogle2uRow {
 					case "CharacterPrefabName": ret = _CharacterPrefabName.ToString(); break;
 					case "CharacterPortraitImageName": ret = _CharacterPortraitImageName.ToString(); break;
 					case "CharacterSkillDelay": ret = _CharacterSkillDelay.ToString(); break;
-					case "CharacterActiveSkillConditions": ret = _CharacterActiveSkillConditions.ToString(); break;
-					case "CharacterActiveSkills": ret = _CharacterActiveSkills.ToString(); break;
-					case "CharacterActiveSkillParams": ret = _CharacterActiveSkillParams.ToString(); break;
-					case "CharacterPassiveSkills": ret = _CharacterPassiveSkills.ToString(); break;
-					case "CharacterPassiveSkillParams": ret = _CharacterPassiveSkillParams.ToString(); break;
+					case "CharacterActiveSkillConditions": ret = string.Join(",", _CharacterActiveSkillConditions.ToArray()); break;
+					case "CharacterActiveSkills": ret = string.Join(",", _CharacterActiveSkills.ToArray()); break;
+					case "CharacterActiveSkillParams": ret = string.Join(",", _CharacterActiveSkillParams.ToArray()); break;
+					case "CharacterPassiveSkills": ret = string.Join(",", _CharacterPassiveSkills.ToArray()); break;
+					case "CharacterPassiveSkillParams": ret = string.Join(",", _CharacterPassiveSkillParams.ToArray()); break;
 					case "Description": ret = _Description.ToString(); break;
 				}
         		return ret;
@@ -130,11 +130,11 @@ public class ClientCharacterDataRow : IGoogle2uRow {
         strTemp += "{CharacterPrefabName : " + _CharacterPrefabName.ToString() + "} ";
         strTemp += "{CharacterPortraitImageName : " + _CharacterPortraitImageName.ToString() + "} ";
         strTemp += "{CharacterSkillDelay : " + _CharacterSkillDelay.ToString() + "} ";
-        strTemp += "{CharacterActiveSkillConditions : " + _CharacterActiveSkillConditions.ToString() + "} ";
-        strTemp += "{CharacterActiveSkills : " + _CharacterActiveSkills.ToString() + "} ";
-        strTemp += "{CharacterActiveSkillParams : " + _CharacterActiveSkillParams.ToString() + "} ";
-        strTemp += "{CharacterPassiveSkills : " + _CharacterPassiveSkills.ToString() + "} ";
-        strTemp += "{CharacterPassiveSkillParams : " + _CharacterPassiveSkillParams.ToString() + "} ";
+        strTemp += "{CharacterActiveSkillConditions : " + string.Join(",", _CharacterActiveSkillConditions.ToArray()) + "} ";
+        strTemp += "{CharacterActiveSkills : " + string.Join(",", _CharacterActiveSkills.ToArray()) + "} ";
+        strTemp += "{CharacterActiveSkillParams : " + string.Join(",", _CharacterActiveSkillParams.ToArray()) + "} ";
+        strTemp += "{CharacterPassiveSkills : " + string.Join(",", _CharacterPassiveSkills.ToArray()) + "} ";
+        strTemp += "{CharacterPassiveSkillParams : " + string.Join(",", _CharacterPassiveSkillParams.ToArray()) + "} ";
         strTemp += "{Description : " + _Description.ToString() + "} ";
         return strTemp;
     }

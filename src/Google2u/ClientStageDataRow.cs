@@ -105,10 +105,10 @@ public class ClientStageDataRow : IGoogle2uRow {
 			colData = _StageOpenEffectType.ToString();
 			break;
 		case 4:
-			colData = _StageOpenEffectParam.ToString();
+			colData = string.Join("|", _StageOpenEffectParam.ToArray());
 			break;
 		case 5:
-			colData = _StageOpenEffectDurationParam.ToString();
+			colData = string.Join(",", _StageOpenEffectDurationParam.ToArray());
 			break;
 		case 6:
 			colData = _PGSAchievekey.ToString();
@@ -142,10 +142,10 @@ public class ClientStageDataRow : IGoogle2uRow {
 			colData = _StageOpenEffectType.ToString();
 			break;
 		case "StageOpenEffectParam":
-			colData = _StageOpenEffectParam.ToString();
+			colData = string.Join("|", _StageOpenEffectParam.ToArray());
 			break;
 		case "StageOpenEffectDurationParam":
-			colData = _StageOpenEffectDurationParam.ToString();
+			colData = string.Join(",", _StageOpenEffectDurationParam.ToArray());
 			break;
 		case "PGSAchievekey":
 			colData = _PGSAchievekey.ToString();
@@ -164,8 +164,8 @@ public class ClientStageDataRow : IGoogle2uRow {
 		str += "{" + "MaxSkillGauge" + " : " + _MaxSkillGauge.ToString()+ "} ";
 		str += "{" + "BossID" + " : " + _BossID.ToString()+ "} ";
 		str += "{" + "StageOpenEffectType" + " : " + _StageOpenEffectType.ToString()+ "} ";
-		str += "{" + "StageOpenEffectParam" + " : " + _StageOpenEffectParam.ToString()+ "} ";
-		str += "{" + "StageOpenEffectDurationParam" + " : " + _StageOpenEffectDurationParam.ToString()+ "} ";
+		str += "{" + "StageOpenEffectParam" + " : " + string.Join("|", _StageOpenEffectParam.ToArray())+ "} ";
+		str += "{" + "StageOpenEffectDurationParam" + " : " + string.Join(",", _StageOpenEffectDurationParam.ToArray())+ "} ";
 		str += "{" + "PGSAchievekey" + " : " + _PGSAchievekey.ToString()+ "} ";
 		str += "{" + "GCAchievekey" + " : " + _GCAchievekey.ToString()+ "} ";
 		return str;

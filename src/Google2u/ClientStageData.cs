@@ -180,7 +180,7 @@ namespace Google2u {
 			Rows.Add(new ClientStageDataRow ("stage117","Background_Field 9","100","","SOE_MOVE_STAGE","stage117","","",""));
 			Rows.Add(new ClientStageDataRow ("stage118","Background_Field 9","100","","SOE_MOVE_STAGE","stage118","","",""));
 			Rows.Add(new ClientStageDataRow ("stage119","Background_Field 9","100","","SOE_MOVE_STAGE","stage119","","",""));
-			Rows.Add(new ClientStageDataRow ("stage120","Background_Field 9","100","","SOE_MOVE_STAGE","stage120","","",""));
+			Rows.Add(new ClientStageDataRow ("stage120","Background_Field 9","100","","SOE_MOVE_THEME","stage120","","",""));
 			Rows.Add(new ClientStageDataRow ("stage121","Background_Field 10","100","","SOE_MOVE_STAGE","stage121","","",""));
 			Rows.Add(new ClientStageDataRow ("stage122","Background_Field 10","100","","SOE_MOVE_STAGE","stage122","","",""));
 			Rows.Add(new ClientStageDataRow ("stage123","Background_Field 10","100","","SOE_MOVE_STAGE","stage123","","",""));

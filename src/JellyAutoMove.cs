@@ -177,7 +177,11 @@ public class JellyAutoMove : MonoBehaviour {
 	
 	void OnDestroy ()
 	{
-		// The generated material is destroyed only in edit mode when not playing.
+		if (Application.isPlaying && tempMaterial != null)
+		{
+			Destroy(tempMaterial);
+		}
+		// In edit mode, when not playing, the generated material is destroyed immediately.
 		if (Application.isPlaying == false && Application.isEditor)
 		{
 			if (tempMaterial != null)
@@ -216,6 +220,10 @@ public class JellyAutoMove : MonoBehaviour {
         if (ForceMaterial == null)
         {
             ActiveChange = true;
+            if (tempMaterial != null)
+            {
+                DestroyImmediate(tempMaterial);
+            }
             tempMaterial = new Material(Shader.Find(shader));
             tempMaterial.hideFlags = HideFlags.None;
             if (m_spriteRenderer != null)

@@ -461,7 +461,7 @@ public class LobbyGUIManager : XCSingleton<LobbyGUIManager>
     
     void Update()
     {
-        if (XCSingleton<SocialManager>.instance.IsFacebookLoggedIn == false)
+        if (XCSingleton<SocialManager>.instance.IsFacebookLoggedIn == false || XCSingleton<FirebaseManager>.instance.IsLoggedIn == false)
             return;
         
         if (m_isInitedFriendRankButton == false)

@@ -499,10 +499,10 @@ namespace MagneticPuzzle
                 m_rightLineRenderer.SetColors( blockData.ConnectLineColor, blockData.ConnectLineColor );
             }
 
-            // The cell group is thrown away after use. Later calls that need it, such as
-            // SetBlockIndex, build a new one, and DropBlock treats the block as finished until
-            // then.
+            // The cell group is thrown away after use and rebuilt at once from the current
+            // cell, so DropBlock keeps moving the block.
             m_cellIndexGroup = null;
+            SetBlockIndex( m_xPos, m_yPos );
 
             if (XCSingleton<GameManager>.instance.gamePhase != GAME_PHASE.NOT_AVAILABLE)
             {

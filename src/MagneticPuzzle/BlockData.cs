@@ -553,9 +553,8 @@ namespace MagneticPuzzle
             if (m_spriteAnimationByHP[hpState].TryGetValue(stateHash, out sprtieAnim))
             {
                 // Maps progress to a frame, e.g. 4 frames at 0.6 gives floor(2.4) = 2. The Min
-                // keeps normalizedTime 1.0 on the last frame (index 3), but a value above 1 on a
-                // looping state is also pinned there. An entry with no sprites would give index -1
-                // and throw.
+                // keeps normalizedTime 1.0 on the last frame (index 3); a looping state's time comes
+                // in wrapped to 0-1. An entry with no sprites would give index -1 and throw.
                 int spriteIndex = Mathf.Min(Mathf.FloorToInt(sprtieAnim.sprites.Count * normalizedTime), sprtieAnim.sprites.Count - 1);
                 return sprtieAnim.sprites[spriteIndex];
             }

@@ -143,9 +143,10 @@ namespace MagneticPuzzle
             var dataRow = XCSingleton<ClientDataManager>.instance.GetBlockAnimationData(m_blockData.BlockDataName, stateInfo.shortNameHash, m_curHp);
             if(dataRow != null)
             {
-                // Maps normalized time onto the frame list and clamps to the last frame, e.g. 4
-                // frames at time 1.0 gives 4, clamped to 3.
-                int spriteTime = Mathf.Min( Mathf.FloorToInt(dataRow._SpriteNames.Count * stateInfo.normalizedTime), dataRow._SpriteNames.Count-1 );
+                // Maps normalized time onto the frame list: a looping state wraps, a one-shot clamps
+                // to the last frame, e.g. 4 frames at time 1.0 gives 4, clamped to 3.
+                float frameTime = stateInfo.loop ? Mathf.Repeat(stateInfo.normalizedTime, 1f) : stateInfo.normalizedTime;
+                int spriteTime = Mathf.Min( Mathf.FloorToInt(dataRow._SpriteNames.Count * frameTime), dataRow._SpriteNames.Count-1 );
                 if(m_isDebugging)
                 {
                     Debug.Log("name : " + m_blockData.BlockDataName + " hp : " + m_curHp);
@@ -256,7 +257,8 @@ namespace MagneticPuzzle
             {
                 if(m_animatorSpriteInfos[i].isInitialized == false)
                     continue;
-                var normalizedTime = m_animator.GetCurrentAnimatorStateInfo(i).normalizedTime;
+                var stateInfo = m_animator.GetCurrentAnimatorStateInfo(i);
+                var normalizedTime = stateInfo.loop ? Mathf.Repeat(stateInfo.normalizedTime, 1f) : stateInfo.normalizedTime;
                 var sprite = m_blockData.GetBlockAnimationSprite(m_blockData.BlockDataName,
                     m_animatorSpriteInfos[i].animatorStateInfo.shortNameHash, m_curHp, normalizedTime);
                 if(sprite == null)

@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Animator: keeps parameters and the current state, whose normalized time grows with
-// game time (one second a loop, times speed); Play runs the state behaviours' OnStateExit/OnStateEnter.
+// game time (one second a loop, times speed; every state loops); Play runs the state behaviours' OnStateExit/OnStateEnter.
 using System;
 using System.Collections.Generic;
 
@@ -123,6 +123,7 @@ namespace UnityEngine
 		public bool IsName(string name) { return m_name != "" && (name == m_name || name.EndsWith("." + m_name)); }
 		public float normalizedTime { get { return m_normalizedTime; } }
 		public float length { get { return 1f; } }
+		public bool loop { get { return true; } }
 		public int shortNameHash { get { return Animator.StringToHash(m_name ?? ""); } }
 		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_name); } }
 	}

@@ -109,7 +109,7 @@ namespace MagneticPuzzle
 
             {
                 ArrayList nearCellsArr = new ArrayList();
-                foreach (CellIndex2 idx in nearCells)
+                foreach (CellIndex2 idx in nearCells ?? new CellIndex2[0])
                 {
                     Hashtable tmp = new Hashtable();
                     tmp["x"] = idx.x;

@@ -93,13 +93,12 @@ namespace MagneticPuzzle
                 m_tweenPosition = GetComponent<TweenPosition>();
             }
 
-            Vector3 worldstartPosition = startPosition.position;
+            Vector3 worldstartPosition = (startPosition != null ? startPosition : endPosition).position;
             worldstartPosition.z -= 0.1f;
 
-            // InverseTransformVector ignores the parent's position, unlike InverseTransformPoint,
-            // so this matches local space only when the parent sits at the origin.
-            m_tweenPosition.from = SelfTransform.parent.InverseTransformVector(startPosition.position);
-            m_tweenPosition.to = SelfTransform.parent.InverseTransformVector(endPosition.position);
+            // InverseTransformPoint accounts for the parent's position when converting to local space.
+            m_tweenPosition.from = SelfTransform.parent.InverseTransformPoint(worldstartPosition);
+            m_tweenPosition.to = SelfTransform.parent.InverseTransformPoint(endPosition.position);
 
             m_tweenPosition.PlayForward();
             m_tweenPosition.AddOnFinished(CompleteMovingEffect);

@@ -70,7 +70,6 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(p, lossyScale); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return Vector3.Unscale(p - position, lossyScale); }
 		public Vector3 TransformVector(Vector3 v) { return Vector3.Scale(v, lossyScale); }
-		public Vector3 InverseTransformVector(Vector3 v) { return Vector3.Unscale(v, lossyScale); }
 		public Vector3 TransformDirection(Vector3 v) { return v; }
 		public void Translate(Vector3 translation) { position += translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }

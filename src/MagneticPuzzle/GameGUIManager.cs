@@ -237,10 +237,7 @@ namespace MagneticPuzzle
                 v.z = 0;
             }
 
-            if (XCSingleton<GameManager>.instance.IsGameEnd)
-            {
-                UpdateGameOverNumberText();
-            }
+            UpdateGameOverNumberText();
 
             // The "n0" format adds group separators and no decimals, for example 12345 shows as
             // 12,345.

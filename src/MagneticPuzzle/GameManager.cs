@@ -4120,6 +4120,8 @@ namespace MagneticPuzzle
         {
             FriendInfo passedFriend = null;
             int score = prevScore;
+            if (FriendList == null)
+                return null;
             foreach (FriendInfo info in FriendList) {
                 var stageInfo = info.GetStageInfo(gameStageData.ID);
                 if (stageInfo == null) {

@@ -159,7 +159,7 @@ namespace MagneticPuzzle.GameTutorial
         {
             // Escape counts as pressing the tutorial button, so a back key cannot leave a button
             // step stuck.
-            if (CurrentTutorialItem != null && CurrentTutorialItem.tutorialCompleteCondition == TUTORIAL_ITEM_COMPLETE_CONDITION.PRESS_BUTTON)
+            if (m_isPlayingTutorialItem && CurrentTutorialItem != null && CurrentTutorialItem.tutorialCompleteCondition == TUTORIAL_ITEM_COMPLETE_CONDITION.PRESS_BUTTON)
             {
                 if (Input.GetKeyDown(KeyCode.Escape))
                     OnButtonClicked("Button");
@@ -459,7 +459,7 @@ namespace MagneticPuzzle.GameTutorial
             {
                 m_animator.Play("Close", 0, 0f);
                 // The backgrounds stay visible for one second so the Close animation can play over
-                // them. StartTutorialItem reactivates them if a new item opens sooner.
+                // them. If a new item opens sooner, the delayed close leaves its backgrounds shown.
                 StartCoroutine(OnCloseAnimation());
             }
             else
@@ -472,7 +472,8 @@ namespace MagneticPuzzle.GameTutorial
         {
             yield return(new WaitForSeconds(1.0f));
 
-            CloseAllBackground();
+            if (m_isPlayingTutorialItem == false)
+                CloseAllBackground();
         }
 
         void CloseAllBackground()

@@ -325,13 +325,13 @@ namespace MagneticPuzzle
             }
 
             // Weighted pick by running sum. For example, with prob 30 and 70 and a max of 100, a
-            // roll of 0 to 30 returns the first entry and 31 to 99 returns the second.
+            // roll of 0 to 29 returns the first entry and 30 to 99 returns the second.
             int randomProb = UnityEngine.Random.Range(0, CurrentStageData.HiddenBlockMaxProb);
             int probSum = 0;
             foreach (HiddenBlockInfo info in CurrentStageData.HiddenBlockInfoes)
             {
                 probSum += info.prob;
-                if (probSum >= randomProb)
+                if (probSum > randomProb)
                     return info;
             }
 

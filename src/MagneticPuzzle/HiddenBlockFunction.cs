@@ -19,8 +19,8 @@ namespace MagneticPuzzle
 		{
 			if( this.blockController.GetBlockData().IsDedicatedHiddenBlock )
 			{
-				// Weighted pick: with weights 2 and 3, r is 0–4; r 0–2 takes the first entry and
-				// 3–4 the second.
+				// Weighted pick: with weights 2 and 3, r is 0–4; r 0–1 takes the first entry and
+				// 2–4 the second.
 				int totalProb = 0;
 				for( int i=0; i<this.blockController.GetBlockData().DedicatedHiddenBlock.Count; i++ ) totalProb += this.blockController.GetBlockData().DedicatedHiddenBlock[i].respawnProb;
 
@@ -29,7 +29,7 @@ namespace MagneticPuzzle
 				for( int i=0; i<this.blockController.GetBlockData().DedicatedHiddenBlock.Count; i++ )
 				{
 					checkProb += this.blockController.GetBlockData().DedicatedHiddenBlock[i].respawnProb;
-					if( r <= checkProb )
+					if( r < checkProb )
 					{
 						BlockDataInfo info = this.blockController.GetBlockData().DedicatedHiddenBlock[i].blockDataInfo;
 						// Places the chosen entry's data on this block's cell before the block is

@@ -75,6 +75,7 @@ namespace MagneticPuzzle
 			if (!this.m_isInited)
 			{
 				this.m_isInited = true;
+				this.m_newBlock = null;
 				if(!m_railedCells.Contains(this.blockController.CellIndex))
 				{
 					CellIndex2 nextCell = this.blockController.CellIndex;

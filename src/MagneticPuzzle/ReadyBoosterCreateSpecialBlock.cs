@@ -27,7 +27,7 @@ namespace MagneticPuzzle
 				string[] param = m_boosterData.EffectParam.Split(',');
 				m_specialBlockName = param[0];
 				m_number = ParseUtil.ConvertInt(param[1], 0);
-				m_targetBlocks = XCSingleton<GameManager>.instance.GetRandomNormalBlocks(m_number);
+				m_targetBlocks = XCSingleton<GameManager>.instance.GetRandomNormalBlocks(m_number) ?? new List<BlockController>();
 
 				if (GUIReadyBoosterInfo.instance.IsFinishIndex(m_boosterData))
 				{
@@ -43,6 +43,11 @@ namespace MagneticPuzzle
 					}
 
 					m_isStartEffect = true;
+
+					if (m_targetBlocks.Count == 0)
+					{
+						FinishInput();
+					}
 				}
 			}
 			else

@@ -27,6 +27,7 @@ public class TimeServer : XCSingletonSeamless<TimeServer>{
 	{
 		//how to get UTC time
 		TcpClient tsc = new TcpClient("time-b.nist.gov", 13);
+		tsc.ReceiveTimeout = 3000;
 		while (!tsc.Connected) 
 		{
 			yield return null;

@@ -55,11 +55,12 @@ namespace NTPService_Time
             try
             {
                 socket.Connect(ep);
+                socket.ReceiveTimeout = 3000;
                 for (int i = 1; i < 48; i++)
                 {
                     ntpData[i] = 0;
                 }
-                // Receive blocks until a reply arrives; no timeout is set on this socket.
+                // Receive blocks until a reply arrives or the receive timeout elapses.
                 socket.Send(ntpData);
                 socket.Receive(ntpData);
             }

@@ -327,7 +327,7 @@ public class NetworkManager : XCSingletonSeamless<NetworkManager>
         {
             float currentVersion = -1;
             string version = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-            float.TryParse(version.Substring(0, 1), out currentVersion);
+            float.TryParse(version.Split('.')[0], out currentVersion);
             return currentVersion;
         }
     }

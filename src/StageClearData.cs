@@ -110,7 +110,7 @@ public class StageClearData : IFileData
         {
             foreach (KeyValuePair<int, StageClearInfo> item in m_stageClearInfos)
             {
-                if (item.Value.GameStageData.Type == GameStageData.STAGE_TYPE.ST_NORMAL)
+                if (item.Value.GameStageData != null && item.Value.GameStageData.Type == GameStageData.STAGE_TYPE.ST_NORMAL)
                 {
                     stageClearInfo  = item.Value;
                     break;
@@ -226,7 +226,7 @@ public class StageClearData : IFileData
         m_stageClearInfos.Add(info.StageInternalName.GetHashCode(), info);
 
         // A theme counts as cleared as soon as any one of its stages is cleared.
-        if (!m_cleardThemes.Contains(info.GameStageData.Theme))
+        if (info.GameStageData != null && !m_cleardThemes.Contains(info.GameStageData.Theme))
         {
             m_cleardThemes.Add(info.GameStageData.Theme);
         }

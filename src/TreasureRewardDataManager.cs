@@ -54,8 +54,8 @@ public class TreasureRewardDataManager
         List<TreasureRewardData> source = new List<TreasureRewardData>(m_data[boxName.GetHashCode()]);
         List<TreasureRewardData> result = new List<TreasureRewardData>();
 
-        // An item with a cost of zero or below never lowers the budget, so a pool that keeps
-        // picking it never ends the loop.
+        // An item with a cost of zero or below never lowers the budget, so it is taken out of the
+        // pool once picked and the loop still ends.
         while (cost > 0)
         {
             var picked = PickTreasureReward(source, cost);
@@ -67,6 +67,11 @@ public class TreasureRewardDataManager
 
             cost -= picked.Cost;
             result.Add(picked);
+
+            if (picked.Cost <= 0)
+            {
+                source.Remove(picked);
+            }
         }
 
         return result;

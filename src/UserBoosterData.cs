@@ -138,6 +138,11 @@ public class UserBoosterData : IFileData
         m_boosterInfos.Add(info.BoosterName.GetHashCode(), info);
     }
 
+    private void SetBoosterInfo(BoosterInfo info)
+    {
+        m_boosterInfos[info.BoosterName.GetHashCode()] = info;
+    }
+
     /// <summary>
     /// Never returns null: an unknown name creates an entry with count 0 stamped now. A null name
     /// throws on GetHashCode.
@@ -226,8 +231,8 @@ public class UserBoosterData : IFileData
             int boosterCount    = reader.ReadInt32();
             long removeTime     = reader.ReadInt64();
 
-            // Adding directly means a duplicate name in the file throws instead of merging.
-            AddBoosterInfo(new BoosterInfo(boosterName, boosterCount, removeTime));
+            // Setting by name means a loaded entry replaces any existing one instead of merging.
+            SetBoosterInfo(new BoosterInfo(boosterName, boosterCount, removeTime));
         }
 
         // 저장 시간.
@@ -272,7 +277,7 @@ public class UserBoosterData : IFileData
 
             Hashtable table = item.Value as Hashtable;
 
-            AddBoosterInfo(new BoosterInfo(System.Convert.ToString (table["booster_name"])
+            SetBoosterInfo(new BoosterInfo(System.Convert.ToString (table["booster_name"])
                                          , System.Convert.ToInt32  (table["count"])
                                          , System.Convert.ToInt64  (table["last_update_time"])
                                           ));

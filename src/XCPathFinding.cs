@@ -97,16 +97,15 @@ public class XCPathFinding
 				m_openNode.AddLast(node);
 			}
 			// it IS part of the openList - check the G-value
-			else if( node.G < (prevNode.G + PathCell.NearCellDistance[i]) ) 
+			else if( (prevNode.G + PathCell.NearCellDistance[i]) < node.G ) 
 			{
 				// path is better
 				foreach (Node iter in m_openNode) {
-					if( iter.PrevNode == prevNode)
+					if( iter == node )
 					{
-						iter.RefreshGValue(node);
+						iter.RefreshGValue(prevNode);
 					}
 				}
-				prevNode = node;
 			}
 		}
 

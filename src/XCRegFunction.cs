@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +25,7 @@ public class XCRegFunction
 		string[] arrLine = input.Split(';');
 		for(int i = 0; i < arrLine.Length; ++i)
 		{
-			if (string.IsNullOrEmpty(arrLine[i])) continue;
+			if (string.IsNullOrEmpty(arrLine[i].Trim())) continue;
 			retList.Add((RegFunctionInfo)ParseOneLine(arrLine[i]));
 		}
 
@@ -151,7 +152,7 @@ public class XCRegFunction
 			{
 				return valuei;
 			}
-			else if (float.TryParse(input, out valuef))
+			else if (float.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out valuef))
 			{
 				return valuef;
 			}

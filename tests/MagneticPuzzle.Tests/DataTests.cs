@@ -154,5 +154,22 @@ namespace MagneticPuzzle.Tests
                 Assert.InRange(gold, box.GoldMin, box.GoldMax);
             }
         }
+
+        [Fact]
+        public void ABossScheduleReadsItsDecimalsOnAPhoneThatWritesThemWithAComma()
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                RegFunctionInfo skill = XCRegFunction.ParseMultiLine(Google2u.ClientBossData.Instance.GetRow("boss1")._BossTurnScheduler)[3];
+                Assert.Equal("skill", skill.functionName);
+                Assert.Equal(0.7f, (float)skill.functionParam[1]);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
     }
 }

@@ -74,6 +74,7 @@ public class XCSingleton<T> : MonoBehaviour  where T : Component
 			return ;
 		}
 
+		s_instance = this as T;
 		OnAwake();
 	}
 	public virtual void OnAwake()
@@ -91,7 +92,7 @@ public class XCSingleton<T> : MonoBehaviour  where T : Component
 	{
 		// Subclasses still see s_instance set inside WillBeDestroyed.
 		WillBeDestroyed();
-		if( s_instance != null )
+		if( s_instance == this )
 		{
 			s_instance = null;
 		}

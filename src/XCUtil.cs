@@ -120,7 +120,7 @@ public class XCUtil : MonoBehaviour
 		XmlSerializer XmlSerial = new XmlSerializer(typeof(T));
 		// FileMode.Create overwrites any existing file with the same name.
 		FileStream FileStream = new FileStream(fullPath, FileMode.Create);
-		XmlTextWriter xmlTextWriter = new XmlTextWriter(FileStream, System.Text.Encoding.ASCII);
+		XmlTextWriter xmlTextWriter = new XmlTextWriter(FileStream, System.Text.Encoding.UTF8);
 		XmlSerial.Serialize(xmlTextWriter, source);
 		FileStream.Close();
 	}
@@ -148,7 +148,7 @@ public class XCUtil : MonoBehaviour
 		
 		XmlSerializer XmlSerial = new XmlSerializer(typeof(T));
 		FileStream FileStream = new FileStream(fullPath, FileMode.Create);
-		XmlTextWriter xmlTextWriter = new XmlTextWriter(FileStream, System.Text.Encoding.ASCII);
+		XmlTextWriter xmlTextWriter = new XmlTextWriter(FileStream, System.Text.Encoding.UTF8);
 		XmlSerial.Serialize(xmlTextWriter, source);
 		FileStream.Close();
 	}

@@ -59,18 +59,18 @@ public class AndroidPermissionManager : MonoBehaviour {
             return;
         }
 
-        bool isAllGranted = false;
+        bool isAnyNotGranted = false;
 
         for ( int i = 0; i < permissions.Length; ++i)
         {
             if (!PermissionsManager.IsPermissionGranted(permissions[i]))
             {
-                isAllGranted = true;
+                isAnyNotGranted = true;
                 break;
             }
         }
 
-        if (!isAllGranted)
+        if (!isAnyNotGranted)
         {
             IsPermissionManagerActive = false;
             return;

@@ -348,7 +348,7 @@ public class BossBase : MagneticPuzzle.GameObserverMonobehaviourClass
         {
             // Skills are only collected here; OnTurnStart registers them as observers after all
             // are created.
-            BossSkillBase skill = BossSkillBase.CreateBlock(regFunctionInfo.functionName);
+            BossSkillBase skill = BossSkillBase.CreateSkill(regFunctionInfo.functionName);
             skill.Init(regFunctionInfo, delayTime);
 
             //옵저버로 등록.

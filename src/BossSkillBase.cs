@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One function of a boss skill's PlayEffect script (BossSkillData), made by CreateBlock from the
+/// One function of a boss skill's PlayEffect script (BossSkillData), made by CreateSkill from the
 /// function's name. BossBase registers the turn's skills at the turn start; each waits its delay,
 /// runs DoSkill once and holds the turn start until OnUpdateSkillEffect is done.
 /// </summary>
@@ -13,7 +13,7 @@ public class BossSkillBase : MagneticPuzzle.GameObserverNormalClass
 	private bool	m_isDone;
 	private float	m_time;
 
-	public static BossSkillBase CreateBlock(string functionName)
+	public static BossSkillBase CreateSkill(string functionName)
 	{
 		switch (functionName)
 		{

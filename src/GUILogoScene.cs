@@ -76,18 +76,18 @@ public class GUILogoScene : MonoBehaviour
 
         yield return null;
 
-        WWW cw = new WWW("https://crosspromo.example/ExtNotify/ExtNotify.aspx?os=aos&id=com.example.magneticpuzzle&country=" + WWW.EscapeURL(localeString) + "&screen=col");
-        while (!cw.isDone)
+        WWW crossPromotionWWW = new WWW("https://crosspromo.example/ExtNotify/ExtNotify.aspx?os=aos&id=com.example.magneticpuzzle&country=" + WWW.EscapeURL(localeString) + "&screen=col");
+        while (!crossPromotionWWW.isDone)
         {
             yield return null;
         }
 
-        if (string.IsNullOrEmpty(cw.error) && !string.IsNullOrEmpty(cw.text))
+        if (string.IsNullOrEmpty(crossPromotionWWW.error) && !string.IsNullOrEmpty(crossPromotionWWW.text))
         {
-            Hashtable h2 = JsonManager.ReadJsonString(cw.text);
+            Hashtable crossPromotionJson = JsonManager.ReadJsonString(crossPromotionWWW.text);
             // A missing or non-positive count skips the list even if "notilist" is present.
-            int cnt = h2 != null ? ParseUtil.ConvertInt(h2["notilistcnt"], 0) : 0;
-            ArrayList _arrayList = (h2 != null && cnt > 0) ? h2["notilist"] as ArrayList : null;
+            int cnt = crossPromotionJson != null ? ParseUtil.ConvertInt(crossPromotionJson["notilistcnt"], 0) : 0;
+            ArrayList _arrayList = (crossPromotionJson != null && cnt > 0) ? crossPromotionJson["notilist"] as ArrayList : null;
             if (_arrayList != null)
             {
                 string _crossAppId = string.Empty;

@@ -19,11 +19,11 @@ public class GUIPackageNewsCtrl : MonoBehaviour {
 		int packageCnt = DataManager.instance.PackageData.GetPackageList().Count;
 		// The upper bound is exclusive, so each bundle is equally likely; an empty list leaves
 		// tempData null.
-		int packageType = Random.Range(0, packageCnt);
+		int packageIndex = Random.Range(0, packageCnt);
 		int cnt = 0;
 		foreach(PackageData data in DataManager.instance.PackageData.GetPackageList())
 		{
-			if(packageType == cnt)
+			if(packageIndex == cnt)
 			{
 				tempData = data;
 				break;

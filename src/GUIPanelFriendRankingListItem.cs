@@ -60,9 +60,9 @@ public class GUIPanelFriendRankingListItem : MonoBehaviour {
 		else {
 			CharacterData characterData = DataManager.instance.Character.GetCharacterData(equippedCard);
 			if(null != characterData) {
-				Google2u.ClientCharacterDataRow temp = Google2u.ClientCharacterData.Instance.GetRow(characterData.InternalName);
-				if(null != temp) {
-					m_characterCard.mainTexture = (Texture)Resources.Load("MagneticPuzzle/Images/Card/" + temp._CharacterPortraitImageName);
+				Google2u.ClientCharacterDataRow characterRow = Google2u.ClientCharacterData.Instance.GetRow(characterData.InternalName);
+				if(null != characterRow) {
+					m_characterCard.mainTexture = (Texture)Resources.Load("MagneticPuzzle/Images/Card/" + characterRow._CharacterPortraitImageName);
 				}
 			}
 

@@ -140,12 +140,12 @@ public class GUIStartScene : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(www.text))
             {
-                var cmd = JsonManager.ReadJsonString(www.text);
-                var result = ParseUtil.ConvertInt(cmd["notilistcnt"], 0);
+                var crossPromotionJson = JsonManager.ReadJsonString(www.text);
+                var notiListCount = ParseUtil.ConvertInt(crossPromotionJson["notilistcnt"], 0);
 
-                if (result > 0)
+                if (notiListCount > 0)
                 {
-                    var notilistArray = cmd["notilist"] as System.Collections.ArrayList;
+                    var notilistArray = crossPromotionJson["notilist"] as System.Collections.ArrayList;
 
                     var target = string.Empty;
                     var imageURL = string.Empty;

@@ -37,12 +37,12 @@ public class GUITermsOfService : MonoBehaviour
     }
 
     public bool IsOpen { get {
-            bool isKorea = !PlayerPrefsData.IsTermsOfServicesComplete;
+            bool isOpen = !PlayerPrefsData.IsTermsOfServicesComplete;
             if (DataManager.instance.LanguageCode != "ko")
             {
-                isKorea = false;
+                isOpen = false;
             }
-            return isKorea;
+            return isOpen;
         } }
 
     public void Open()

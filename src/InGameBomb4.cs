@@ -29,16 +29,16 @@ public class InGameBomb4 : InGameBombBase
 
 				// If a special neighbour exists, the two specials mix and both are forced to
 				// break; otherwise only the new rainbow breaks.
-				BlockController rainbowBlock = XCSingleton<GameManager>.instance.GetNearMixedBlock(block);
-				if (rainbowBlock == null)
+				BlockController nearSpecialBlock = XCSingleton<GameManager>.instance.GetNearMixedBlock(block);
+				if (nearSpecialBlock == null)
 				{
 					XCSingleton<GameManager>.instance.AddForcedToBreakBlock(block);
 				}
 				else
 				{
-					block.DoMixSpecialBlocksAction(block, rainbowBlock);
+					block.DoMixSpecialBlocksAction(block, nearSpecialBlock);
 					XCSingleton<GameManager>.instance.AddForcedToBreakBlock(block);
-					XCSingleton<GameManager>.instance.AddForcedToBreakBlock(rainbowBlock);
+					XCSingleton<GameManager>.instance.AddForcedToBreakBlock(nearSpecialBlock);
 				}
 			}
 
@@ -53,8 +53,8 @@ public class InGameBomb4 : InGameBombBase
 		BlockController block = XCSingleton<GameManager>.instance.GetBlockByXY(center.x, center.y, BLOCK_LAYER.MIDDLE);
 		// The preview mirrors execution: with no mixable neighbour it highlights every block of
 		// the target's type on the board, and with one it shows the mix effect.
-		BlockController rainbowBlock = XCSingleton<GameManager>.instance.GetNearMixedBlock(block);
-		if (rainbowBlock == null)
+		BlockController nearSpecialBlock = XCSingleton<GameManager>.instance.GetNearMixedBlock(block);
+		if (nearSpecialBlock == null)
 		{
 			for (int i = 0; i < GameManager.MaxBlockNumber; ++i)
 			{
@@ -72,15 +72,15 @@ public class InGameBomb4 : InGameBombBase
 		}
 		else
 		{
-			SpecialBlockFunction func = SpecialBlockFunction.GetMixSpecialBlockFunction(SPECIAL_BLOCK_TYPE.BLOCK_RAINBOW, rainbowBlock.SpecialBlockType);
+			SpecialBlockFunction func = SpecialBlockFunction.GetMixSpecialBlockFunction(SPECIAL_BLOCK_TYPE.BLOCK_RAINBOW, nearSpecialBlock.SpecialBlockType);
 			if (func == null)
 			{
 				return;
 			}
 
 			XCSingleton<GameManager>.instance.OnExplosionMark(block.CellIndex.Index);
-			XCSingleton<GameManager>.instance.OnExplosionMark(rainbowBlock.CellIndex.Index);
-			func.MixPlayGridEffect(null, block, rainbowBlock);
+			XCSingleton<GameManager>.instance.OnExplosionMark(nearSpecialBlock.CellIndex.Index);
+			func.MixPlayGridEffect(null, block, nearSpecialBlock);
 		}
 	}
 }

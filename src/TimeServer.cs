@@ -56,8 +56,8 @@ public class TimeServer : XCSingletonSeamless<TimeServer>{
 			Debug.Log("current UTC Time : " + subst[1] + "T" + subst[2]);
 
 			//time string converting to DateTime
-			DateTime aa = Convert.ToDateTime(subst[1] + "T" + subst[2]);
-			Debug.Log("current Local Time : " + aa.ToLocalTime());
+			DateTime utcTime = Convert.ToDateTime(subst[1] + "T" + subst[2]);
+			Debug.Log("current Local Time : " + utcTime.ToLocalTime());
 
 		}
 	}	

@@ -473,10 +473,10 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
         // never moved back.
         if (open.price_param == 0)
         {
-			long utcTime = TimeUtil.UnixTimeStampToDateTime(open.open_time).Ticks;
+			long openTime = TimeUtil.UnixTimeStampToDateTime(open.open_time).Ticks;
 
-            if (utcTime > XCSingleton<UserDataManager>.instance.UserData.LastTreasureTime)
-                XCSingleton<UserDataManager>.instance.UserData.LastTreasureTime = utcTime;
+            if (openTime > XCSingleton<UserDataManager>.instance.UserData.LastTreasureTime)
+                XCSingleton<UserDataManager>.instance.UserData.LastTreasureTime = openTime;
         }
         else
         {
@@ -707,7 +707,7 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
 	/// </summary>
 	void LoadData(string fileName, IFileData data)
 	{
-		BinaryReader reader = ReadFileWrite(fileName);
+		BinaryReader reader = OpenFileRead(fileName);
 		if( null != reader )
 		{
 			data.ReadFrom(reader);
@@ -897,7 +897,7 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
     /// Creates the folder if it is missing and returns null when the file does not exist. Callers
     /// must check for null.
     /// </summary>
-    protected BinaryReader ReadFileWrite(string fileName)
+    protected BinaryReader OpenFileRead(string fileName)
     {
         if (!Directory.Exists(DATA_PATH + FOLDER_NAME))
         {

@@ -14,7 +14,7 @@ namespace MagneticPuzzle
 		/// Block type names that have already infected, or were damaged, this turn; shared by all
 		/// instances and cleared when the turn start ends.
 		/// </summary>
-		public static List<string> infectionFlag = new List<string>();
+		public static List<string> infectedBlockNames = new List<string>();
 
 		public InfectFunction()
 		{
@@ -27,8 +27,8 @@ namespace MagneticPuzzle
 			{
 				// No spreading on the first turn.
 				if( XCSingleton<GameManager>.instance.IsFirstTurn ) return;
-				if( !infectionFlag.Exists( x=>x == this.blockController.GetBlockData().BlockDataName ) ){
-					infectionFlag.Add( this.blockController.GetBlockData().BlockDataName );
+				if( !infectedBlockNames.Exists( x=>x == this.blockController.GetBlockData().BlockDataName ) ){
+					infectedBlockNames.Add( this.blockController.GetBlockData().BlockDataName );
 					this.InfectBlock();
 				}
 			}
@@ -38,8 +38,8 @@ namespace MagneticPuzzle
 		{
 			if( phase == GAME_PHASE.TURNSTART )
 			{
-				if( infectionFlag.Count != 0 ){
-					infectionFlag.Clear();
+				if( infectedBlockNames.Count != 0 ){
+					infectedBlockNames.Clear();
 				}
 			}
 		}
@@ -52,8 +52,8 @@ namespace MagneticPuzzle
 		{
 			if( block != this.blockController ) return;
 
-			if( !infectionFlag.Exists( x=>x == this.blockController.GetBlockData().BlockDataName ) ){
-				infectionFlag.Add( this.blockController.GetBlockData().BlockDataName );
+			if( !infectedBlockNames.Exists( x=>x == this.blockController.GetBlockData().BlockDataName ) ){
+				infectedBlockNames.Add( this.blockController.GetBlockData().BlockDataName );
 			}
 		}
 

@@ -93,7 +93,7 @@ namespace MagneticPuzzle
 				}
 			}
 
-			bool flag = true;
+			bool isNewBlockArrived = true;
 			if(this.m_newBlock != null)
 			{
 				Vector3 blockPosition = XCSingleton<GameManager>.instance.GetBlockPosition(this.blockController.XPos, this.blockController.YPos, BLOCK_LAYER.MIDDLE);
@@ -104,7 +104,7 @@ namespace MagneticPuzzle
 				}
 				else
 				{
-					flag = false;
+					isNewBlockArrived = false;
 					// Moves 5 units per second toward the target and snaps once within 0.1 units
 					// (squared distance 0.01).
 					this.m_newBlock.SelfTransform.Translate(diff.normalized * 5 * Time.deltaTime);
@@ -123,7 +123,7 @@ namespace MagneticPuzzle
 					this.m_targetBlock.RemoveBlockWithExplosion(false);
 
 				// Done only when both the moved block and any refill block have arrived.
-				return true && flag;
+				return true && isNewBlockArrived;
 			}
 			this.m_targetBlock.SelfTransform.Translate(diff2.normalized * 5 * Time.deltaTime);
 			return false;

@@ -83,8 +83,8 @@ namespace MagneticPuzzle
 
             m_soundDatas.Clear();
             // 사운드의 속성을 정의한 txt파일을 다운로딩해서 해석해서 필요한 데이터를 파싱한다
-            TextAsset txtWWW = Resources.Load<TextAsset>( "MagneticPuzzle/Sounds/SoundDataInfo" );
-           SoundDataInfoPackage soundDataInfoPackage = new SoundDataInfoPackage(JsonManager.ReadJsonString(txtWWW.text));
+            TextAsset txtAsset = Resources.Load<TextAsset>( "MagneticPuzzle/Sounds/SoundDataInfo" );
+           SoundDataInfoPackage soundDataInfoPackage = new SoundDataInfoPackage(JsonManager.ReadJsonString(txtAsset.text));
             for (int i = 0; i < soundDataInfoPackage.SoundDataInfoes.Count; ++i)
             {
                 m_soundDatas.Add(soundDataInfoPackage.SoundDataInfoes[i].SoundName, soundDataInfoPackage.SoundDataInfoes[i]);

@@ -181,11 +181,11 @@ namespace MagneticPuzzle
             }
         }
 
-        public BlockData GetSpecialBlockData(BLOCK_TYPE type, SPECIAL_BLOCK_TYPE blockType)
+        public BlockData GetSpecialBlockData(BLOCK_TYPE blockType, SPECIAL_BLOCK_TYPE specialBlockType)
         {
             // Indexed first by special type, then by block type; both enums must match the
             // inspector list order.
-            return m_specialBlockData[(int)blockType].blockData[(int)type];
+            return m_specialBlockData[(int)specialBlockType].blockData[(int)blockType];
         }
 
         protected override void Awake()

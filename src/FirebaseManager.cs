@@ -424,13 +424,11 @@ public class FirebaseManager : XCSingletonSeamless<FirebaseManager>
 							Hashtable hash = JsonManager.ReadJsonString(loadData);
 							if ( null != hash )
 							{
-								Hashtable table = hash;
-
 								s2c.FriendInfo info = new s2c.FriendInfo();
 								info.username = friendIDList_Value.Key;
 								info.equipped_card = equippedCard;
 
-								foreach ( DictionaryEntry entry in table )
+								foreach ( DictionaryEntry entry in hash )
 								{
 									Hashtable h = entry.Value as Hashtable;
 

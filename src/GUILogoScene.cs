@@ -31,7 +31,7 @@ public class GUILogoScene : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.runInBackground = false;
         
-		((XCSingleton<UserDataManager>)UserDataManager.instance).GetHashCode();
+		XCSingleton<UserDataManager>.instance.GetHashCode();
 		m_soundManager = XCSingleton<MagneticPuzzle.SoundManager>.instance;
 
         m_versionLabel.text = "Ver " + Application.version;

@@ -130,8 +130,7 @@ public class GUIStartScene : MonoBehaviour
 
         // cross-promotion
         WWW www = new WWW("http://promo.example/ExtNotify/ExtNotify.aspx?os=aos&id=com.example.puzzle&country="+localeString+"&screen=col");
-        var webservice = www;
-        while (!webservice.isDone)
+        while (!www.isDone)
         {
             yield return null;
         }

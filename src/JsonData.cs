@@ -54,7 +54,7 @@ public class ThemeDataJson
 		ThemeName = hash["#Theme Name"].ToString();
 		ThemeDescription = hash["#Theme Description"].ToString();
 		StageNames.Clear();
-		string stageData = (string)hash["Stage Data"].ToString();
+		string stageData = hash["Stage Data"].ToString();
 		string[] stageDatas = stageData.Split(',');
 		for (int i = 0 ; i < stageDatas.Length ; ++i)
 			StageNames.Add(stageDatas[i].Replace(" ", string.Empty));

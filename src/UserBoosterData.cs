@@ -188,7 +188,7 @@ public class UserBoosterData : IFileData
             {
                 case BoosterData.OpenCondition.Type_e.BOC_STAGE_CLEAR:
                     StageClearInfo stageClearInfo   = XCSingleton<UserDataManager>.instance.StageClearData.GetStageClearInfo(condition.Param);
-                    if (XCSingleton<UserDataManager>.instance.StageClearData.GetStageClearInfo(condition.Param) == null)
+                    if (stageClearInfo == null)
                         passed  = false;
 
                     break;

@@ -190,7 +190,7 @@ public class UserData : IFileData
         {
             // Example with 300-second refills: last update 950s ago gives remain -650s, so 2 whole
             // extra intervals plus the one just finished makes 3 hearts.
-            long heartRecoverCount = (long)((-heartRemainTimeInSeconds) / DataManager.instance.Common.HeartRefreshSeconds);
+            long heartRecoverCount = (-heartRemainTimeInSeconds) / DataManager.instance.Common.HeartRefreshSeconds;
             long remainForMaxHeart = DataManager.instance.Common.MaxHeart - m_heart;
             // The grant is capped at what is missing to reach MaxHeart, so the count never
             // overshoots.

@@ -76,11 +76,11 @@ public class XCPathFinding
 				continue;
 
 			// Cells on the closed list are never expanded a second time.
-			if( IsClosed( (int)pathcell.X, (int)pathcell.Y) != null )
+			if( IsClosed( pathcell.X, pathcell.Y) != null )
 				continue;
 
 			// get the node in the openlist
-			Node node = IsOpen((int)pathcell.X, (int)pathcell.Y);
+			Node node = IsOpen(pathcell.X, pathcell.Y);
 
 			// if it's not part of the openList - add it to it
 			if( node == null )

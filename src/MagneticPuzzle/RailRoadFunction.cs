@@ -123,7 +123,7 @@ namespace MagneticPuzzle
 					this.m_targetBlock.RemoveBlockWithExplosion(false);
 
 				// Done only when both the moved block and any refill block have arrived.
-				return true && isNewBlockArrived;
+				return isNewBlockArrived;
 			}
 			this.m_targetBlock.SelfTransform.Translate(diff2.normalized * 5 * Time.deltaTime);
 			return false;

@@ -102,9 +102,7 @@ namespace MagneticPuzzle
 
             if (textAsset == null) { return null; }
 
-            StageData stageData = new StageData(JsonManager.ReadJsonString(textAsset.text));
-
-            return stageData;
+            return new StageData(JsonManager.ReadJsonString(textAsset.text));
         }
 
         public BlockData GetBlockData(string blockDataName)
@@ -127,9 +125,7 @@ namespace MagneticPuzzle
         //HEX GRID
         public GameObject GetHexGrid()
         {
-            GameObject go = XCObjectPool.instance.CreateObject(m_hexgridPref.name, string.Empty);
-
-            return go;
+            return XCObjectPool.instance.CreateObject(m_hexgridPref.name, string.Empty);
         }
 
         public Sprite GetDefaultBlockSprite(BLOCK_TYPE blockType, int hp)

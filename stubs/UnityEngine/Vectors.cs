@@ -97,9 +97,8 @@ namespace UnityEngine
 			double cx = Math.Cos(ex * r), sx = Math.Sin(ex * r), cy = Math.Cos(ey * r), sy = Math.Sin(ey * r), cz = Math.Cos(ez * r), sz = Math.Sin(ez * r);
 			// Unity's order: z, then x, then y.
 			return new Quaternion((float)(sx * cy * cz + cx * sy * sz), (float)(cx * sy * cz - sx * cy * sz),
-				(float)(cx * cy * sz - sx * sy * cz), (float)(cx * cy * cz + sx * sy * sz)) { m_euler = euler3(ex, ey, ez) };
+				(float)(cx * cy * sz - sx * sy * cz), (float)(cx * cy * cz + sx * sy * sz)) { m_euler = new Vector3(ex, ey, ez) };
 		}
-		static Vector3 euler3(float x, float y, float z) { return new Vector3(x, y, z); }
 		Vector3 m_euler;
 		/// <summary>The angles it was made from (an identity or hand-made quaternion gives zero).</summary>
 		public Vector3 eulerAngles { get { return m_euler; } }

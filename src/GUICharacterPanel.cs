@@ -226,7 +226,7 @@ public class GUICharacterPanel : MonoBehaviour
         m_treasureOpenPanel.PlayBoxOpen();
         TreasureOpen.TreasureOpenInfo info = new TreasureOpen.TreasureOpenInfo();
         info.box_id = receivedBox.ID;
-        info.price_type = 2;
+        info.price_type = (int)TreasureBoxData.PriceType_e.TPT_MILEAGE;
         info.price_param = DataManager.instance.Common.MileageMax;
         info.open_time = XCSingleton<TimeManager>.instance.CurUnixTime;
 

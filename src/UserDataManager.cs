@@ -510,11 +510,11 @@ public class UserDataManager : XCSingletonSeamless<UserDataManager>
     {
         // Price type 0 is gold and 1 is essence. Any other value opens the port without charging
         // anything.
-        if (open.price_type == 0)
+        if (open.price_type == (int)TreasureBoxData.PriceType_e.TPT_GOLD)
         {
             UserData.UseGold(open.price_param);
         }
-        else if (open.price_type == 1)
+        else if (open.price_type == (int)TreasureBoxData.PriceType_e.TPT_CASH)
         {
             UserData.UseEssence(open.price_param);
         }

@@ -182,7 +182,7 @@ namespace MagneticPuzzle
 			case SPECIAL_BLOCK_TYPE.BLOCK_COLORING:			AddArea( infos, center, 1 ); break;
 			case SPECIAL_BLOCK_TYPE.MIX_CROSS_CORSS:
 				AddLines( infos, center, 0, true, true );
-				for( int i = 4; i < GameManager.Quad8Direction.Length; ++i )
+				for( int i = ( int )QUAD_8DIRECTION.UPPER_RIGHT; i < GameManager.Quad8Direction.Length; ++i )
 					AddRay( infos, center, GameManager.Quad8Direction[i], ( QUAD_8DIRECTION )i );
 				break;
 			case SPECIAL_BLOCK_TYPE.BLOCK_RAINBOW:

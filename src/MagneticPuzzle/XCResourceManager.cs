@@ -157,7 +157,7 @@ namespace MagneticPuzzle
             {
                 // With no stage set, picks one of the first seven defaults; the upper bound of
                 // Random.Range(int, int) is exclusive.
-                int randInt = Random.Range(0, 7);
+                int randInt = Random.Range(0, (int)BLOCK_TYPE.BLOCK_TYPE_MAX);
                 return m_defaultBlockData[randInt];
             }
             else

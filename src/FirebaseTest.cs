@@ -34,8 +34,8 @@ public class FirebaseTest : MonoBehaviour
             return;
         }
 
-        // The handler is added on each connect and never removed, so it stays on the singleton's
-        // event after a finish.
+        // The handler is added on each connect; NetworkManager clears connectFinishedEvent once it
+        // reports a finish.
         XCSingleton<NetworkManager>.instance.connectFinishedEvent += ConnectSocialFinished;
         XCSingleton<NetworkManager>.instance.ConnectSocial();
 

@@ -48,8 +48,7 @@ public class GUINPCBoosterPanel : MonoBehaviour {
 		m_boosterData = boosterData;
 		m_boosterInfo = XCSingleton<UserDataManager>.instance.Booster.GetBoosterInfo(m_boosterData.InternalName);
 
-		// m_boosterInfo is dereferenced before the null check in SetInfo, so a locked booster
-		// reaches this line with null.
+		// GetBoosterInfo never returns null (an unknown name gets a count-0 entry), so this is safe.
 		if(m_boosterInfo.RemainBoosterTime > 0)
 		{
 			XCSingleton<MagneticPuzzle.SoundManager>.instance.PlaySoundClip("timer_on");

@@ -45,7 +45,7 @@ public static class Program
 		Player.RegisterScene(LogoScene, BuildLogoScene);
 		Player.RegisterScene(StartScene, BuildStartScene);
 		Player.RegisterScene(MainScene, BuildMainScene);
-		// 로그아웃 뒤에 코드가 부르는 예전 이름: 같은 씬을 만든다
+		// 코드가 부르는 예전 이름 (예전 시작 씬, 로그아웃·불러오기 뒤 등): 같은 씬을 만든다
 		Player.RegisterScene(LobbyScene, BuildMainScene);
 	}
 
@@ -806,7 +806,6 @@ public static class Program
 		// 닫는 애니메이션의 끝 (클립 이벤트): 턴 둘을 돌려주고 닫힌다
 		adMovie.AddComponent<Animator>().AddEvent("game_start_quest_close", 1f, "OnClose");
 		guiGameOver.m_adMoviePanel = adMovie.AddComponent<GUIAdMoviePanel>();
-		gameManager.m_gameOverPanel = gameOver;
 	}
 
 	// PATH0 .. PATH(n-1): 인스펙터의 오브젝트 배열

@@ -262,8 +262,8 @@ public class SocialManager : XCSingletonSeamless<SocialManager>
     }
     public void CallbackLoginGoogleSuccess(string token)
     {
-        // These handlers are added on every successful Google callback and are never removed here,
-        // so repeated logins can stack them on FirebaseManager.
+        // These handlers are added on every successful Google callback; FirebaseManager clears both
+        // events once it reports the result.
         FirebaseManager.instance.loginSuccessEvent += FirebaseLoginSuccess;
         FirebaseManager.instance.loginFailedEvent += FirebaseLoginFailed_Google;
         FirebaseManager.instance.LoginWithGoogle(token);

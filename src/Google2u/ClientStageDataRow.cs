@@ -52,9 +52,9 @@ public class ClientStageDataRow : IGoogle2uRow {
 			// Split on ','. Empty pieces are dropped, so "0.5,,1" gives [0.5, 1].
 			string[] list =__StageOpenEffectDurationParam.Split(",".ToCharArray(),StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<list.Length;++i){
-				float _;
-				if (float.TryParse(list[i], NumberStyles.Any, CultureInfo.InvariantCulture, out _)) {
-					_StageOpenEffectDurationParam.Add(_);
+				float duration;
+				if (float.TryParse(list[i], NumberStyles.Any, CultureInfo.InvariantCulture, out duration)) {
+					_StageOpenEffectDurationParam.Add(duration);
 				}
 				else {
 					// NaN is added instead of skipping the entry, so each later duration keeps its

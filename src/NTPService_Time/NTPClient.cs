@@ -87,7 +87,7 @@ namespace NTPService_Time
             {
                 fractPart = 256*fractPart + ntpData[serverReplyTime + i];
             }
-            //Convert From big-endian to little-endian
+            //Seconds and fraction to milliseconds
             ulong milliseconds = (intPart*1000 + (fractPart*1000)/0x100000000L);
             socket.Close();
             //**UTC** time
@@ -95,9 +95,9 @@ namespace NTPService_Time
             // NTP seconds count from 1900-01-01, so the span is added to that epoch.
             var networkDateTime = (new DateTime(1900, 1, 1) + timeSpan);
             //Local time:
-            var totalMinutes = TimeZone.CurrentTimeZone.GetUtcOffset(networkDateTime);
+            var utcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(networkDateTime);
             // The result is shifted to local time, so the DateTime returned is local, not UTC.
-            networkDateTime = networkDateTime + totalMinutes;
+            networkDateTime = networkDateTime + utcOffset;
             return networkDateTime;
         }
     }

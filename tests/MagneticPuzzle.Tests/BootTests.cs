@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,21 +17,13 @@ public class BootTests : IDisposable
 	public void Dispose()
 	{
 		Player.Reset();
-		DropDataManager();
 		Environment.SetEnvironmentVariable("MAGNETICPUZZLE_LOCALE", "en");
 		if (Directory.Exists(m_data)) Directory.Delete(m_data, true);
-	}
-
-	// DataManager is a plain static: drop it as a new process would, so it reads the language again.
-	static void DropDataManager()
-	{
-		typeof(DataManager).GetField("s_instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
 	}
 
 	static void Boot()
 	{
 		Player.Reset();
-		DropDataManager();
 		Program.RegisterScenes();
 		Player.LoadScene(Program.LogoScene);
 	}
@@ -84,7 +75,6 @@ public class BootTests : IDisposable
 	public void TheOlderStartOpensTheTermsAfterItsTitleAndItsStartButtonReachesTheLobby()
 	{
 		Player.Reset();
-		DropDataManager();
 		Program.RegisterScenes();
 		Player.LoadScene(Program.StartScene);
 		Player.Frames(10);

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AndroidJavaObject/AndroidJavaClass: a Java class name routes to the C# stand-in under
+// Stands in for UnityEngine.AndroidJavaObject: a Java class name routes to the C# stand-in under
 // stubs/ that carries [JavaClass("that.java.ClassName")]; Call invokes its method of the same name. An unknown
 // class throws AndroidJavaException, as on a phone without the plug-in.
 using System;
@@ -24,7 +24,6 @@ namespace UnityEngine
 		internal Type m_type;
 
 		internal AndroidJavaObject(object target) { m_target = target; m_type = target.GetType(); }
-		internal AndroidJavaObject(Type type, bool isClass) { m_type = type; }
 		public AndroidJavaObject(string className, params object[] args)
 		{
 			m_type = Route(className);
@@ -58,13 +57,6 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args, false); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args, false)); }
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args, true); }
-		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args, true)); }
 		public void Dispose() { }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(Route(className), true) { }
 	}
 }

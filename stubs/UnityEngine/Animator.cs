@@ -44,7 +44,6 @@ namespace UnityEngine
 		T Get<T>(string name) { object v; return m_parameters.TryGetValue(name, out v) && v is T t ? t : default(T); }
 		public bool GetBool(string name) { return Get<bool>(name); }
 		public float GetFloat(string name) { return Get<float>(name); }
-		public int GetInteger(string name) { return Get<int>(name); }
 		public void SetBool(string name, bool value) { m_parameters[name] = value; }
 		public void SetFloat(string name, float value) { m_parameters[name] = value; }
 		public void SetInteger(string name, int value) { m_parameters[name] = value; }
@@ -78,7 +77,6 @@ namespace UnityEngine
 			var info = GetCurrentAnimatorStateInfo(0);
 			foreach (var b in m_behaviours.ToArray()) b.OnStateEnter(this, info, 0);
 		}
-		public void CrossFade(string stateName, float duration) { Play(stateName); }
 		/// <summary>Back to the default state (named ""), from its start: its clip events fire again.</summary>
 		public void Rebind() { m_parameters.Clear(); m_state = ""; m_fired.Clear(); m_stateStart = Time.time; m_startNormalized = 0f; }
 		public void Update(float deltaTime) { }
@@ -110,7 +108,6 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetBehaviour<T>() where T : StateMachineBehaviour { foreach (var b in m_behaviours) if (b is T t) return t; return null; }
 		/// <summary>Host side: attaches a state behaviour (what the controller asset does in Unity).</summary>
 		public void AddBehaviour(StateMachineBehaviour behaviour) { m_behaviours.Add(behaviour); }
 	}
@@ -125,7 +122,6 @@ namespace UnityEngine
 		public float length { get { return 1f; } }
 		public bool loop { get { return true; } }
 		public int shortNameHash { get { return Animator.StringToHash(m_name ?? ""); } }
-		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_name); } }
 	}
 
 	public class AnimatorControllerParameter

@@ -29,15 +29,11 @@ namespace UnityEngine
 			}
 		}
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string version { get { return "1.0.0"; } }
-		public static string bundleIdentifier { get { return "com.example.magneticpuzzle"; } }
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; }
 		public static string loadedLevelName { get { return Player.SceneName; } }
 		public static void LoadLevel(string name) { Player.LoadLevel(name); }
 		public static bool isLoadingLevel { get { return Player.IsLoading; } }
@@ -65,20 +61,16 @@ namespace UnityEngine
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
 		public static int sleepTimeout { get; set; }
-		public static float dpi { get { return 320f; } }
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
 	{
 		public static string operatingSystem { get { return "Android OS (stand-in on " + Environment.OSVersion + ")"; } }
-		public static string deviceUniqueIdentifier { get { return "local-device"; } }
-		public static string deviceModel { get { return "stand-in"; } }
 	}
 
 	public static class QualitySettings

@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		public Texture2D() { }
 		public Texture2D(int width, int height) { m_width = width; m_height = height; }
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 		public void Apply() { }
 	}
 
@@ -31,7 +30,6 @@ namespace UnityEngine
 	public struct Bounds
 	{
 		public Vector3 center, size;
-		public Vector3 extents { get { return size * 0.5f; } }
 	}
 
 	public class AudioClip : Object
@@ -66,7 +64,6 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) { m_values[name] = value; }
 		public float GetFloat(string name) { object v; return m_values.TryGetValue(name, out v) ? (float)v : 0f; }
 		public void SetFloat(string name, float value) { m_values[name] = value; }
-		public void SetTexture(string name, Texture value) { m_values[name] = value; }
 	}
 
 	public class MaterialPropertyBlock
@@ -86,7 +83,6 @@ namespace UnityEngine
 	}
 
 	public class RuntimeAnimatorController : Object { }
-	public class AnimationClip : Object { }
 
 	public class AnimationEvent
 	{

@@ -7,8 +7,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public bool orthographic = true;
 		public float depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public int cullingMask = -1;
-		public Color backgroundColor;
 		Rect m_rect = new Rect(0, 0, 1, 1);
 
 		public Rect rect { get { return m_rect; } set { m_rect = value; } }
@@ -30,7 +28,6 @@ namespace UnityEngine
 				return any;
 			}
 		}
-		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{

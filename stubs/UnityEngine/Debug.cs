@@ -5,21 +5,16 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return false; } }
 		static void Write(string kind, object message)
 		{
 			Console.WriteLine(kind + (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace("\n", " | "));
 		}
 		public static void Log(object message) { Write("", message); }
 		public static void Log(object message, Object context) { Write("", message); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
 		public static void LogWarning(object message) { Write("[Warning] ", message); }
 		public static void LogWarning(object message, Object context) { Write("[Warning] ", message); }
 		public static void LogError(object message) { Write("[Error] ", message); Player.Errors.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogException(Exception exception) { Player.Exception(exception); }
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 }

@@ -60,11 +60,6 @@ namespace UnityEngine
 				return Player.AddComponent(this, type, true);
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in m_components) if (!c.m_destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -90,12 +85,6 @@ namespace UnityEngine
 			foreach (var c in go.m_components) if (!c.m_destroyed && c is T t) list.Add(t);
 			foreach (var child in go.m_transform.m_children) Collect(child.gameObject, includeInactive, list);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = m_transform; t != null; t = t.parent)
-				foreach (var c in t.gameObject.m_components) if (!c.m_destroyed && c is T r) return r;
-			return default(T);
-		}
 
 		public void SendMessage(string methodName) { Player.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Player.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
@@ -115,10 +104,6 @@ namespace UnityEngine
 		{
 			foreach (var go in Player.Objects(false)) if (go.tag == tag) return go;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Player.Objects(false).FindAll(go => go.tag == tag).ToArray();
 		}
 	}
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -24,10 +23,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == s_downFrame; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == s_upFrame; }
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && Time.frameCount == s_escapeFrame; }
-		public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; }
 
 		public static int touchCount { get { return s_held || Time.frameCount == s_upFrame ? 1 : 0; } }
 		public static Touch GetTouch(int index)

@@ -55,7 +55,5 @@ namespace UnityEngine
 			foreach (var o in Player.FindAll(type, false)) return o;
 			return null;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return Player.FindAll(typeof(T), false).ConvertAll(o => (T)o).ToArray(); }
-		public static Object[] FindObjectsOfType(Type type) { return Player.FindAll(type, false).ToArray(); }
 	}
 }

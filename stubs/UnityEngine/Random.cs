@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
 		public static float value { get { return (float)s_random.NextDouble(); } }
-		public static void InitState(int s) { seed = s; }
 		internal static void Reset() { seed = FixedSeed; }
 	}
 }

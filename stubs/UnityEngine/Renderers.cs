@@ -9,9 +9,7 @@ namespace UnityEngine
 		MaterialPropertyBlock m_block = new MaterialPropertyBlock();
 		Material m_material;
 		public bool enabled = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		public Material sharedMaterial { get { return m_material; } set { m_material = value; } }
 		public Material material
 		{
@@ -34,7 +32,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class LineRenderer : Renderer
@@ -47,7 +44,6 @@ namespace UnityEngine
 			get { return m_positions.Count; }
 			set { while (m_positions.Count < value) m_positions.Add(Vector3.zero); if (m_positions.Count > value) m_positions.RemoveRange(value, m_positions.Count - value); }
 		}
-		public void SetVertexCount(int count) { positionCount = count; }
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetPosition(int index, Vector3 position)
@@ -55,7 +51,6 @@ namespace UnityEngine
 			if (index >= m_positions.Count) positionCount = index + 1;
 			m_positions[index] = position;
 		}
-		public Vector3 GetPosition(int index) { return m_positions[index]; }
 	}
 
 	public class TrailRenderer : Renderer
@@ -64,21 +59,15 @@ namespace UnityEngine
 		public void Clear() { }
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public class Collider : Component
 	{
 		public bool enabled = true;
 	}
 
-	public class BoxCollider : Collider { }
-	public class BoxCollider2D : Collider { }
-
 	public class ParticleSystem : Component
 	{
 		bool m_playing;
 		public bool isPlaying { get { return m_playing; } }
-		public bool isStopped { get { return !m_playing; } }
 		public void Play() { m_playing = true; }
 		public void Play(bool withChildren) { m_playing = true; }
 		public void Stop() { m_playing = false; }
@@ -86,7 +75,6 @@ namespace UnityEngine
 		public void Pause() { m_playing = false; }
 		public void Clear() { }
 		public void Clear(bool withChildren) { }
-		public void Simulate(float t) { }
 	}
 
 	public class AudioSource : Behaviour
@@ -99,11 +87,8 @@ namespace UnityEngine
 		public bool isPlaying { get { return m_playing && clip != null; } }
 		public void Play() { m_playing = true; }
 		public void Play(ulong delay) { m_playing = true; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { m_playing = false; }
 		public void Pause() { m_playing = false; }
-		public void UnPause() { m_playing = true; }
 	}
 
 	public class AudioListener : Behaviour
@@ -116,7 +101,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; }
 		public Color color = Color.white;
-		public int fontSize;
 		public TextAnchor anchor;
 	}
 

@@ -81,7 +81,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static void UnloadUnusedAssets() { }
 		internal static void Reset() { s_cache.Clear(); }
 	}
 

@@ -9,11 +9,7 @@ namespace UnityEngine
 
 		public static float deltaTime { get { return FrameSeconds * s_timeScale; } }
 		public static float unscaledDeltaTime { get { return FrameSeconds; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get { return 0.02f; } set { } }
 		public static float time { get { return s_time; } }
-		public static float timeSinceLevelLoad { get { return s_time; } }
-		public static float unscaledTime { get { return s_realtime; } }
 		public static float realtimeSinceStartup { get { return s_realtime; } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = value; } }
 		public static int frameCount { get { return s_frame; } }

@@ -28,11 +28,6 @@ namespace UnityEngine
 		public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
-		public void SetAsLastSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); } }
-		public void SetAsFirstSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Insert(0, this); } }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (var c in m_children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		/// <summary>A child by name, or by a path of names separated by '/'.</summary>
@@ -48,7 +43,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
@@ -69,8 +63,6 @@ namespace UnityEngine
 		}
 		public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(p, lossyScale); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return Vector3.Unscale(p - position, lossyScale); }
-		public Vector3 TransformVector(Vector3 v) { return Vector3.Scale(v, lossyScale); }
-		public Vector3 TransformDirection(Vector3 v) { return v; }
 		public void Translate(Vector3 translation) { position += translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { localEulerAngles += euler; }

@@ -10,7 +10,7 @@ namespace MagneticPuzzle{
 		/// Last colour pushed to the shader, so Update writes the property block only when
 		/// m_spriteColor changes.
 		/// </summary>
-		Color m_cachedSprite;
+		Color m_cachedSpriteColor;
 		MaterialPropertyBlock m_material;
 		int m_colorID;
 		int m_addColorID;
@@ -69,9 +69,9 @@ namespace MagneticPuzzle{
 		/// elsewhere on the block are kept.
 		/// </summary>
 		void Update () {
-			if(m_cachedSprite != m_spriteColor)
+			if(m_cachedSpriteColor != m_spriteColor)
 			{
-				m_cachedSprite = m_spriteColor;
+				m_cachedSpriteColor = m_spriteColor;
 				if(m_material == null)
 				{
 					m_material = new MaterialPropertyBlock ();

@@ -85,7 +85,7 @@ namespace MagneticPuzzle
 
         private bool				m_isActiveRollingBlock	= false;
         private CellIndex2			m_rollingDirection		= new CellIndex2(0, 0);
-        private float				s_rollingVelocity		= 3.0f;
+        private float				m_rollingVelocity		= 3.0f;
 
         private float				m_shufflingMoveTime		= 0.0f;
         private float				m_shufflingMoveTime_Value = 0.0f;
@@ -114,7 +114,7 @@ namespace MagneticPuzzle
         private bool				m_isMakingSpecialBlock	= false;
         public  float				m_makingSpecialBlockDuration = 8.0f;
         private float				m_makingSpecialBlockTime = 0.0f;
-        private Vector2[]			p						= new Vector2[3];
+        private Vector2[]			m_makingSpecialBlockCurve = new Vector2[3];
 
         private Dictionary<SPECIAL_STATUS_TYPE, BlockSpecialStatus>  m_blockSpecialStatus = new Dictionary<SPECIAL_STATUS_TYPE, BlockSpecialStatus>();
 
@@ -531,11 +531,11 @@ namespace MagneticPuzzle
             m_isMakingSpecialBlock = isMakingSpecialBlock;
             m_makingSpecialBlockPosition = target;
             m_makingSpecialBlockTime = 0.0f;
-            p[0] = SelfTransform.position;
+            m_makingSpecialBlockCurve[0] = SelfTransform.position;
             // The control point lies one unit behind the start, away from the target, so the
             // merging block first pulls back and then swings into the target.
-            p[1] = SelfTransform.position + ( SelfTransform.position - target ).normalized;
-            p[2] = target;
+            m_makingSpecialBlockCurve[1] = SelfTransform.position + ( SelfTransform.position - target ).normalized;
+            m_makingSpecialBlockCurve[2] = target;
         }
 
         public void SetBlockText( string text )
@@ -1407,7 +1407,7 @@ namespace MagneticPuzzle
             Vector3 diff = destPosition - m_selfTransform.position;
 
             float distance = diff.magnitude;
-            if( distance <= ( s_rollingVelocity * Time.deltaTime ) )
+            if( distance <= ( m_rollingVelocity * Time.deltaTime ) )
             {
                 m_selfTransform.position = destPosition;
                 CellIndex2 rollingDestIndex = CellIndex + m_rollingDirection;
@@ -1450,7 +1450,7 @@ namespace MagneticPuzzle
             m_willPlayLandingAnimation = true;
 
             diff.Normalize();
-            m_selfTransform.Translate( diff.x * s_rollingVelocity * Time.deltaTime, diff.y * s_rollingVelocity * Time.deltaTime, 0 );
+            m_selfTransform.Translate( diff.x * m_rollingVelocity * Time.deltaTime, diff.y * m_rollingVelocity * Time.deltaTime, 0 );
 
             m_blockAnimation.PlayDropping();
             return false;
@@ -1525,7 +1525,7 @@ namespace MagneticPuzzle
 
             m_makingSpecialBlockTime += Time.deltaTime;
 
-            Vector3 vec3 = XCUtil.BezierCurve( p[0], p[1], p[2], m_makingSpecialBlockTime / m_makingSpecialBlockDuration );
+            Vector3 vec3 = XCUtil.BezierCurve( m_makingSpecialBlockCurve[0], m_makingSpecialBlockCurve[1], m_makingSpecialBlockCurve[2], m_makingSpecialBlockTime / m_makingSpecialBlockDuration );
             // Drawn just in front of the block's own layer so the merging block passes over its
             // neighbours.
             vec3.z = XCSingleton<GameManager>.instance.GetBlockZOrder( m_blockData.BlockLayer ) - 0.1f;

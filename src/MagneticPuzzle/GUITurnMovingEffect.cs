@@ -57,9 +57,9 @@ namespace MagneticPuzzle
 
             // The block is in the game camera's world; going through viewport space maps it onto
             // the GUI camera, then into parent-local space.
-            Vector3 worldendPosition = SelfTransform.parent.InverseTransformPoint(guiCamera.ViewportToWorldPoint(gameCamera.WorldToViewportPoint(m_targetBlock.BlockAnimationTransform.position)));
-            worldendPosition.z = worldstartPosition.z;
-            m_tweenPosition.to = worldendPosition;
+            Vector3 localEndPosition = SelfTransform.parent.InverseTransformPoint(guiCamera.ViewportToWorldPoint(gameCamera.WorldToViewportPoint(m_targetBlock.BlockAnimationTransform.position)));
+            localEndPosition.z = worldstartPosition.z;
+            m_tweenPosition.to = localEndPosition;
 
             m_tweenPosition.PlayForward();
             if (createSpecialBlock)

@@ -1175,12 +1175,12 @@ namespace MagneticPuzzle
                     {
                         // Indexes the target cells with the same i as the moving blocks, so the
                         // two hint lists must be filled in pairs of equal length.
-                        Vector3 length = m_grid[m_hintToCells[i].Index].transform.position - m_hintFromBlocks[i].SelfTransform.position;
-                        length.z = -0.1f;
-                        length.Normalize();
+                        Vector3 direction = m_grid[m_hintToCells[i].Index].transform.position - m_hintFromBlocks[i].SelfTransform.position;
+                        direction.z = -0.1f;
+                        direction.Normalize();
 
                         iTween.MoveTo(m_hintFromBlocks[i].SelfGameObject,
-                            iTween.Hash("position", m_hintFromBlocks[i].SelfTransform.position + (length * 0.1f),
+                            iTween.Hash("position", m_hintFromBlocks[i].SelfTransform.position + (direction * 0.1f),
                                         "time", 0.5f,
                                         "easetype", iTween.EaseType.easeOutQuad,
                                         "looptype", iTween.LoopType.pingPong));
@@ -1926,22 +1926,22 @@ namespace MagneticPuzzle
                         else
                         {
                             //Respawn Target Selection
-                            RespawnConditionInfo safeSignature = null;
+                            RespawnConditionInfo respawnInfo = null;
                             if (curCellInfo.isRespawnInOrder)
                             {
-                                safeSignature = GetRespawnBlockDataInOrder(curCellInfo.respawnConditionInfo);
+                                respawnInfo = GetRespawnBlockDataInOrder(curCellInfo.respawnConditionInfo);
                             }
                             else
                             {
-                                safeSignature = GetRespawnBlockData(curCellInfo.respawnConditionInfo);
+                                respawnInfo = GetRespawnBlockData(curCellInfo.respawnConditionInfo);
                             }
 
-                            if (safeSignature != null)
+                            if (respawnInfo != null)
                             {
                                 newBlock = CreateBlock(
-                                    XCSingleton<ResourceManager>.instance.GetBlockData(safeSignature.BlockDataInfo.BlockDataName),
+                                    XCSingleton<ResourceManager>.instance.GetBlockData(respawnInfo.BlockDataInfo.BlockDataName),
                                     blockXY,
-                                    safeSignature.BlockDataInfo);
+                                    respawnInfo.BlockDataInfo);
                             }
                             else
                             {
@@ -1973,15 +1973,15 @@ namespace MagneticPuzzle
 
                             if (GetBlockByXY(nearCellIdx.x, nearCellIdx.y, BLOCK_LAYER.MIDDLE) == null)
                             {
-                                RespawnConditionInfo safeSignature = GetRespawnBlockData(
+                                RespawnConditionInfo respawnInfo = GetRespawnBlockData(
                                     m_block_middle[i].GetBlockData().RespawnNewBlockInfos[j].RespawnConditionInfos);
 
-                                if (safeSignature != null)
+                                if (respawnInfo != null)
                                 {
                                     newBlock = CreateBlock(
-                                        XCSingleton<ResourceManager>.instance.GetBlockData(safeSignature.BlockDataInfo.BlockDataName),
+                                        XCSingleton<ResourceManager>.instance.GetBlockData(respawnInfo.BlockDataInfo.BlockDataName),
                                         nearCellIdx,
-                                        safeSignature.BlockDataInfo);
+                                        respawnInfo.BlockDataInfo);
                                 }                                
                             }
                         }
@@ -4746,31 +4746,31 @@ namespace MagneticPuzzle
                         {
                             newMatchedList.Clear();
 
-                            int systemCheckCount = 0;
+                            int axisMatchCount = 0;
                             if (i == 0)
                             {
                                 firstDirection = QUAD_DIRECTION.RIGHT;
-                                systemCheckCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
+                                axisMatchCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
                                     type, firstDirection, isCheckConnected, newMatchedList, blockControllers, findBlockName);
 
                                 firstDirection = QUAD_DIRECTION.LEFT;
-                                systemCheckCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
+                                axisMatchCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
                                     type, firstDirection, isCheckConnected, newMatchedList, blockControllers, findBlockName);
                             }
                             else
                             {
                                 firstDirection = QUAD_DIRECTION.UP;
-                                systemCheckCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
+                                axisMatchCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
                                     type, firstDirection, isCheckConnected, newMatchedList, blockControllers, findBlockName);
 
                                 firstDirection = QUAD_DIRECTION.DOWN;
-                                systemCheckCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
+                                axisMatchCount += CheckBlockMatched(x + nearCell[(int)firstDirection].x, y + nearCell[(int)firstDirection].y,
                                     type, firstDirection, isCheckConnected, newMatchedList, blockControllers, findBlockName);
                             }
 
-                            if (systemCheckCount >= (MatchBlockNumber - 1))
+                            if (axisMatchCount >= (MatchBlockNumber - 1))
                             {
-                                totalMatchCount += systemCheckCount;
+                                totalMatchCount += axisMatchCount;
 
                                 if (matchedList != null)
                                     matchedList.AddRange(newMatchedList);

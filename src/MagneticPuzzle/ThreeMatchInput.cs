@@ -159,15 +159,15 @@ namespace MagneticPuzzle
                         // delta.
                         CellIndex2 reservedIndex = draggingBlocks[0].CellIndex + new CellIndex2(0, 1);
 
-                        BlockController targetBlock = draggingBlocks[0];
-                        BlockController mixingBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
-                        if (mixingBlock == null)
+                        BlockController dragBlock = draggingBlocks[0];
+                        BlockController swapBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
+                        if (swapBlock == null)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        if (mixingBlock.IsPickable == false || mixingBlock.IsMovable == false)
+                        if (swapBlock.IsPickable == false || swapBlock.IsMovable == false)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
@@ -175,37 +175,37 @@ namespace MagneticPuzzle
 
                         // Each block is given the other's cell as its preview target. The grid
                         // cells are not swapped until UpdateBlockAnimation confirms a match.
-                        targetBlock.SetPreviewBlockIndex(mixingBlock.CellIndex);
-                        mixingBlock.SetPreviewBlockIndex(targetBlock.CellIndex);
+                        dragBlock.SetPreviewBlockIndex(swapBlock.CellIndex);
+                        swapBlock.SetPreviewBlockIndex(dragBlock.CellIndex);
 
-                        targetBlocks.Add(mixingBlock);
+                        targetBlocks.Add(swapBlock);
 
-                        PlayBlockAnimation(targetBlock, mixingBlock);
+                        PlayBlockAnimation(dragBlock, swapBlock);
                     }
                     else
                     {
                         CellIndex2 reservedIndex = draggingBlocks[0].CellIndex + new CellIndex2(0, -1);
 
-                        BlockController targetBlock = draggingBlocks[0];
-                        BlockController mixingBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
-                        if (mixingBlock == null)
+                        BlockController dragBlock = draggingBlocks[0];
+                        BlockController swapBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
+                        if (swapBlock == null)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        if (mixingBlock.IsPickable == false || mixingBlock.IsMovable == false)
+                        if (swapBlock.IsPickable == false || swapBlock.IsMovable == false)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        targetBlock.SetPreviewBlockIndex(mixingBlock.CellIndex);
-                        mixingBlock.SetPreviewBlockIndex(targetBlock.CellIndex);
+                        dragBlock.SetPreviewBlockIndex(swapBlock.CellIndex);
+                        swapBlock.SetPreviewBlockIndex(dragBlock.CellIndex);
 
-                        targetBlocks.Add(mixingBlock);
+                        targetBlocks.Add(swapBlock);
 
-                        PlayBlockAnimation(targetBlock, mixingBlock);
+                        PlayBlockAnimation(dragBlock, swapBlock);
                     }
                 }
                 else if (Mathf.Abs(calculatedPosition.x) > Mathf.Abs(calculatedPosition.y))
@@ -214,51 +214,51 @@ namespace MagneticPuzzle
                     {
                         CellIndex2 reservedIndex = draggingBlocks[0].CellIndex + new CellIndex2(1, 0);
 
-                        BlockController targetBlock = draggingBlocks[0];
-                        BlockController mixingBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
-                        if (mixingBlock == null)
+                        BlockController dragBlock = draggingBlocks[0];
+                        BlockController swapBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
+                        if (swapBlock == null)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        if (mixingBlock.IsPickable == false || mixingBlock.IsMovable == false)
+                        if (swapBlock.IsPickable == false || swapBlock.IsMovable == false)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        targetBlock.SetPreviewBlockIndex(mixingBlock.CellIndex);
-                        mixingBlock.SetPreviewBlockIndex(targetBlock.CellIndex);
+                        dragBlock.SetPreviewBlockIndex(swapBlock.CellIndex);
+                        swapBlock.SetPreviewBlockIndex(dragBlock.CellIndex);
 
-                        targetBlocks.Add(mixingBlock);
+                        targetBlocks.Add(swapBlock);
 
-                        PlayBlockAnimation(targetBlock, mixingBlock);
+                        PlayBlockAnimation(dragBlock, swapBlock);
                     }
                     else
                     {
                         CellIndex2 reservedIndex = draggingBlocks[0].CellIndex + new CellIndex2(-1, 0);
 
-                        BlockController targetBlock = draggingBlocks[0];
-                        BlockController mixingBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
-                        if (mixingBlock == null)
+                        BlockController dragBlock = draggingBlocks[0];
+                        BlockController swapBlock = XCSingleton<GameManager>.instance.GetBlockByXY(reservedIndex.x, reservedIndex.y, BLOCK_LAYER.MIDDLE);
+                        if (swapBlock == null)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        if (mixingBlock.IsPickable == false || mixingBlock.IsMovable == false)
+                        if (swapBlock.IsPickable == false || swapBlock.IsMovable == false)
                         {
                             EndDraggingBlock(inputPosition);
                             return false;
                         }
 
-                        targetBlock.SetPreviewBlockIndex(mixingBlock.CellIndex);
-                        mixingBlock.SetPreviewBlockIndex(targetBlock.CellIndex);
+                        dragBlock.SetPreviewBlockIndex(swapBlock.CellIndex);
+                        swapBlock.SetPreviewBlockIndex(dragBlock.CellIndex);
 
-                        targetBlocks.Add(mixingBlock);
+                        targetBlocks.Add(swapBlock);
 
-                        PlayBlockAnimation(targetBlock, mixingBlock);
+                        PlayBlockAnimation(dragBlock, swapBlock);
                     }
                 }
                 // Ends the drag whether or not a swap was started. Only the input lists are

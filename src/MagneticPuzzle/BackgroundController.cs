@@ -46,8 +46,7 @@ namespace MagneticPuzzle
         /// </summary>
         void OnDisable()
         {
-            var backgroundObject = m_backgroundObject;
-            if (null != backgroundObject)
+            if (null != m_backgroundObject)
             {
                 XCSingleton<XCObjectPool>.instance.Destroy(m_backgroundObject.gameObject, false);
                 m_backgroundObject = null;
@@ -57,8 +56,7 @@ namespace MagneticPuzzle
         // Update is called once per frame
         public void Update()
         {
-            var stopGameLoop = GameManager.stopGameLoop;
-            if (stopGameLoop)
+            if (GameManager.stopGameLoop)
             {
                 return;
             }

@@ -1022,9 +1022,9 @@ namespace MagneticPuzzle
                     XCSingleton<ObserverManager>.instance.OnDestroyBlock( this );
                 }
                 
-                // The fish explosion effect is used only when the hitting block's special type has
-                // the value 0. It is consumed once by PlayExplosionEffect.
-                if( null != damageToBlockInfo.BlockData && ( int )damageToBlockInfo.BlockData.SpecialBlockType == 0 )
+                // The fish explosion effect is used only when the hitting block's special type is
+                // BLOCK_NORMAL. It is consumed once by PlayExplosionEffect.
+                if( null != damageToBlockInfo.BlockData && damageToBlockInfo.BlockData.SpecialBlockType == SPECIAL_BLOCK_TYPE.BLOCK_NORMAL )
                 {
                     explosionEffectName = "eff_fish_explosion";
                 }
@@ -2135,7 +2135,7 @@ namespace MagneticPuzzle
             {
                 count = 3;
             }
-            else if( ( int )m_specialBlockType == 0 )
+            else if( m_specialBlockType == SPECIAL_BLOCK_TYPE.BLOCK_NORMAL )
             {
                 count = 5;
             }
@@ -2259,9 +2259,9 @@ namespace MagneticPuzzle
 
         public void DoMixSpecialBlocksAction( BlockController a, BlockController b )
         {
-            // Puts the block with special type 0 in slot a when only one has it, so the mix lookup
-            // always gets the pair in a set order.
-            if( ( int )b.SpecialBlockType == 0 && ( int )a.SpecialBlockType != 0 )
+            // Puts the BLOCK_NORMAL block in slot a when only one is, so the mix lookup always gets
+            // the pair in a set order.
+            if( b.SpecialBlockType == SPECIAL_BLOCK_TYPE.BLOCK_NORMAL && a.SpecialBlockType != SPECIAL_BLOCK_TYPE.BLOCK_NORMAL )
             {
                 BlockController tmpBlockController = a;
                 a = b;

@@ -21,7 +21,7 @@ namespace MagneticPuzzle
         /// <summary>
         /// Seven slots, matching the seven colour bits handled by SetBlockTypesMaskField.
         /// </summary>
-        public Color[] RandomBlockTypeColor = new Color[7];
+        public Color[] RandomBlockTypeColor = new Color[(int)BLOCK_TYPE.BLOCK_TYPE_MAX];
         public bool IsNormalBlock = false;
         public int RestoreHPTurn = 0;
         public int RestoreHP = 0;
@@ -271,7 +271,7 @@ namespace MagneticPuzzle
         public static void SetBlockTypesMaskField(List<BLOCK_TYPE> blockTypes, int mask)
         {
             blockTypes.Clear();
-            for (int i = 0; i < 7; ++i)
+            for (int i = 0; i < (int)BLOCK_TYPE.BLOCK_TYPE_MAX; ++i)
             {
                 if ((mask & (1 << i)) != 0)
                     blockTypes.Add((BLOCK_TYPE)i);

@@ -39,7 +39,7 @@ namespace MagneticPuzzle {
             else if (XCSingleton<GameManager>.instance.feverPhase == FEVER_PHASE.FEVER_PLAYING) {
                 // On the first fever turn (feverModeTurn 1) the gauge is full; with
                 // s_feverModeTurn 5, turn 3 gives 1 - 2/5 = 0.6.
-                amount = (float)(1.0f - ((float)(XCSingleton<GameManager>.instance.feverModeTurn - 1) / (float)GameManager.s_feverModeTurn));
+                amount = 1.0f - ((float)(XCSingleton<GameManager>.instance.feverModeTurn - 1) / (float)GameManager.s_feverModeTurn);
 
                 if (amount >= 1.0f) {
                     m_spriteRenderer.color = m_maxColor;

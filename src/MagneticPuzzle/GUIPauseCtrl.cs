@@ -44,8 +44,8 @@ namespace MagneticPuzzle
 
         public void OnRetry()
         {
-            // The fail code sent distinguishes a retry from a quit (10001).
-            GameManager.instance.SendStageFailPacket(10002);
+            // The fail code sent distinguishes a retry from a quit (StageFailCode.USER_EXIT).
+            GameManager.instance.SendStageFailPacket(StageFailCode.USER_RETRY);
             GameManager.instance.Retry();
         }
 
@@ -57,7 +57,7 @@ namespace MagneticPuzzle
 
         public void OnExitGame()
         {
-            GameManager.instance.SendStageFailPacket(10001);
+            GameManager.instance.SendStageFailPacket(StageFailCode.USER_EXIT);
             GameManager.instance.ExitGame();
         }
     }

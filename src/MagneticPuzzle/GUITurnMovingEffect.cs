@@ -29,7 +29,7 @@ namespace MagneticPuzzle
         {
             // createSpecialBlock picks what finishing does: swap the block for a random special
             // block or just return the effect to the pool.
-            m_targetBlock = targetBlock as BlockController;
+            m_targetBlock = targetBlock;
             m_isComplete = false;
 
             if (m_tweenPosition == null)

@@ -175,7 +175,8 @@ namespace MagneticPuzzle
         public static int MatchBlockNumber = 3;
 
         /// <summary>
-        /// Minimum number of cells a drag must move a block before the move counts as valid input.
+        /// Divides CellDistance into the distance a swipe must pass (ThreeMatchInput.m_inputDistance):
+        /// 2 (drag toggle on) needs half a cell, 1 a whole cell.
         /// </summary>
         public static int MinBlockPickUp = 2; //드래그하여 블록 데이터 이동시키기 최소값, 이보다 적게 이동시키면 유효하지 않음.
 
@@ -3257,7 +3258,7 @@ namespace MagneticPuzzle
         private CellIndex2[] m_checkDropIdxHexOdd;
         private CellIndex2[] m_checkDropIdxHexEven;
         // down, down left, down right
-        private CellIndex2[] m_checkDropIdxQuad = { Quad8Direction[1], Quad8Direction[7], Quad8Direction[6] };
+        private CellIndex2[] m_checkDropIdxQuad = { Quad8Direction[(int)QUAD_8DIRECTION.DOWN], Quad8Direction[(int)QUAD_8DIRECTION.DOWN_LEFT], Quad8Direction[(int)QUAD_8DIRECTION.DOWN_RIGHT] };
 
         /// <summary>
         /// Drop candidates in priority order: straight down first, then down-left, then down-right.
@@ -4470,7 +4471,7 @@ namespace MagneticPuzzle
         /// </summary>
         public float GetBlockZOrder(BLOCK_LAYER blockLayer)
         {
-            return BlockLayerOrder + ((float)(2 - (int)blockLayer) * layerMargin);
+            return BlockLayerOrder + (((int)BLOCK_LAYER.MIDDLE - (int)blockLayer) * layerMargin);
         }       
 
         public Vector3 GetBlockPosition(int x, int y, BLOCK_LAYER blockLayer = BLOCK_LAYER.MIDDLE)

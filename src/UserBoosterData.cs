@@ -135,11 +135,6 @@ public class UserBoosterData : IFileData
 
     private void AddBoosterInfo(BoosterInfo info)
     {
-        m_boosterInfos.Add(info.BoosterName.GetHashCode(), info);
-    }
-
-    private void SetBoosterInfo(BoosterInfo info)
-    {
         m_boosterInfos[info.BoosterName.GetHashCode()] = info;
     }
 
@@ -231,8 +226,9 @@ public class UserBoosterData : IFileData
             int boosterCount    = reader.ReadInt32();
             long removeTime     = reader.ReadInt64();
 
-            // Setting by name means a loaded entry replaces any existing one instead of merging.
-            SetBoosterInfo(new BoosterInfo(boosterName, boosterCount, removeTime));
+            // AddBoosterInfo sets by name, so a loaded entry replaces any existing one instead of
+            // merging.
+            AddBoosterInfo(new BoosterInfo(boosterName, boosterCount, removeTime));
         }
 
         // 저장 시간.
@@ -277,7 +273,7 @@ public class UserBoosterData : IFileData
 
             Hashtable table = item.Value as Hashtable;
 
-            SetBoosterInfo(new BoosterInfo(System.Convert.ToString (table["booster_name"])
+            AddBoosterInfo(new BoosterInfo(System.Convert.ToString (table["booster_name"])
                                          , System.Convert.ToInt32  (table["count"])
                                          , System.Convert.ToInt64  (table["last_update_time"])
                                           ));

@@ -149,7 +149,8 @@ public class GUIFriendRankCtrl : MonoBehaviour {
             // A new account reloads all data and then the lobby; a known account only reloads
             // friends.
             if (state == (int)c2s.Login.LoginState.NEW_USER) {
-                // These handlers remove themselves when they run or when this object is destroyed.
+                // NetworkManager clears these handlers once it reports; removing first keeps a
+                // second connect from adding another, and OnDestroy removes one left waiting.
                 XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadAllFinishedEvent;
                 XCSingleton<NetworkManager>.instance.loadAllFinishedEvent += LoadAllFinishedEvent;
                 XCSingleton<NetworkManager>.instance.LoadAllFromServer();
@@ -168,7 +169,6 @@ public class GUIFriendRankCtrl : MonoBehaviour {
     }
 
     private void LoadAllFinishedEvent(bool success) {
-        XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadAllFinishedEvent;
         if (!success) {
             GUISocialConnectPanel.instance.SetSocialState(GUISocialConnectPanel.SocialState.Facebook);
             GUISocialConnectPanel.instance.OpenPanel(GUISocialConnectPanel.ConnectState.Fail);
@@ -186,7 +186,6 @@ public class GUIFriendRankCtrl : MonoBehaviour {
     }
 
     private void LoadSocialFriendsFinishedEvent(bool success) {
-        XCSingleton<NetworkManager>.instance.loadAllFinishedEvent -= LoadSocialFriendsFinishedEvent;
         if (!success) {
             GUISocialConnectPanel.instance.SetSocialState(GUISocialConnectPanel.SocialState.Facebook);
             GUISocialConnectPanel.instance.OpenPanel(GUISocialConnectPanel.ConnectState.Fail);

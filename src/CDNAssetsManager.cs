@@ -32,11 +32,14 @@ public class CDNAssetsManager : XCSingletonSeamless<CDNAssetsManager>
 		
 		SoundDataInfoPackage package = new SoundDataInfoPackage(JsonManager.ReadJsonString(soundDataInfoWWW.text));
 		
-		// The asset is cached under this URL with version 1. A different version number forces a
-		// new download.
-		WWW www = WWW.LoadFromCacheOrDownload(m_networkAddress, 1);
-		
-		yield return www.isDone;
+		for (int i = 0; i < package.SoundDataInfoes.Count; ++i)
+		{
+			// Each listed asset is cached under its URL with version 1. A different version number
+			// forces a new download.
+			WWW www = WWW.LoadFromCacheOrDownload(m_networkAddress + package.SoundDataInfoes[i].SoundName, 1);
+			
+			yield return www.isDone;
+		}
 	}
 
 	/// <summary>

@@ -62,7 +62,7 @@ public class GUICharacterListItem : MonoBehaviour
 		}
 
 		// A null info means the card isn't owned. The portrait is dimmed to about 39% alpha, and
-		// exp shows 0 against the value from level 2's data.
+		// exp shows 0 against the card count level 2 needs.
 		if (m_characterInfo == null)
 		{
 			m_characterSprite.color = new Color(0f, 0f, 0f, 0.39215687f);
@@ -70,7 +70,7 @@ public class GUICharacterListItem : MonoBehaviour
 			m_dontHaveLabel.gameObject.SetActive(true);
 			m_levelLabel.gameObject.SetActive(false);
 
-            int expVal = DataManager.instance.CharacterLevel.GetLevelData(2).Level;
+            int expVal = DataManager.instance.CharacterLevel.GetLevelData(2).Card;
             m_expSlider.value = 0f;
             m_expLabel.text = "0/" + expVal.ToString();
             m_backgroundSprite.spriteName = "card_back";

@@ -160,7 +160,7 @@ public sealed class ClientCharacterData : IGoogle2uDB {
 		));
 		Rows.Add(new ClientCharacterDataRow(
 			"octopus1",
-			"turtle1_name",
+			"octopus1_name",
 			"Octopus_Card_Game",
 			"Octopus_Card",
 			"0.2",
@@ -173,7 +173,7 @@ public sealed class ClientCharacterData : IGoogle2uDB {
 		));
 		Rows.Add(new ClientCharacterDataRow(
 			"octopus2",
-			"turtle2_name",
+			"octopus2_name",
 			"Octopus_Card_Game_1",
 			"Octopus_Card_1",
 			"0.2",
@@ -186,7 +186,7 @@ public sealed class ClientCharacterData : IGoogle2uDB {
 		));
 		Rows.Add(new ClientCharacterDataRow(
 			"octopus3",
-			"turtle3_name",
+			"octopus3_name",
 			"Octopus_Card_Game_2",
 			"Octopus_Card_2",
 			"0.2",
@@ -277,7 +277,7 @@ public sealed class ClientCharacterData : IGoogle2uDB {
 		));
 		Rows.Add(new ClientCharacterDataRow(
 			"turtle1",
-			"octopus1_name",
+			"turtle1_name",
 			"Turtle_Card_Game",
 			"Turtle_Card",
 			"0.2",
@@ -290,7 +290,7 @@ public sealed class ClientCharacterData : IGoogle2uDB {
 		));
 		Rows.Add(new ClientCharacterDataRow(
 			"turtle2",
-			"octopus2_name",
+			"turtle2_name",
 			"Turtle_Card_Game_1",
 			"Tutle_Card_1",
 			"0.2",
@@ -303,7 +303,7 @@ public sealed class ClientCharacterData : IGoogle2uDB {
 		));
 		Rows.Add(new ClientCharacterDataRow(
 			"turtle3",
-			"octopus3_name",
+			"turtle3_name",
 			"Turtle_Card_Game_2",
 			"Tutle_Card_2",
 			"0.2",

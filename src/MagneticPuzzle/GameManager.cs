@@ -4365,12 +4365,12 @@ namespace MagneticPuzzle
                 // The grid sits one unit behind the deep-bottom layer along z.
                 gridRow.transform.position = GetBlockPosition(blockIndex.x, blockIndex.y, BLOCK_LAYER.DEEP_BOTTOM) + new Vector3(0, 0, 1);
                 m_grid[i] = gridRow.GetComponent<GridController>();
-                m_grid[i].Init(i, m_currentStageData.CellDirectionInfos[i]);
+                m_grid[i].Init(i, GetStageDataCellInfo(blockIndex.x, blockIndex.y));
             }
 
             RefreshAllBlockMiddlePreview();
             // The gauge maximum scales with the board height. For example, 9 rows give 135.
-            m_feverGaugeMax = 15 * stageData.MaxHeightIdx;
+            m_feverGaugeMax = 15 * MaxHeight;
 
             // 처음 실행 시퀀스 강제 셔플
 			if (IsExistsMatchedBlock() || !IsExistWillMatchedBlock())

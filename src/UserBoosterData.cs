@@ -101,11 +101,11 @@ public class UserBoosterData : IFileData
         if (boosterInfo != null)
         {
             boosterInfo.Count += count;
-            // Without updateTime, the existing refill time is kept. Note that addTime is stored as
-            // is, so 0 is not turned into "now".
+            // Without updateTime, the existing refill time is kept. With it, addTime is stored, and
+            // 0 means "now" as for a new entry.
             if (updateTime == true)
             {
-                boosterInfo.LastUpdateTime  = addTime;
+                boosterInfo.LastUpdateTime  = GetTime(addTime);
             }
         }
         else
